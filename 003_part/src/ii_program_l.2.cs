@@ -1,6 +1,5 @@
 using System.Windows.Forms;
 public partial class ii_program_l {
-private string section_nld_kind_s;
 public void main_v(Keys keys_ni, bool shift_bi, int sw_ii){
 int w, c;
 string wc_s;

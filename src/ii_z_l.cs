@@ -1,0 +1,1 @@
+public partial class ii_z_l { }
