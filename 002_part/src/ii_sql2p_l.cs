@@ -232,7 +232,7 @@ data_ai, String command_si, String user_id_si,
                 break;
             }
         }
-        catch (NpgsqlException oex_i)
+        catch (PostgresException oex_i)
         {
             sql_error(oex_i);
             return error(sql_si);
@@ -266,7 +266,7 @@ String sql_si//¡¦SQL
         return rc;
     }
     private void sql_error(
-NpgsqlException e_ni//¡¦POstgreSQLÃêÂĞ¤¹¤ë¥¨¥é¡¼ £±¹Ô
+PostgresException e_ni//¡¦POstgreSQLÃêÂĞ¤¹¤ë¥¨¥é¡¼ £±¹Ô
     )//¸¡¶°•á•½•Ã•É  SQL¥¨¥é¡¼ÀßÄê
     {   z_n.err_s = ""; z_n.db_i_error_s = "ERROR";z_n.err_s = "(" + e_ni.Position.ToString() + ")" + e_ni.Message;z_n.db_error_s = "" + z_n.db_c + e_ni.Code;
         if(z_n.equal_b(z_n.db_error_s,"P42710","P42P06","P42P07"))                  z_n.db_i_error_s="EXIST";

@@ -3,7 +3,7 @@ using System.Collections;
 
 delegate void close_v(int i);
 
-delegate int sql(ArrayList a_ai, string c_si, string d_si, string e_si, string s_si, string f_si, string g_si, string h_si, string i_si);
+delegate int sql(ArrayList a_ai, string c_si, string d_si, string e_si, string s_si, string f_si, string g_si, string h_si);
 
 public class ii_sql_l {
   private ii_sql2m_l sql2m_n;

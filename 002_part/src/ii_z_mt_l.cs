@@ -1766,4 +1766,55 @@ public class ii_z_mt_l{
 		}
 		return "" + (random_n.Next(i_i) + 1);
 	}
+
+	//---------------------------------------------------------------------*
+	//	time job (ixtime): no window, the CGI page, the time table and its log
+	//---------------------------------------------------------------------*
+	public ii_cgi_l cgi_n = null;
+	public string jobg_begin_time_s = "";
+	public string jobg_job_s = "";
+	public string jobg_begin_job_s = "";
+	public string jobg_begin_menu_s = "";
+	public string begin_time_s = "";
+	public string end_time_s = "";
+
+	/// <summary>
+	/// For a program without a window (ixtime): the same set-up, with no subscreen and no form
+	/// </summary>
+	public ii_z_mt_l(ii_z_l z_ni) : this(null, null, z_ni) {
+	}
+
+	/// <summary>
+	/// Time table row of this run (hour, minute, job): "RUN" stamps the step's begin time, any other
+	/// status the end time; error_si is kept in SYSTEM_ERROR
+	/// </summary>
+	/// <returns>SQL return code</returns>
+	public int update_time(string status_si, string error_si) {
+		if (!z_n.equal_b(status_si, "RUN") && z_n.equal_b(end_time_s, "")) {
+			end_time_s = z_n.date_time_s(z_n.date_time_now_s(), 0);
+		}
+		return sql_n.sql_dbo_zzzz("UPDATE " + sql_n.m_real_dbo_zzzzzz_s() + "_I_TIME_TABLE SET SYSTEM_STATUS=" + sql_char_s(status_si)
+				+ (z_n.equal_b(status_si, "RUN") ? ",SYSTEM_BEGIN_TIME=" + sql_char_s(begin_time_s) : ",SYSTEM_END_TIME=" + sql_char_s(end_time_s))
+				+ ",SYSTEM_ERROR=" + sql_nchar_s(error_si)
+				+ " WHERE SYSTEM_HH=" + sql_char_s(z_n.hh_s) + " AND SYSTEM_MIN=" + sql_char_s(z_n.mm_s)
+				+ " AND SYSTEM_MENU0=" + sql_char_s(z_n.substring_s(z_n.job_s, 0, 4)) + " AND SYSTEM_MENU1=" + sql_char_s(z_n.substring_s(z_n.job_s, 4, 2))
+				+ " AND SYSTEM_MENU2=" + sql_char_s(z_n.substring_s(z_n.job_s, 6, 2)) + " AND Z_CANCEL=' '");
+	}
+
+	/// <summary>
+	/// Job group notice (BEGIN, END, ERROR): to the trace with the group's first step, and to the time log
+	/// </summary>
+	public void time_send_v(string begin_si, string job_si, string status_si, string text_si) {
+		trace_v(1, "TIME(" + status_si + ")" + job_si + " " + jobg_begin_job_s + " " + jobg_begin_menu_s + " " + text_si);
+		insert_time_log(begin_si, job_si, status_si, text_si);
+	}
+
+	/// <summary>
+	/// One time log row: begin time (blank at a start), job, status and name or message; SYSTEM_TIME is now
+	/// </summary>
+	/// <returns>SQL return code</returns>
+	public int insert_time_log(string begin_si, string job_si, string status_si, string name_si) {
+		return sql_n.sql_dbo_zzzz("INSERT INTO " + sql_n.m_real_dbo_zzzzzz_s() + "_I_TIME_LOG_TABLE(" + z_insert_name_s() + ",SYSTEM_TIME,SYSTEM_BEGIN_TIME,SYSTEM_JOB,SYSTEM_TEST,SYSTEM_STATUS,SYSTEM_NAME) VALUES("
+				+ z_insert_value_s() + "," + db_n.now17_s + "," + sql_char_s(begin_si) + "," + sql_char_s(job_si) + "," + sql_char_s(z_n.test_s) + "," + sql_char_s(status_si) + "," + sql_nchar_s(name_si) + ")");
+	}
 }

@@ -334,7 +334,7 @@ public partial class ii_program_l{
 	private int sw_tran;
 	private Keys modori_keys;
 	private bool sw_data_first_b=false;
-	public ii_keyboard_l keyboard_n=new ii_keyboard_l();
+	public ii_keyboard_l keyboard_n;
 
 
 	private int sw_caret_keep;
