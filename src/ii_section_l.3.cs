@@ -58,20 +58,8 @@ public partial class ii_section_l
 			{
 			case "SET":
 				// SET{name=value}
-				if (!opt_b(1)) { rc = 9; break; }
-				if (!edit_word_b(w_s_n, "=") || edit_c != '=')
-				{
-					z_n.err_s = "not found \"=\" (SET{" + edit_s + "})";
-					rc = 9;
-					break;
-				}
-				if (!w_set_name_b(z_n.trim_s(w_s_n.s)) || !edit_word_b(w_s_n, "}") ||
-					!get_data_b(w_n, c_n, w_s_n.s))
-				{
-					rc = 9;
-					break;
-				}
-				rc = w_data_set_b(w_n.s);
+				rc = (opt_b(1) && edit_word_b(w_s_n, "=") && w_set_name_b(w_s_n.s) &&
+					edit_word_b(w_s_n, "}") && get_data_b(w_n, c_n, w_s_n.s)) ? w_data_set_b(w_n.s) : 9;
 				break;
 			case "SQL_SET":
 				// SQL_SET{names}{select}: the first row goes into the names, index 4 keeps the

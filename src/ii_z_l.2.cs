@@ -30,13 +30,13 @@ public partial class ii_z_l
 	private string[] equal_sx = new string[0];
 
 	//---------------------------------------------------------------------*
-	//	equal_b : value equals one of the alternatives                     
+	//	equal_b : value equals one of the alternatives (null counts as "")
 	//---------------------------------------------------------------------*
 	public bool equal_b(string s_si, params string[] x_sxi)
 	{
 		foreach (string x in x_sxi)
 		{
-			if (string.Equals(s_si, x, StringComparison.Ordinal)) return true;
+			if (string.Equals(s_si ?? "", x ?? "", StringComparison.Ordinal)) return true;
 		}
 		equal_s = s_si;
 		equal_sx = x_sxi;

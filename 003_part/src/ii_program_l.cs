@@ -117,7 +117,7 @@ public partial class ii_program_l{
 	/// Only 100 slots are allocated, so valid indexes are 0 to 99.
 	/// </summary>
 	public       int[]     sw_sql_ix = new int[100];
-	private      ii_zz_l   w_data_dummy_s_n;
+	private      ii_zz_l   w_data_dummy_s_n = new ii_zz_l();
 	public       string    save_now_kind_s;
 	public       string    now_kind_s;
 	public       string    program_s;
@@ -168,53 +168,54 @@ public partial class ii_program_l{
 	public       string    join_on_s;
 	public       string    modori_now_kind_s;
 	public       string    url_s;
-	public       ArrayList set_a;
-	public       ArrayList data_a;
-	public       ArrayList work_a;
-	public       ArrayList etc_a;
-	public       ArrayList form_a;
-	public       ArrayList form_data_a;
-	public       ArrayList name_a;
-	public       ArrayList name_start_a;
-	public       ArrayList name_end_a;
-	public       ArrayList save_now_a;
-	public       ArrayList now_a;
-	public       ArrayList Font_name_a;
-	public       ArrayList font_a;
-	public       ArrayList sql0_a;
-	public       ArrayList sql1_a;
-	public       ArrayList sql2_a;
-	public       ArrayList sql3_a;
-	public       ArrayList msg_a;
-	public       ArrayList table_a;
-	public       ArrayList join_alias_my_a;
-	public       ArrayList join_alias_other_a;
-	public       ArrayList join_key_my_a;
-	public       ArrayList join_key_othor_a;
-	public       ArrayList join_a;
-	public       ArrayList keep_table_a;
-	public       ArrayList keep_alias_a;
+	public       ArrayList set_a = new ArrayList();
+	public       ArrayList data_a = new ArrayList();
+	public       ArrayList work_a = new ArrayList();
+	public       ArrayList etc_a = new ArrayList();
+	public       ArrayList form_a = new ArrayList();
+	public       ArrayList form_data_a = new ArrayList();
+	public       ArrayList name_a = new ArrayList();
+	public       ArrayList name_start_a = new ArrayList();
+	public       ArrayList name_end_a = new ArrayList();
+	public       ArrayList save_now_a = new ArrayList();
+	public       ArrayList now_a = new ArrayList();
+	public       ArrayList Font_name_a = new ArrayList();
+	public       ArrayList font_a = new ArrayList();
+	public       ArrayList sql0_a = new ArrayList();
+	public       ArrayList sql1_a = new ArrayList();
+	public       ArrayList sql2_a = new ArrayList();
+	public       ArrayList sql3_a = new ArrayList();
+	public       ArrayList msg_a = new ArrayList();
+	public       ArrayList table_a = new ArrayList();
+	public       ArrayList join_alias_my_a = new ArrayList();
+	public       ArrayList join_alias_other_a = new ArrayList();
+	public       ArrayList join_key_my_a = new ArrayList();
+	public       ArrayList join_key_othor_a = new ArrayList();
+	public       ArrayList join_a = new ArrayList();
+	public       ArrayList keep_table_a = new ArrayList();
+	public       ArrayList keep_alias_a = new ArrayList();
 	/// <summary>
-	/// Step codes 0 to 9, in the order they are declared here.
+	/// Indexes: START in data_a, PERSON and PASSWORD in security_a, BEGIN to JUDGE in etc_a, in
+	/// the order the constructor adds them.
 	/// </summary>
 	public       readonly int START = 0;
-	public       readonly int PERSON = 1;
-	public       readonly int PASSWORD = 2;
-	public       readonly int BEGIN = 3;
-	public       readonly int STOP_BEFORE = 4;
-	public       readonly int STOP_AFTER = 5;
-	public       readonly int END = 6;
-	public       readonly int SQL = 7;
-	public       readonly int COLOR = 8;
-	public       readonly int JUDGE = 9;
+	public       readonly int PERSON = 0;
+	public       readonly int PASSWORD = 1;
+	public       readonly int BEGIN = 0;
+	public       readonly int STOP_BEFORE = 1;
+	public       readonly int STOP_AFTER = 2;
+	public       readonly int END = 3;
+	public       readonly int SQL = 4;
+	public       readonly int COLOR = 5;
+	public       readonly int JUDGE = 6;
 	public       ii_data_l data_n;
 	public       ii_data_l now_n;
 	public       ii_section_l section_n;
-	public       ii_read_l[] read_nx;
-	public       ii_write_l[] write_nx;
+	public       ii_read_l[] read_nx = new ii_read_l[2];
+	public       ii_write_l[] write_nx = new ii_write_l[2];
 	public       ii_dir_l dir_n;
 	public       ii_dir_l dir_dir_n;
-	public       ii_serialport_l[] serialport_nx;
+	public       ii_serialport_l[] serialport_nx = new ii_serialport_l[2];
 	private      ii_z_l    z_n;
 	private      ii_z_mt_l z_mt_n;
 	private      ii_data_l section_data_n;
@@ -249,12 +250,12 @@ public partial class ii_program_l{
 	public  int begin_line;
 	public  int line;
 	public  int record_max;
-	private ArrayList copy_end_a;
-	private ArrayList copy_save_a;
+	private ArrayList copy_end_a = new ArrayList();
+	private ArrayList copy_save_a = new ArrayList();
 	private string cmd_s;
 	private string seq_s;
-	private ii_zz_l name_name_n;
-	private ii_zz_l name2_name_n;
+	private ii_zz_l name_name_n = new ii_zz_l();
+	private ii_zz_l name2_name_n = new ii_zz_l();
 
 
 
@@ -306,7 +307,7 @@ public partial class ii_program_l{
 	public       string     sel_s;
 	public       string     sel_test_s;
 	private int sw_data_save;
-	private ii_zz_l name_copy_s_n;
+	private ii_zz_l name_copy_s_n = new ii_zz_l();
 
 	/// <summary>
 	/// Builds the "_WP" object name from the current real/test and input/output state and the job
