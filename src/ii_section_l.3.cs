@@ -15,6 +15,8 @@ public partial class ii_section_l
 	{
 		ii_zz_l w_n = new ii_zz_l();
 		ii_zz_l c_n = new ii_zz_l();
+		ii_read_l file_read_n;
+		ii_write_l file_write_n;
 		string[] sx;
 		int rc = 0;
 		char c;
@@ -130,15 +132,37 @@ public partial class ii_section_l
 				break;
 			case "READ1":
 			case "READ2":
-				// The read line stays in read_nx[].data_s (_READ1_DATA, _READ2_DATA). End of file
-				// returns 1.
-				rc = opt_b(1) ?
-					read(z_mt_n.program_n.read_nx[z_n.equal_b(cmd2_s, "READ1") ? 0 : 1]) : 9;
+				// READ1{file}{encoding}{names}: a file other than the open one is opened first
+				// (ii_read_l.open_b). The read line stays in read_nx[].data_s (_READ1_DATA,
+				// _READ2_DATA). End of file returns 1.
+				if (!opt_b(3)) { rc = 9; break; }
+				file_read_n = z_mt_n.program_n.read_nx[z_n.equal_b(cmd2_s, "READ1") ? 0 : 1];
+				if (!z_n.equal_b(file_read_n.file_s, opt1_s))
+				{
+					file_read_n.close_v();
+					if (!file_read_n.open_b(opt1_s, opt2_s)) { file_read_n.file_s = ""; rc = 5; break; }
+				}
+				rc = read(file_read_n);
 				break;
 			case "WRITE1":
 			case "WRITE2":
-				rc = opt_b(1) ?
-					write(z_mt_n.program_n.write_nx[z_n.equal_b(cmd2_s, "WRITE1") ? 0 : 1]) : 9;
+				// WRITE1{file}{ADD, OT or new}{encoding[,U or W]}{names}: opened as
+				// ii_write_l.open_b takes them when the file is not the open one.
+				if (!opt_b(4)) { rc = 9; break; }
+				file_write_n = z_mt_n.program_n.write_nx[z_n.equal_b(cmd2_s, "WRITE1") ? 0 : 1];
+				if (!z_n.equal_b(file_write_n.file_s, opt1_s))
+				{
+					file_write_n.close_v();
+					if (!file_write_n.open_b(opt1_s, opt2_s, opt3_s)) { file_write_n.file_s = ""; rc = 5; break; }
+				}
+				rc = write(file_write_n);
+				break;
+			case "EXIT":
+			case "EXIT2":
+				// EXIT{name} goes on at data item name (ii_program_l.exit_b); EXIT2 also runs
+				// that item's check and section again (main_v's sw_exit 2).
+				rc = (opt_b(1) && z_mt_n.program_n.exit_b(z_n.trim_s(opt1_s), cmd2_s)) ? 0 : 9;
+				if (0 == rc) z_mt_n.sw_exit = z_n.equal_b(cmd2_s, "EXIT") ? 1 : 2;
 				break;
 			case "OUTPUT":
 				// OUTPUT{names} adds one record to sql0_a, OUTPUT_CLEAR{} empties it.

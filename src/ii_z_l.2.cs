@@ -107,10 +107,11 @@ public partial class ii_z_l
 		if (s_si == null || from_ii > s_si.Length) return -1;
 		return s_si.IndexOf(x_si, Math.Max(0, from_ii), StringComparison.Ordinal);
 	}
-	// Position of x_si in a table of names.
+	// Position of x_si in a table of names, in any case (CONTROL= looks up upper-cased words in
+	// CONTROL_SX, which spells them "High", "Width", ...).
 	public int index(string[] sx_sxi, string x_si)
 	{
-		return Array.IndexOf(sx_sxi, x_si);
+		return Array.FindIndex(sx_sxi, s => string.Equals(s, x_si, StringComparison.OrdinalIgnoreCase));
 	}
 	public int index(ArrayList a_ai, object x_oi)
 	{

@@ -982,8 +982,9 @@ public class ii_keyboard_l
 					{
 						unicode--;
 						// BackSpace steps the caret back over one character, and over a full
-						// surrogate pair, and then reuses the Delete logic.
-						this.form = this.form - z_n.form_length((char)z_n.get_n(key_a, unicode));
+						// surrogate pair, and then reuses the Delete logic; form_old takes that
+						// character's width, as at the end of the text the caret had none.
+						this.form = this.form - (form_old = z_n.form_length((char)z_n.get_n(key_a, unicode)));
 						if (z_n.is_surrogate_b((char)z_n.get_n(key_a, unicode))
 						&& 0 < unicode)//サロゲート対応
 						{

@@ -236,9 +236,10 @@ public class ii_sql2o_l  //¸¡¶°•Ã•¤
                         }
                     }
                     column += 1;
-                    // In list mode, column_n is set to 1 so the increment makes it 2, which keeps
-                    // reading the current row.
-                    if (OFF == sw_file) { z_n.add_v(data_ai, command2_s); column_n = 1; continue; }
+                    // column_n is set to 1 so the increment makes it 2, which keeps reading the
+                    // current row (in list and file mode).
+                    column_n = 1;
+                    if (OFF == sw_file) { z_n.add_v(data_ai, command2_s); continue; }
                     ii_zz_l file_n = new ii_zz_l();
                     out_s += z_n.csv_out_s(file_n, command2_s, file_si);
                     // Columns are joined with the separator that csv_out_s returns in file_n.s.

@@ -222,7 +222,8 @@ data_ai, String command_si, String user_id_si,
                     column += 1;
                     // Setting column_n to 1 makes the next pass 2, so the current row continues
                     // with the next column.
-                    if (OFF == sw_file) { z_n.add_v(data_ai, command2_s); column_n = 1; continue; }
+                    column_n = 1;
+                    if (OFF == sw_file) { z_n.add_v(data_ai, command2_s); continue; }
                     ii_zz_l file_n = new ii_zz_l();
                     out_s += z_n.csv_out_s(file_n, command2_s, file_si);
                     // The line is written only after its last column has been added.

@@ -47,7 +47,8 @@ public class ii_sql2x_l {
 		//
 		if (OFF != sw_sql) { close_v(z_n.COMMIT); }
 		//
-		connection1_s = "Server=" + z_n.server_name_s + ";";
+		// No driver is named, so the DEFAULT data source gives it (unixODBC does not fall back to it by itself)
+		connection1_s = "DSN=DEFAULT;Server=" + z_n.server_name_s + ";";
 		// The connection string is built as connection1_s + restore_db_s + connection2_s, so a
 		// restore database name is appended straight after the Database value.
 		connection1_s = connection1_s + "Database=" + z_n.system_s;
@@ -105,12 +106,11 @@ public class ii_sql2x_l {
 				//
 				sw_sql = ON;
 				//
-				s = s + "User ID=" + user_id_s + ";" +
-					"Password=" + z_mt_n.sql_char_s(passwd_si) + ";";
+				s = s + "UID=" + user_id_s + ";" +
+					"PWD={" + passwd_si + "};";
 				//
 				exception_s = "ConnectionString";
-				// The password is passed through sql_char_s before it goes into the connection
-				// string.
+				// ODBC's keywords for the login; the password is quoted in ODBC's braces.
 				Connection_n.ConnectionString = s;
 				//
 				exception_s = "Open()";

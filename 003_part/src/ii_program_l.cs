@@ -90,7 +90,7 @@ public partial class ii_program_l{
 	public       int       sw_y_scroll;
 	public       int       page_now;
 	public       int       page_max;
-	public       int       sw_msg;
+	public       int       sw_msg = -1;
 	public       int       skip_cnt;
 	public       int       line_now;
 	public       int       record_cnt;

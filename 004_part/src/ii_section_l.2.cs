@@ -46,17 +46,16 @@ public partial class ii_section_l
 			if (t == 'F')
 			{
 				r = z_n.to_double_o(i.s, 1, 0);
-				return 5;
 			}
-			p = z_n.to_decimal_d(i.s, t, z_n.decimal_d(0), 1);
-			if (!z_n.return_b) return 5;
+			else p = z_n.to_decimal_d(i.s, t, z_n.decimal_d(0), 1);
+			if (!z_n.return_b) { z_n.err_s = "not numeric (" + i.s + ")"; return 5; }
 			if (!edit_word_b(i, ",}")) return 9;
 			if (!get_data_b(i, k, i.s)) return 9;
 
 			if (t == 'F')
 			{
 				s = z_n.to_double_o(i.s, 1, 0);
-				if (!z_n.return_b) return 5;
+				if (!z_n.return_b) { z_n.err_s = "not numeric (" + i.s + ")"; return 5; }
 				if (o == '+') r += s;
 				else if (o == '-') r -= s;
 				else if (o == '*') r *= s;
@@ -67,7 +66,7 @@ public partial class ii_section_l
 			else
 			{
 				q = z_n.to_decimal_d(i.s, '-', z_n.decimal_d(0), 1);
-				if (!z_n.return_b) return 5;
+				if (!z_n.return_b) { z_n.err_s = "not numeric (" + i.s + ")"; return 5; }
 				if (o == '+') p += q;
 				else if (o == '-') p -= q;
 				else if (o == '*') p *= q;
@@ -347,6 +346,15 @@ public partial class ii_section_l
 
 		i = w_data_n.set_i(s_si, z_n);
 		z_mt_n.trace_v(0, ":" + w_name_top_s + w_data_n.name_s + "=\"" + w_data_n.data_s + "\"");
+		// In ixmenu a set item is shown at once, and a keep (!) value is stored.
+		if (z_n.equal_b(z_n.main_program_s, "MENU") && i != 9)
+		{
+			if (!z_n.equal_b(w_kind_s, "WORK", "KEEP")) z_mt_n.program_n.display_v(2, w_data_n, w_kind_s);
+			if (z_n.equal_b(w_kind_s, "SET") && !z_n.equal_b(z_mt_n.program_n.now_kind_s, "SET"))
+				w_data_n.data_save_s = w_data_n.data_s;
+			if (z_n.equal_b(w_kind_s, "KEEP") && !z_mt_n.program_n.set_keep_b(z_n.substring_s(w_data_n.name_s, 1), s_si))
+				i = 9;
+		}
 		return i;
 	}
 

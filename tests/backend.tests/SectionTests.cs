@@ -1,0 +1,145 @@
+using System;
+using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
+using Xunit;
+
+// Section commands (ii_section_l.section): ixmenu's start on the program files in examples/, and
+// ixtime's run of a time job's BEGIN section.
+public class SectionTests
+{
+	// ixmenu_l.Main's start on a program file: fetch_b and the BEGIN section run in the window's
+	// constructor.
+	static ii_z_mt_l menu_start(string file_s, out ii_sc_l sc_n)
+	{
+		TestDrive.make_s();
+		Directory.SetCurrentDirectory(TestDrive.root_s());
+		ixmenu_l form_n = new ixmenu_l(new[] { "examples/" + file_s }, new ii_z_l("MENU"));
+		sc_n = (ii_sc_l)typeof(ixmenu_l).GetField("sc_n", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form_n);
+		return (ii_z_mt_l)typeof(ii_sc_l).GetField("z_mt_n", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(sc_n);
+	}
+
+	// ixtime_l.time_v's run of one job step, with the step's lines as read_program_b leaves them.
+	static ii_z_mt_l time_run(string lines_s, out int rc)
+	{
+		TestDrive.make_s();
+		ii_z_l z = new ii_z_l("TIME");
+		ii_z_mt_l mt = new ii_z_mt_l(z);
+		mt.common_counter_v();
+		mt.program_list_n = new ii_program_list_l(z, mt);
+		mt.program_c = 'T';
+		string[] sx = lines_s.Split('\n');
+		for (int i = 0; i < sx.Length; i++)
+		{
+			z.add_v(z.program_a, "0");
+			z.add_v(z.program_a, "" + i);
+			z.add_v(z.program_a, sx[i]);
+		}
+		z.program_a_max = z.count(z.program_a);
+		Assert.True(mt.program_n.fetch_b());
+		rc = mt.program_n.section("BEGIN", mt.program_n.BEGIN);
+		return mt;
+	}
+
+	static string v(ii_z_mt_l mt, string name_s)
+	{
+		Assert.True(mt.program_n.find_name_b(name_s));
+		return mt.program_n.find_name_data_n.data_s;
+	}
+
+	[Fact]
+	public void compute_job_keeps_each_items_type()
+	{
+		ii_z_mt_l mt = menu_start("COMPUTE_EN.TXT", out _);
+		Assert.Equal(new[] { "37.05", "5.293", "5.292", "15" }, new[] { v(mt, "TOTAL"), v(mt, "AVG"), v(mt, "CUT"), v(mt, "RATE") });
+		Assert.Equal("not found (data name) (X9) ", v(mt, "MSG"));
+	}
+
+	[Fact]
+	public void text_job_sets_data_work_common_and_switch_names()
+	{
+		ii_z_mt_l mt = menu_start("TEXT_EN.TXT", out _);
+		Assert.Equal("A01-Widget (A01)", v(mt, "LABEL"));
+		Assert.Equal("A01", mt.common_set_data_n("#LAST", "A01").data_s);
+		Assert.True(mt.get_name_b(mt.z_n.sw_a, "MODE"));
+		Assert.Equal("-", mt.get_name_data_n.data_s);
+		Assert.Equal("not set (data name @..) \"@ZZZZZZ_VERSION1\"", v(mt, "MSG"));
+	}
+
+	[Fact]
+	public void files_job_writes_and_reads_records()
+	{
+		ii_z_mt_l mt = menu_start("FILES_EN.TXT", out _);
+		Assert.Equal(new[] { "Washer", "250", "Washer,250" }, new[] { v(mt, "ITEM"), v(mt, "QTY"), v(mt, "LINE") });
+		Assert.StartsWith("Could not find file", v(mt, "MSG"));
+		mt.program_list_n.del_last_v();
+		Assert.Equal("\uFEFFBolt,12\n\"Nut, M6\",40\n", File.ReadAllText(mt.z_n.get_tmp_path_s("") + "ITEMS.CSV"));
+	}
+
+	[Fact]
+	public void flow_job_skips_on_success_and_jumps_on_error()
+	{
+		ii_sc_l sc;
+		ii_z_mt_l mt = menu_start("FLOW_EN.TXT", out sc);
+		Assert.Equal(new[] { "500", "" }, new[] { v(mt, "TOTAL"), v(mt, "MSG") });
+		foreach (string s in new[] { "150", "X", "12" })
+		{
+			mt.program_n.now_n.data_s = s;
+			sc.main_v(Keys.Return, false, 1);
+			// 150 overflows TOTAL: EXIT{CODE} skips it; X stays at CODE (ERROR{..}); 12 goes on.
+			Assert.Equal("12" == s ? "MSG" : "CODE", mt.program_n.now_n.name_s);
+		}
+		Assert.Equal("over flow (TOTAL{4}) \"15000\"", v(mt, "MSG"));
+	}
+
+	[Fact]
+	public void time_job_runs_its_begin_section()
+	{
+		int rc;
+		ii_z_mt_l mt = time_run("=SET{W2A=10};COMPUTE{W2C=W2A/3}\n=SET{WTXT='?W2C? each'}", out rc);
+		Assert.Equal(0, rc);
+		Assert.Equal("3.33 each", v(mt, "WTXT"));
+	}
+
+	[Theory]
+	[InlineData("COMPUTE{W2X=10/3}", "3.33")]
+	[InlineData("COMPUTE_CUT{W2X=2/3}", "0.66")]
+	[InlineData("COMPUTE{W2X=5-7.5}", "-2.5")]
+	[InlineData("COMPUTE{W0X=7/2}", "4")]
+	[InlineData("COMPUTE_CUT{W0X=7/2}", "3")]
+	[InlineData("COMPUTE{WFX=1/8}", "0.125")]
+	[InlineData("COMPUTE{WFX=1.5*2,+=0.25}", "3.25")]
+	[InlineData("COMPUTE{WCX=7/2}", "3.5")]
+	public void compute_keeps_type_and_scale(string cmd_s, string value_s)
+	{
+		int rc;
+		ii_z_mt_l mt = time_run("=" + cmd_s, out rc);
+		Assert.Equal(0, rc);
+		Assert.Equal(value_s, v(mt, cmd_s.Substring(cmd_s.IndexOf('{') + 1, 3)));
+	}
+
+	[Theory]
+	[InlineData("COMPUTE{W0X=2*'A'}", "not numeric (A)")]
+	[InlineData("COMPUTE{W0X=2*NOPE}", "not found (data name) (NOPE) ")]
+	[InlineData("SET{NOPE=1}", "not found (data name) \"NOPE\"")]
+	[InlineData("SET{@NOPE=1}", "not set (data name @..) \"@NOPE\"")]
+	[InlineData("SET{#NOPE=1}", "not use (data name time-job #..) \"#NOPE\"")]
+	[InlineData("SET{!NOPE=1}", "not use (data name time-job !..)  \"!NOPE\"")]
+	[InlineData("NOPE{1}", "not found (command) \"NOPE\"")]
+	public void a_bad_name_or_value_ends_the_section(string cmd_s, string err_s)
+	{
+		int rc;
+		ii_z_mt_l mt = time_run("=" + cmd_s, out rc);
+		Assert.NotEqual(0, rc);
+		Assert.Equal(err_s, mt.z_n.err_s);
+	}
+
+	[Fact]
+	public void a_keep_name_is_refused_in_a_stop_section()
+	{
+		ii_z_mt_l mt = menu_start("TEXT_EN.TXT", out _);
+		((ii_data_l)mt.program_n.etc_a[mt.program_n.STOP_AFTER]).section2_s = "SET{!KEPT='1'}";
+		Assert.NotEqual(0, mt.program_n.section("STOP_AFTER", mt.program_n.STOP_AFTER));
+		Assert.Equal("not use (data name STOP.. !..) \"!KEPT\"", mt.z_n.err_s);
+	}
+}
