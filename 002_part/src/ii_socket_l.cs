@@ -20,16 +20,15 @@ public class ii_socket_l
  //------------------------------------------------------------
  public int receive_cancel()
  {
-  // Closing the socket first lets a blocked Receive end before the thread is aborted.
+  // Closing the socket ends a blocked Receive, and the listener thread then ends by itself (under
+  // Mono, Thread.Abort on it crashes the runtime).
   if (receive6_n != null)
    {
     receive6_n.close_v();
-    Thread_receive6_n.Abort();
    }
   if (receive4_n != null)
    {
     receive4_n.close_v();
-    Thread_receive4_n.Abort();
    }
 
   receive_port = 0;
@@ -641,7 +640,8 @@ public void close_v()
    {
     if (Socket_n != null)
      {
-      Socket_n.Shutdown(SocketShutdown.Both);
+      // An unconnected UDP socket refuses Shutdown (ENOTCONN): Close must still run.
+      try { Socket_n.Shutdown(SocketShutdown.Both); } catch(System.Exception) {}
       Socket_n.Close();
      }
    }

@@ -601,7 +601,7 @@ public partial class ii_program_l
 			sql_cnt_ix[0] = (record_start_cnt-1) * sql_column_cnt_ix[0];
 			if( 1 >= form_max )
 				page_now = record_start_cnt;
-			else page_now = record_start_cnt / form_max + 1;
+			else page_now = ( record_start_cnt - 1 ) / form_max + 1;
 			line_now = record_start_cnt - form_max * ( page_now - 1 );
 			form_data_b(1);
 			display_page_v();

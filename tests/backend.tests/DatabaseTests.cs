@@ -120,7 +120,8 @@ public class DatabaseTests
 	// Job 4: a duplicate key, a table that does not exist and a connection that the server ends (from
 	// a second program on the same login) in the program's own error codes: db_error_s (the engine's
 	// letter and code), db_i_error_s (EXIST, NOT_EXIST, DUPLICATE_KEY, ERROR), or none where the
-	// driver's error is not its own exception (err_s then names the step). Oracle, DB2, Symfoware and HiRDB are the stand-ins on PostgreSQL.
+	// driver's error is not its own exception (err_s then names the step). Oracle, DB2, Symfoware
+	// and HiRDB are the stand-ins on PostgreSQL.
 	const string PG_KILL = "SELECT pg_terminate_backend(pid) FROM pg_stat_activity WHERE usename=CURRENT_USER AND pid<>pg_backend_pid()";
 	[Theory]
 	[InlineData("POSTGRESQL", "P23505/DUPLICATE_KEY", "P42P01/NOT_EXIST", PG_KILL, "P57P01/ERROR")]

@@ -9,12 +9,12 @@ using Xunit;
 public class SectionTests
 {
 	// ixmenu_l.Main's start on a program file: fetch_b and the BEGIN section run in the window's
-	// constructor.
+	// constructor (ZZZZZZ_ABORT=NO: an error goes to I/TMP/ZZZZZZ_ABORT.TXT, not to a dialog).
 	static ii_z_mt_l menu_start(string file_s, out ii_sc_l sc_n)
 	{
 		TestDrive.make_s();
 		Directory.SetCurrentDirectory(TestDrive.root_s());
-		ixmenu_l form_n = new ixmenu_l(new[] { "examples/" + file_s }, new ii_z_l("MENU"));
+		ixmenu_l form_n = new ixmenu_l(new[] { "examples/" + file_s, "ZZZZZZ_ABORT=NO" }, new ii_z_l("MENU"));
 		sc_n = (ii_sc_l)typeof(ixmenu_l).GetField("sc_n", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form_n);
 		return (ii_z_mt_l)typeof(ii_sc_l).GetField("z_mt_n", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(sc_n);
 	}
@@ -72,8 +72,10 @@ public class SectionTests
 		ii_z_mt_l mt = menu_start("FILES_EN.TXT", out _);
 		Assert.Equal(new[] { "Washer", "250", "Washer,250" }, new[] { v(mt, "ITEM"), v(mt, "QTY"), v(mt, "LINE") });
 		Assert.StartsWith("Could not find file", v(mt, "MSG"));
+		Assert.Equal(new object[] { "Washer", "250", "Screw", "75" }, mt.program_n.sql0_a.ToArray());
+		Assert.Equal(2, mt.program_n.output_record_cnt);
 		mt.program_list_n.del_last_v();
-		Assert.Equal("\uFEFFBolt,12\n\"Nut, M6\",40\n", File.ReadAllText(mt.z_n.get_tmp_path_s("") + "ITEMS.CSV"));
+		Assert.Equal("Bolt,12\n\"Nut, M6\",40\n", File.ReadAllText(Environment.GetEnvironmentVariable("II_OS_DRIVE") + "/I/TMP/ITEMS.CSV"));
 	}
 
 	[Fact]
