@@ -43,8 +43,6 @@ internal class ixtime_l {
     z_n = z_ni;
     z_mt_n = new ii_z_mt_l(z_n);
 
-    bool begin_job_b = true;
-
     z_mt_n.jobg_begin_time_s = z_n.date_time_s(z_n.date_time_now_s(), 0);
 
     if (ii_version_l.version_b(arg_sxi, z_n)) { fine_v(); return; }
@@ -119,6 +117,14 @@ internal class ixtime_l {
     string file_s = z_n.server_name_s + "_" + z_n.system_s + ".I";
 
     if (0 == z_n.sw_cgi) if (!z_mt_n.option_b(file_s)) { rc = 9; err9_v(); return; }
+
+    job_v(arg_sxi);
+
+  }
+  // The run behind the option file: the job by time or code, its steps, the notices and the page.
+  internal static void job_v(string[] arg_sxi) {
+
+    bool begin_job_b = true;
 
     if (6 < z_n.count(arg_sxi)) z_n.hh_s = z_n.upper_s(arg_sxi[6]);
     if (7 < z_n.count(arg_sxi)) z_n.mm_s = z_n.upper_s(arg_sxi[7]);

@@ -198,9 +198,6 @@ ii_sc_l(string[] arg_sxi, ii_z_l z_ni, ixmenu_l form_ni)
 		z_mt_n.common_counter_v();
 		z_n.add_v(z_n.common_a, new ii_data_l("!", z_n));
 
-		int j;
-		string s = "";
-
 		if ('F' == z_mt_n.program_c)
 		{
 			// With no arguments the program file defaults to I.TXT.
@@ -212,7 +209,20 @@ ii_sc_l(string[] arg_sxi, ii_z_l z_ni, ixmenu_l form_ni)
 			}
 		}
 
-		for (i = 1; i < z_n.count(arg_sx); i++)
+		arg_v(1);
+		break;
+	}
+}
+//---------------------------------------------------------------------*
+//	arg: the arguments from i on (2 is the option file) and the start of
+//	the job or program files they name; a run behind the option file
+//	begins at 3, with what option_b sets already set
+//---------------------------------------------------------------------*
+void
+arg_v(int i)
+{	int j;
+	string s = "";
+		for (; i < z_n.count(arg_sx); i++)
 		{
 			// Positional arguments 1 to 4 apply only in job mode. In file mode every argument
 			// without '=' is another program file, and name=value arguments are stored as common
@@ -486,8 +496,6 @@ ii_sc_l(string[] arg_sxi, ii_z_l z_ni, ixmenu_l form_ni)
 			// input is handled.
 			main_v(Keys.None, false, -1);
 		}
-		break;
-	}
 }
 //---------------------------------------------------------------------*
 //	abort                                                  

@@ -350,7 +350,7 @@ public partial class ii_program_l {
                     if (5 > i)
                         z_mt_n.sql_n.sql_dbo_zzzz(
                                 "UPDATE " + z_mt_n.sql_n.m_real_dbo_zzzzzz_s() + "_I_SECURITY_TABLE SET " + s2_s
-                                + ",ERROR_COUNT=ERROR_COUNT+1 WHERE PERSON=" + z_mt_n.sql_char_s(person_s));
+                                + ",SYSTEM_ERROR_COUNT=SYSTEM_ERROR_COUNT+1 WHERE SYSTEM_PERSON=" + z_mt_n.sql_char_s(person_s));
                     i++;
                     display_v(i.ToString() + "/5",
                             2, 6 + ((ii_data_l)z_n.get_n(z_n.security_a, PASSWORD)).column + z_mt_n.txt_password_cnt, 3, 5 > i ? 'N' : 'R');
@@ -378,7 +378,7 @@ public partial class ii_program_l {
                 + " THEN SYSTEM_BEGIN_DATE "
                 + " WHEN SYSTEM_END_DATE!=' ' AND SYSTEM_END_DATE<" + z_mt_n.db_n.now8_s
                 + " THEN SYSTEM_END_DATE ELSE ' ' END FROM " + z_mt_n.sql_n.m_real_dbo_zzzzzz_s()
-                + "_I_SECURITY_J_TABLE WHERE PERSON=" + z_mt_n.sql_char_s(person_s)
+                + "_I_SECURITY_J_TABLE WHERE SYSTEM_PERSON=" + z_mt_n.sql_char_s(person_s)
                 + " AND SYSTEM_JOB=" + z_mt_n.sql_char_s(z_n.job_s)
                 + " AND Z_CANCEL=' '"))
                 return false;
@@ -389,7 +389,7 @@ public partial class ii_program_l {
                         "SELECT CASE WHEN SYSTEM_BEGIN_DATE>" + z_mt_n.db_n.now8_s
                         + " THEN SYSTEM_BEGIN_DATE "
                         + " WHEN SYSTEM_END_DATE!=' ' AND SYSTEM_END_DATE<" + z_mt_n.db_n.now8_s
-                        + " THEN SYSTEM_END_DATE ELSE ' ' SYSTEM_END,G2.SYSTEM_GROUP FROM " + z_mt_n.sql_n.m_real_dbo_zzzzzz_s()
+                        + " THEN SYSTEM_END_DATE ELSE ' ' END,G2.SYSTEM_GROUP FROM " + z_mt_n.sql_n.m_real_dbo_zzzzzz_s()
                         + "_I_SECURITY_G_TABLE G2," + z_mt_n.sql_n.m_real_dbo_zzzzzz_s()
                         + "_I_SECURITY_G_J_TABLE G3 WHERE PERSON=" + z_mt_n.sql_char_s(person_s) + " AND SYSTEM_JOB=" + z_mt_n.sql_char_s(z_n.job_s)
                         + " AND G2.SYSTEM_GROUP=G3.SYSTEM_GROUP AND G2.Z_CANCEL=' ' AND G3.Z_CANCEL=' ' ORDER BY 1"))
@@ -407,7 +407,7 @@ public partial class ii_program_l {
                 z_mt_n.sql_n.sql_dbo_zzzz(
                     "UPDATE " + z_mt_n.sql_n.m_real_dbo_zzzzzz_s()
                     + "_I_SECURITY_G_TABLE SET " + s2_s + " WHERE PERSON=" + z_mt_n.sql_char_s(person_s)
-                    + " AND GROUP_X=" + z_mt_n.sql_char_s((string)z_n.get_n(z_mt_n.sql_n.sql_a, 1)));
+                    + " AND SYSTEM_GROUP=" + z_mt_n.sql_char_s((string)z_n.get_n(z_mt_n.sql_n.sql_a, 1)));
             }
             else {
                 // A non-blank first column means the job row is outside its dates, so the login is
@@ -427,7 +427,7 @@ public partial class ii_program_l {
         // A successful login always resets the failure count to zero.
         z_mt_n.sql_n.sql_dbo_zzzz(
             "UPDATE " + z_mt_n.sql_n.m_real_dbo_zzzzzz_s()
-            + "_I_SECURITY_TABLE SET " + s2_s + ",ERROR_COUNT=0 WHERE PERSON=" + z_mt_n.sql_char_s(person_s));
+            + "_I_SECURITY_TABLE SET " + s2_s + ",SYSTEM_ERROR_COUNT=0 WHERE SYSTEM_PERSON=" + z_mt_n.sql_char_s(person_s));
         paint_list_n.remove_v(2, z_n);
         sw_security_b = true;
         return true;

@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
@@ -13,14 +14,15 @@ using Xunit;
 // join: ii_z_mt_l's socket_n and url_n, ii_program_l's serialport_nx.
 public class CommsTests
 {
-	// ixmenu's start in file mode (window under Xvfb), with the drive as the working folder and
-	// examples/COMMS_EN.TXT in it; the form's ii_z_mt_l comes out through its private fields.
+	// ixmenu's start in file mode (window under Xvfb) with ZZZZZZ_ABORT=NO (no error dialog), the
+	// drive as the working folder and examples/COMMS_EN.TXT in it; the form's ii_z_mt_l comes out
+	// through its private fields.
 	static ixmenu_l menu(out ii_z_mt_l mt, params string[] args)
 	{
 		Directory.SetCurrentDirectory(TestDrive.make_s());
 		File.Copy(Path.Combine(TestDrive.root_s(), "examples", "COMMS_EN.TXT"), "COMMS_EN.TXT");
 		File.Copy("COMMS_EN.TXT", "TRACE_COMMS_EN.TXT");
-		ixmenu_l form = new ixmenu_l(args, new ii_z_l("MENU"));
+		ixmenu_l form = new ixmenu_l(args.Concat(new[] { "ZZZZZZ_ABORT=NO" }).ToArray(), new ii_z_l("MENU"));
 		mt = (ii_z_mt_l)field(field(form, "sc_n"), "z_mt_n");
 		return form;
 	}
@@ -53,12 +55,12 @@ public class CommsTests
 	public void message_from_one_program_is_received_by_another()
 	{
 		// A program's end cancels its receive.
-		ixmenu_l form = menu(out ii_z_mt_l b, "COMMS_EN.TXT", "ZZZZZZ_ABORT=NO");
+		ixmenu_l form = menu(out ii_z_mt_l b, "COMMS_EN.TXT");
 		Assert.Equal(0, b.socket_n.receive("9", b.z_n, b));
 		Assert.True(receiving(b));
 		form.Dispose();
 		Assert.False(receiving(b));
-		menu(out b, "COMMS_EN.TXT", "ZZZZZZ_ABORT=NO");
+		menu(out b, "COMMS_EN.TXT");
 		ii_z_mt_l a = batch();
 		a.z_n.job_s = "ABCD010203";
 		Assert.Equal(0, b.socket_n.receive("9", b.z_n, b));
@@ -260,7 +262,7 @@ public class CommsTests
 	[Fact]
 	public void error_with_abort_no_is_appended_to_the_abort_file()
 	{
-		menu(out ii_z_mt_l mt, "NONE_EN.TXT", "ZZZZZZ_ABORT=NO");
+		menu(out ii_z_mt_l mt, "NONE_EN.TXT");
 		new ixmenu_l(new[] { "NONE_EN.TXT", "ZZZZZZ_ABORT=NO" }, new ii_z_l("MENU"));
 		string[] lines = File.ReadAllLines("ZZZZZZ_ABORT.TXT");
 		Assert.Equal(2, lines.Length);

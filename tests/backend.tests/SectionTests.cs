@@ -79,7 +79,7 @@ public class SectionTests
 	}
 
 	[Fact]
-	public void flow_job_skips_on_success_and_jumps_on_error()
+	public void flow_job_skips_jumps_and_starts_the_next_program()
 	{
 		ii_sc_l sc;
 		ii_z_mt_l mt = menu_start("FLOW_EN.TXT", out sc);
@@ -92,6 +92,10 @@ public class SectionTests
 			Assert.Equal("12" == s ? "MSG" : "CODE", mt.program_n.now_n.name_s);
 		}
 		Assert.Equal("over flow (TOTAL{4}) \"15000\"", v(mt, "MSG"));
+		// The last item ends the program: the next PROGRAM= block starts (sw_program -2).
+		sc.main_v(Keys.Return, false, 1);
+		Assert.Equal(2, mt.program_list_n.a.Count);
+		Assert.Equal("second program", v(mt, "NEXT"));
 	}
 
 	[Fact]
