@@ -369,6 +369,9 @@ internal class ixtime_l {
 
     // Closes the HTML page in web mode. end_v only writes while sw_cgi is 1 or 2.
     if (null != z_mt_n.cgi_n) z_mt_n.cgi_n.end_v();
+    // The last step's program is ended as the next step's start ends the one before it, so its
+    // files are written out.
+    if (null != z_mt_n.program_list_n) z_mt_n.program_list_n.del_last_v();
 
     return;
 

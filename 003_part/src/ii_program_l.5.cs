@@ -73,7 +73,7 @@ public partial class ii_program_l
 
 	public void begin2_v()
 	{
-		line = begin_line;
+		line =  line_offset + (0 < line_start ? line_start - 1 : 0);
 
 		if( 0 != section( "BEGIN",BEGIN ) ) {
 			z_mt_n.sw_err = z_n.SW_ABORT;

@@ -28,7 +28,27 @@ public class SectionTests
 		mt.common_counter_v();
 		mt.program_list_n = new ii_program_list_l(z, mt);
 		mt.program_c = 'T';
-		string[] sx = lines_s.Split('\n');
+		rc = run(mt, lines_s.Split('\n'));
+		return mt;
+	}
+
+	// A job's program as ixmenu's job mode runs it, behind the option file (DatabaseTests.open_n), in
+	// a job of kind INPUT (job_program_b: inp_out_s INP)
+	static ii_z_mt_l job_run(string db_soft_s, string[] line_sx, out int rc)
+	{
+		ii_z_mt_l mt = (ii_z_mt_l)typeof(DatabaseTests).GetMethod("open_n", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { db_soft_s });
+		mt.z_n.inp_out_s = "INP";
+		mt.common_counter_v();
+		mt.program_list_n = new ii_program_list_l(mt.z_n, mt);
+		mt.program_c = 'J';
+		rc = run(mt, line_sx);
+		return mt;
+	}
+
+	// The lines as read_program_b leaves them in program_a, then fetch_b and the BEGIN section
+	static int run(ii_z_mt_l mt, string[] sx)
+	{
+		ii_z_l z = mt.z_n;
 		for (int i = 0; i < sx.Length; i++)
 		{
 			z.add_v(z.program_a, "0");
@@ -36,9 +56,8 @@ public class SectionTests
 			z.add_v(z.program_a, sx[i]);
 		}
 		z.program_a_max = z.count(z.program_a);
-		Assert.True(mt.program_n.fetch_b());
-		rc = mt.program_n.section("BEGIN", mt.program_n.BEGIN);
-		return mt;
+		Assert.True(mt.program_n.fetch_b(), z.err_s);
+		return mt.program_n.section("BEGIN", mt.program_n.BEGIN);
 	}
 
 	static string v(ii_z_mt_l mt, string name_s)
@@ -96,6 +115,17 @@ public class SectionTests
 		sc.main_v(Keys.Return, false, 1);
 		Assert.Equal(2, mt.program_list_n.a.Count);
 		Assert.Equal("second program", v(mt, "NEXT"));
+	}
+
+	[Theory]
+	[InlineData("POSTGRESQL")]
+	[InlineData("MYSQL")]
+	public void rows_job_reads_and_writes_rows(string db_soft_s)
+	{
+		int rc;
+		ii_z_mt_l mt = job_run(db_soft_s, File.ReadAllLines(Path.Combine(TestDrive.root_s(), "examples", "ROWS_EN.TXT")), out rc);
+		Assert.True(0 == rc, mt.z_n.err_s);
+		Assert.Equal(new[] { "Pen", "2.25", "over (data count) 1<\"1\"", "bad (data count is zero) \"0\"" }, new[] { v(mt, "GOODS_NAME"), v(mt, "GOODS_PRICE"), v(mt, "MSG"), v(mt, "MSG2") });
 	}
 
 	[Fact]
