@@ -93,7 +93,8 @@ public partial class ii_section_l
 			case "PROGRAM":
 			case "PROGRAM2":
 				// {table}{keys}{data}{mode[,EXIST][,POSSIBLE][,NULL]}: mode '0' reads the data
-				// names, '1' cancels, '2' adds, '3' changes (see program()).
+				// names, '1' cancels (PROGRAM2 deletes), '2' adds, '3' changes (see program()). A
+				// name's part after its last '.' is the column (W.GOODS_CODE).
 				if (!opt_b(4)) { rc = 9; break; }
 				opt4_s = z_n.upper_s(z_n.replace_s(opt4_s, " ", ""));
 				sx = z_n.split_sx(opt4_s, ',');
@@ -170,6 +171,11 @@ public partial class ii_section_l
 				break;
 			case "OUTPUT_CLEAR":
 				rc = opt_b(1) ? output_clear_v() : 9;
+				break;
+			case "SEND":
+				// SEND{no}{names}{message}: one UDP message to port 654no of each name (';' between
+				// them, "" = this machine), as ii_socket_l.send's "send{}" error names it
+				rc = opt_b(3) ? z_mt_n.socket_n.send(opt1_s, opt2_s, opt3_s, z_n) : 9;
 				break;
 			default:
 				z_n.err_s = "not found (command) \"" + cmd_s_n.s + "\"";

@@ -75,6 +75,18 @@ public class CommsTests
 		Assert.False(receiving(b));
 	}
 
+	// A section's SEND{no}{names}{message} (examples/SEND_EN.TXT) reaches a receiving program.
+	[Fact]
+	public void section_send_is_received_by_another_program()
+	{
+		ixmenu_l form = menu(out ii_z_mt_l b, "COMMS_EN.TXT");
+		Assert.Equal(0, b.socket_n.receive("7", b.z_n, b));
+		new ixmenu_l(new[] { Path.Combine(TestDrive.root_s(), "examples", "SEND_EN.TXT"), "ZZZZZZ_ABORT=NO" }, new ii_z_l("MENU")).Dispose();
+		wait(() => b.z_n.receive_sw_s == "1");
+		Assert.Equal("hello", b.z_n.receive_s.TrimEnd());
+		form.Dispose();
+	}
+
 	// The receiver keeps only messages signed with its setup (pwd15_setup_s) and of its test mode.
 	[Theory]
 	[InlineData("OTHER", "REAL")]

@@ -32,17 +32,21 @@ public class SectionTests
 		return mt;
 	}
 
-	// A job's program as ixmenu's job mode runs it, behind the option file (DatabaseTests.open_n), in
+	// A time job behind the option file (DatabaseTests.open_n), as ixtime starts it (ii_z_l "TIME"), in
 	// a job of kind INPUT (job_program_b: inp_out_s INP)
-	static ii_z_mt_l job_run(string db_soft_s, string[] line_sx, out int rc)
+	static ii_z_mt_l job_n(string db_soft_s)
 	{
-		ii_z_mt_l mt = (ii_z_mt_l)typeof(DatabaseTests).GetMethod("open_n", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { db_soft_s });
+		ii_z_mt_l mt = open_n(db_soft_s);
+		mt.z_n.main_program_s = "TIME";
 		mt.z_n.inp_out_s = "INP";
 		mt.common_counter_v();
 		mt.program_list_n = new ii_program_list_l(mt.z_n, mt);
-		mt.program_c = 'J';
-		rc = run(mt, line_sx);
+		mt.program_c = 'T';
 		return mt;
+	}
+	static ii_z_mt_l open_n(string db_soft_s)
+	{
+		return (ii_z_mt_l)typeof(DatabaseTests).GetMethod("open_n", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { db_soft_s });
 	}
 
 	// The lines as read_program_b leaves them in program_a, then fetch_b and the BEGIN section
@@ -117,15 +121,54 @@ public class SectionTests
 		Assert.Equal("second program", v(mt, "NEXT"));
 	}
 
+	static string[] rows_sx(ii_z_mt_l mt, string where_s)
+	{
+		Assert.Equal(0, mt.sql_n.sql_usr("SELECT GOODS_CODE,GOODS_NAME,Z_CANCEL FROM " + mt.sql_n.m_real_dbo_zzzzzz_s() + "_GOODS_TABLE WHERE " + where_s + " ORDER BY 1", "OUT"));
+		string[] sx = new string[mt.z_n.db_record_cnt];
+		for (int i = 0; i < sx.Length; i++)
+			sx[i] = mt.sql_n.sql_a[3 * i] + " " + mt.sql_n.sql_a[3 * i + 1] + ("" == (string)mt.sql_n.sql_a[3 * i + 2] ? "" : " -");
+		return sx;
+	}
+
 	[Theory]
 	[InlineData("POSTGRESQL")]
 	[InlineData("MYSQL")]
 	public void rows_job_reads_and_writes_rows(string db_soft_s)
 	{
-		int rc;
-		ii_z_mt_l mt = job_run(db_soft_s, File.ReadAllLines(Path.Combine(TestDrive.root_s(), "examples", "ROWS_EN.TXT")), out rc);
+		ii_z_mt_l mt = job_n(db_soft_s);
+		int rc = run(mt, File.ReadAllLines(Path.Combine(TestDrive.root_s(), "examples", "ROWS_EN.TXT")));
 		Assert.True(0 == rc, mt.z_n.err_s);
-		Assert.Equal(new[] { "Pen", "2.25", "over (data count) 1<\"1\"", "bad (data count is zero) \"0\"" }, new[] { v(mt, "GOODS_NAME"), v(mt, "GOODS_PRICE"), v(mt, "MSG"), v(mt, "MSG2") });
+		Assert.Equal(new[] { "2.25", "over (data count) 1<\"1\"", "bad (data count is zero) \"0\"" }, new[] { v(mt, "W2.GOODS_PRICE"), v(mt, "WMSG"), v(mt, "WMSG2") });
+		Assert.Equal(new[] { "R1 Pen -", "R2 Ink" }, rows_sx(mt, "GOODS_CODE IN('R1','R2')"));
+	}
+
+	// The PROGRAM and INSERT row rules on S1 (live), S2 (cancelled), S3 (none) and S4, S5 (both of
+	// count 7): the command's error, and the rows after it (" -": cancelled)
+	const string ROWS = "S1 Old,S2 Old -,S4 Twin,S5 Twin";
+	[Theory]
+	[InlineData("S1", "PROGRAM{T}{W.GOODS_CODE}{W.GOODS_NAME}{2}", "over (data count) 1<\"1\"", ROWS)]
+	[InlineData("S1", "PROGRAM{T}{W.GOODS_CODE}{W.GOODS_NAME}{2,EXIST}", "", "S1 New,S2 Old -,S4 Twin,S5 Twin")]
+	[InlineData("S1", "PROGRAM{T}{W.GOODS_CODE}{W.GOODS_NAME}{2,NULL}", "", ROWS)]
+	[InlineData("S2", "PROGRAM{T}{W.GOODS_CODE}{W.GOODS_NAME}{2}", "", "S1 Old,S2 New,S4 Twin,S5 Twin")]
+	[InlineData("S3", "PROGRAM{T}{W.GOODS_CODE}{W.GOODS_NAME}{3}", "bad (data count is zero) \"0\"", ROWS)]
+	[InlineData("S3", "PROGRAM{T}{W.GOODS_CODE}{W.GOODS_NAME}{3,EXIST}", "", "S1 Old,S2 Old -,S3 New,S4 Twin,S5 Twin")]
+	[InlineData("S2", "PROGRAM{T}{W.GOODS_CODE}{}{1}", "bad (data count is zero) \"0\"", ROWS)]
+	[InlineData("S1", "PROGRAM{T}{W.GOODS_CODE}{}{1}", "", "S1 Old -,S2 Old -,S4 Twin,S5 Twin")]
+	[InlineData("S1", "PROGRAM2{T}{W.GOODS_CODE}{}{1}", "", "S2 Old -,S4 Twin,S5 Twin")]
+	[InlineData("S1", "PROGRAM{T}{W0.GOODS_COUNT}{W.GOODS_NAME}{3}", "over (data count) 1<\"2\"", ROWS)]
+	[InlineData("S1", "PROGRAM{T}{W0.GOODS_COUNT}{W.GOODS_NAME}{3,POSSIBLE}", "", "S1 Old,S2 Old -,S4 New,S5 New")]
+	[InlineData("S1", "PROGRAM{T}{W.NONE}{}{1}", "not found (name) \"W.NONE\"", ROWS)]
+	[InlineData("S1", "INSERT{T}{W.GOODS_CODE,W.NONE}", "data name (W.NONE) not found", ROWS)]
+	public void program_and_insert_row_rules(string code_s, string cmd_s, string err_s, string rows_s)
+	{
+		ii_z_mt_l mt = open_n("POSTGRESQL");
+		string t = mt.sql_n.m_real_dbo_zzzzzz_s() + "_GOODS_TABLE", c = "INSERT INTO " + t + "(GOODS_CODE,GOODS_NAME,GOODS_COUNT,Z_CANCEL) VALUES";
+		foreach (string sql_s in new[] { "DELETE FROM " + t + " WHERE GOODS_CODE LIKE 'S%'", c + "('S1','Old',1,' ')", c + "('S2','Old',2,'x')", c + "('S4','Twin',7,' ')", c + "('S5','Twin',7,' ')" })
+			Assert.True(0 == mt.sql_n.sql_usr(sql_s, "DBO"), mt.z_n.err_s);
+		mt = job_n("POSTGRESQL");
+		int rc = run(mt, new[] { "=SET{W.GOODS_CODE='" + code_s + "'};SET{W0.GOODS_COUNT=7};SET{W.GOODS_NAME='New'}", "=" + cmd_s.Replace("{T}", "{?_MM?_GOODS_TABLE}") });
+		Assert.Equal(err_s, 0 == rc ? "" : mt.z_n.err_s);
+		Assert.Equal(rows_s, string.Join(",", rows_sx(mt, "GOODS_CODE LIKE 'S%'")));
 	}
 
 	[Fact]
