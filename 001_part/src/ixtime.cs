@@ -122,7 +122,7 @@ internal class ixtime_l {
 
   }
   // The run behind the option file: the job by time or code, its steps, the notices and the page.
-  internal static void job_v(string[] arg_sxi) {
+  static void job_v(string[] arg_sxi) {
 
     bool begin_job_b = true;
 
@@ -238,7 +238,7 @@ internal class ixtime_l {
 
     work_s = work_s +
       (z_n.equal_b(opt_s, "TRACE") ? "" : " AND SYSTEM_TEST IN(' '" + (z_n.equal_b(z_n.test_s, "TEST") ? ",'TEST','REAL')" : ")")) +
-      " AND Z_CANCEL=' '";
+      " AND Z_CANCEL=' ' ORDER BY 1";	// the steps in SYSTEM_MENU3's order, on every engine
 
     //===== EXECUTE ============================
 

@@ -17,13 +17,14 @@ public class JobTests
 	static object get(Type t, object o, string name_s) { return t.GetField(name_s, ALL).GetValue(o); }
 
 	// What option_b sets from the option file, set directly (the file's check stays in force)
-	static void option_v(ii_z_mt_l mt)
+	static void option_v(ii_z_mt_l mt, string db_soft_s = "POSTGRESQL")
 	{
 		ii_z_l z = mt.z_n;
 		z.lang_system_s = "ENU";
 		z.server_name_s = "localhost";
 		z.system_s = z.system_name_s = "SYS";
-		mt.set_db_soft_v("POSTGRESQL");
+		mt.set_db_soft_v(db_soft_s);
+		z.instance_s = 'D' == z.db_c ? "/var/lib/firebird/3.0/data" : "";
 		z.setup_s = "SETUP";
 		z.password_real_s = ii_password_l.pwddb_s(PW, "_PASSWORD_REAL", z, "IN");
 	}
@@ -53,7 +54,7 @@ public class JobTests
 	// A job's menu row (security, name "Step <MENU3>") and its program from examples/ (none for null)
 	static void job_v(ii_z_mt_l mt, string job_s, string security_s, string file_s)
 	{
-		sql_v(mt, "DELETE FROM $_I_MENU_TABLE WHERE SYSTEM_MENU0||SYSTEM_MENU1||SYSTEM_MENU2||SYSTEM_MENU3='" + job_s + "'",
+		sql_v(mt, "DELETE FROM $_I_MENU_TABLE WHERE SYSTEM_MENU0='" + job_s.Substring(0, 4) + "' AND SYSTEM_MENU1='" + job_s.Substring(4, 2) + "' AND SYSTEM_MENU2='" + job_s.Substring(6, 2) + "' AND SYSTEM_MENU3='" + job_s.Substring(8) + "'",
 			"INSERT INTO $_I_MENU_TABLE(SYSTEM_LANG,SYSTEM_MENU0,SYSTEM_MENU1,SYSTEM_MENU2,SYSTEM_MENU3,SYSTEM_SECURITY,SYSTEM_MENU) VALUES('EN','"
 			+ job_s.Substring(0, 4) + "','" + job_s.Substring(4, 2) + "','" + job_s.Substring(6, 2) + "','" + job_s.Substring(8) + "','" + security_s + "','Step " + job_s.Substring(8) + "')",
 			"DELETE FROM $_I_PROGRAM_TABLE WHERE SYSTEM_JOB='" + job_s + "'");
@@ -128,8 +129,9 @@ public class JobTests
 	}
 
 	// ixtime_l.time_v's start as far as the option file, for a batch run (arguments 0 and 3) or a
-	// CGI one, with the statics as Main finds them; then what option_b sets
-	static ii_z_mt_l time_n(bool cgi_b)
+	// CGI one, with the statics as Main finds them (time_v itself needs the entry assembly's path,
+	// which a test host lacks); then what option_b sets
+	static ii_z_mt_l time_n(bool cgi_b, string db_soft_s = "POSTGRESQL")
 	{
 		TestDrive.make_s();
 		TIME.TypeInitializer.Invoke(null, null);
@@ -148,15 +150,15 @@ public class JobTests
 			z.lang_s = z.lang_system_s = "EN";
 			z.test_s = "REAL";
 		}
-		option_v(mt);
+		option_v(mt, db_soft_s);
 		fix_v(mt);
 		return mt;
 	}
 
 	// A batch run at 07:<mm> with the job argument, all steps
-	static ii_z_mt_l time_run_n(string mm_s, string job_s, string version1_s = "22")
+	static ii_z_mt_l time_run_n(string mm_s, string job_s, string version1_s = "22", string db_soft_s = "POSTGRESQL")
 	{
-		ii_z_mt_l mt = time_n(false);
+		ii_z_mt_l mt = time_n(false, db_soft_s);
 		fix_v(mt, version1_s);
 		job_v(mt, "ZZJB500101", " ", "STEP_EN.TXT");
 		job_v(mt, "ZZJB500102", " ", "STEP_EN.TXT");
@@ -279,15 +281,19 @@ public class JobTests
 		Assert.Equal(new object[] { "0", mt.z_n.computer_s }, rows_x(mt, "SELECT SYSTEM_ERROR_COUNT,USE_COMPUTER FROM $_I_SECURITY_TABLE WHERE SYSTEM_PERSON='TESTER'"));
 	}
 
-	// Job 3: at 07:30 the time table names job ZZJB5001; its two steps run their BEGIN sections
-	[Fact]
-	public void time_job_runs_its_steps()
+	// Job 3: at 07:30 the time table names job ZZJB5001; its two steps run their BEGIN sections, in
+	// their order on each engine
+	[Theory]
+	[InlineData("POSTGRESQL")]
+	[InlineData("MYSQL")]
+	[InlineData("D")]
+	public void time_job_runs_its_steps(string db_soft_s)
 	{
-		ii_z_mt_l mt = time_run_n("30", "/");
+		ii_z_mt_l mt = time_run_n("30", "/", "22", db_soft_s);
 		Assert.Equal("", mt.z_n.err_s);
 		Assert.Equal("ZZJB500101\nZZJB500102\n", File.ReadAllText(mt.get_tmp_file_s("STEPS.CSV")));
-		Assert.Equal(new object[] { "BEGIN ZZJB5001", "END ZZJB5001", "START ZZJB500101", "START ZZJB500102", "STOP ZZJB500101", "STOP ZZJB500102" },
-			rows_x(mt, "SELECT SYSTEM_STATUS||' '||SYSTEM_JOB FROM $_I_TIME_LOG_TABLE WHERE SYSTEM_JOB LIKE 'ZZJB%' ORDER BY 1"));
+		Assert.Equal(new object[] { "BEGIN", "ZZJB5001", "END", "ZZJB5001", "START", "ZZJB500101", "START", "ZZJB500102", "STOP", "ZZJB500101", "STOP", "ZZJB500102" },
+			rows_x(mt, "SELECT SYSTEM_STATUS,SYSTEM_JOB FROM $_I_TIME_LOG_TABLE WHERE SYSTEM_JOB LIKE 'ZZJB%' ORDER BY 1,2"));
 		Assert.Equal(new object[] { "", mt.end_time_s }, rows_x(mt, "SELECT SYSTEM_STATUS,SYSTEM_END_TIME FROM $_I_TIME_TABLE WHERE SYSTEM_MIN='30'"));
 	}
 
