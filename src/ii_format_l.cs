@@ -39,14 +39,14 @@ public class ii_format_l
 			if (0 == data_n.column) data_n.column = column_i;
 			// An item without a width takes the rest of the line, as a SET item does.
 			if (0 == data_n.length0) data_n.length0 = data_n.length1 = (1 > 80 - data_n.column) ? 1 : 80 - data_n.column;
-			if (p_n.form_x_max < data_n.column + data_n.length0) width_v(p_n, z_mt_n, data_n.column + data_n.length0);
+			if (p_n.form_x_max < data_n.column + data_n.length0) p_n.form_width_v(data_n.column + data_n.length0);
 		}
 		if ('M' == z_mt_n.program_c || z_n.equal_b(p_n.program_s, "NOT")) {
 			p_n.scroll_y_line_top = 4;
 			for (ix = 0; ix < z_n.count(p_n.form_data_a); ix++)
 				p_n.display_v(1, (ii_data_l)z_n.get_n(p_n.form_data_a, ix), p_n.line_offset + p_n.line_start - 1, p_n.column_offset);
 			p_n.line_max = p_n.line_start + z_n.count(p_n.form_a) - 1;
-			if (p_n.line_max > p_n.form_y_max) high_v(p_n, z_mt_n, p_n.line_max);
+			if (p_n.line_max > p_n.form_y_max) p_n.form_high_v(p_n.line_max);
 			else if (0 == p_n.CONTROL_IX[p_n.C_HIGH]) {
 				p_n.form_y_max = p_n.line_max;
 				p_n.sw_resize_b = true;
@@ -79,28 +79,5 @@ public class ii_format_l
 		p_n.click_data_bottom = line_i;
 		p_n.paint_list_n.add_v(rule_s, p_n.click_data_bottom, 1, z_n.X_MAX, z_n.font_s, z_n.Font_n, z_n.Brush_nx[z_mt_n.BACKCOLOR], z_n, z_mt_n);
 		p_n.column_occurs = 1;
-	}
-
-	// Same as ii_program_l.form_high_v (private there): fit the window height or scroll.
-	private static void high_v(ii_program_l p_n, ii_z_mt_l z_mt_n, int i_ii)
-	{
-		if (0 == p_n.CONTROL_IX[p_n.C_HIGH]) {
-			p_n.sw_resize_b = true;
-			p_n.form_y_max = (z_mt_n.form_y_desktop < i_ii) ? z_mt_n.form_y_desktop : i_ii;
-			if (z_mt_n.form_y_desktop >= i_ii) return;
-		}
-		p_n.sw_y_scroll = 1;
-	}
-
-	// Same as ii_program_l.form_width_v (private there): fit the window width or scroll.
-	private static void width_v(ii_program_l p_n, ii_z_mt_l z_mt_n, int i_ii)
-	{
-		if (0 == p_n.CONTROL_IX[p_n.C_WIDTH]) {
-			p_n.sw_resize_b = true;
-			p_n.form_x_max = (z_mt_n.form_x_desktop < i_ii) ? z_mt_n.form_x_desktop : i_ii;
-			if (z_mt_n.form_x_desktop >= i_ii) return;
-		}
-		p_n.sw_x_scroll = 1;
-		p_n.form_right_max = i_ii;
 	}
 }

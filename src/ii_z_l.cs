@@ -50,7 +50,7 @@ public partial class ii_z_l
 	public readonly int DARKGRAY = 3;
 	public readonly int BLACK = 4;
 	public int N_COLOR = 192;			//gray level of the back colour (menu INI)
-	public Brush[] Brush_nx = null;
+	public Brush[] Brush_nx = null;		//filled by ii_z_mt_l
 	public Graphics Graphics_n = null;
 	public Font Font_n = null;
 	public string font_s = "";
@@ -217,19 +217,6 @@ public partial class ii_z_l
 		}
 
 		font_s = font_org_s = 'W' == os_c ? "MS Gothic" : FontFamily.GenericMonospace.Name;
-		Font_n = font_n(font_org_s, 12);
-		Brush_nx = new Brush[11];
-		Brush_nx[0] = new SolidBrush(Color.FromArgb(255, 255, 255));
-		Brush_nx[1] = new SolidBrush(Color.FromArgb(224, 224, 224));
-		Brush_nx[2] = new SolidBrush(Color.FromArgb(N_COLOR, N_COLOR, N_COLOR));
-		Brush_nx[3] = new SolidBrush(Color.FromArgb(128, 128, 128));
-		Brush_nx[4] = new SolidBrush(Color.FromArgb(0, 0, 0));
-		Brush_nx[5] = new SolidBrush(Color.FromArgb(255, 255, 128));
-		Brush_nx[6] = new SolidBrush(Color.FromArgb(255, 128, 192));
-		Brush_nx[7] = new SolidBrush(Color.FromArgb(128, 255, 128));
-		Brush_nx[8] = new SolidBrush(Color.FromArgb(128, 192, 255));
-		Brush_nx[9] = new SolidBrush(Color.FromArgb(255, 191, 127));
-		Brush_nx[10] = new SolidBrush(Color.FromArgb(192, 128, 255));
 	}
 
 	//---------------------------------------------------------------------*

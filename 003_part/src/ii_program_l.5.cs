@@ -33,7 +33,7 @@ public partial class ii_program_l
 		return(true);
 	}
 
-	private void form_high_v( int i_ii )
+	public void form_high_v( int i_ii )
 	{
 		if( 0 == CONTROL_IX[C_HIGH] )
 			if( z_mt_n.form_y_desktop < i_ii ) {
@@ -48,7 +48,7 @@ public partial class ii_program_l
 		sw_y_scroll = 1;
 	}
 
-	private void form_width_v( int i_ii )
+	public void form_width_v( int i_ii )
 	{
 		if( 0 == CONTROL_IX[C_WIDTH] )
 			if( z_mt_n.form_x_desktop < i_ii ) {
