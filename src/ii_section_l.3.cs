@@ -17,6 +17,8 @@ public partial class ii_section_l
 		ii_zz_l c_n = new ii_zz_l();
 		ii_read_l file_read_n;
 		ii_write_l file_write_n;
+		ii_serialport_l port_n;
+		int port_i;
 		string[] sx;
 		int rc = 0;
 		char c;
@@ -176,6 +178,53 @@ public partial class ii_section_l
 				// SEND{no}{names}{message}: one UDP message to port 654no of each name (';' between
 				// them, "" = this machine), as ii_socket_l.send's "send{}" error names it
 				rc = opt_b(3) ? z_mt_n.socket_n.send(opt1_s, opt2_s, opt3_s, z_n) : 9;
+				break;
+			case "RECEIVE":
+				// RECEIVE{no}: ii_socket_l.receive listens on port 654no; a message fills _RECEIVE,
+				// _RECEIVE_JOB, .. and ii_sc_l's UDP timer then ends the wait like Enter
+				rc = opt_b(1) ? z_mt_n.socket_n.receive(opt1_s, z_n, z_mt_n) : 9;
+				break;
+			case "URL":
+				// URL{url}{proxy}: ii_url_l.url saves the page in I/TMP, its name in _URL
+				rc = opt_b(2) ? z_mt_n.url_n.url(opt1_s, opt2_s) : 9;
+				break;
+			case "SERVER_GET":
+			case "SERVER_PUT":
+			case "SERVER_BAT":
+				// SERVER_GET{path}{file}: ii_socket_l.client with the file service on server_name_s;
+				// the file is in I/TMP
+				rc = opt_b(2) ? z_mt_n.socket_n.client(cmd2_s, opt1_s, opt2_s, z_n, z_mt_n) : 9;
+				break;
+			case "SERIALPORT_OPEN1":
+			case "SERIALPORT_OPEN2":
+			case "SERIALPORT_WRITE1":
+			case "SERIALPORT_WRITE2":
+			case "SERIALPORT_READ1":
+			case "SERIALPORT_READ2":
+			case "SERIALPORT_CLOSE1":
+			case "SERIALPORT_CLOSE2":
+				// SERIALPORT_OPEN1{device,baud,parity,bits,stop}{encoding} makes slot 1 (2) and opens
+				// it; SERIALPORT_WRITE1{text}; SERIALPORT_READ1{n}{names} reads n characters into the
+				// names as READ1 does; SERIALPORT_CLOSE1{}. A slot not open: "not open serialport".
+				port_i = z_n.get_c(cmd2_s, z_n.length(cmd2_s) - 1) - '1';
+				port_n = z_mt_n.program_n.serialport_nx[port_i] ?? new ii_serialport_l(z_n);
+				switch (z_n.substring_s(cmd2_s, 11, z_n.length(cmd2_s) - 12))
+				{
+				case "OPEN":
+					z_mt_n.program_n.serialport_nx[port_i] = port_n;
+					rc = !opt_b(2) ? 9 : port_n.open_b(opt1_s, opt2_s) ? 0 : 5;
+					break;
+				case "WRITE":
+					rc = !opt_b(1) ? 9 : port_n.write_b(opt1_s) ? 0 : 5;
+					break;
+				case "READ":
+					rc = !opt_b(2) ? 9 : 0 != (rc = port_n.read(z_n.to_int(opt1_s))) ? rc : read_set(port_n.data_s, port_n.file_s);
+					break;
+				default:
+					rc = opt_b(1) ? 0 : 9;
+					port_n.close_v();
+					break;
+				}
 				break;
 			default:
 				z_n.err_s = "not found (command) \"" + cmd_s_n.s + "\"";

@@ -99,10 +99,7 @@ public partial class ii_section_l
 	*/
 	private int read(ii_read_l read_n)
 	{
-		ii_zz_l i = new ii_zz_l();
 		int n;
-		int j = 0;
-		System.Collections.ArrayList o = new System.Collections.ArrayList();
 
 		n = read_n.read();
 		if (n != 0) // 0=read
@@ -110,7 +107,16 @@ public partial class ii_section_l
 			if (n == 1) return 1;
 			return 5;
 		}
-		z_n.csv_in_v(o, read_n.data_s, read_n.file_s);
+		return read_set(read_n.data_s, read_n.file_s);
+	}
+	// The values of data_si (CSV, or tabs as file_si's name asks) into the names of the last brace group
+	private int read_set(string data_si, string file_si)
+	{
+		ii_zz_l i = new ii_zz_l();
+		int j = 0;
+		System.Collections.ArrayList o = new System.Collections.ArrayList();
+
+		z_n.csv_in_v(o, data_si, file_si);
 		for (;;)
 		{
 			if (!edit_word_b(w_s_n, ",}")) return 9;

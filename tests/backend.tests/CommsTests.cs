@@ -7,11 +7,13 @@ using System.Net.Sockets;
 using System.Reflection;
 using System.Text;
 using System.Threading;
+using System.Windows.Forms;
 using Xunit;
 
 // Messages between programs, the file service, the serial port (a socat pty pair stands in for the
-// device), URL download and the trace and error logs, through the objects that the programs' starts
-// join: ii_z_mt_l's socket_n and url_n, ii_program_l's serialport_nx.
+// device), URL download and the trace and error logs: through the section commands RECEIVE, SEND,
+// SERVER_GET/PUT, SERIALPORT_.., URL of program files in ixmenu's file mode (examples/), and the
+// rules under them through ii_z_mt_l's socket_n and url_n.
 public class CommsTests
 {
 	// ixmenu's start in file mode (window under Xvfb) with ZZZZZZ_ABORT=NO (no error dialog), the
@@ -25,6 +27,17 @@ public class CommsTests
 		ixmenu_l form = new ixmenu_l(args.Concat(new[] { "ZZZZZZ_ABORT=NO" }).ToArray(), new ii_z_l("MENU"));
 		mt = (ii_z_mt_l)field(field(form, "sc_n"), "z_mt_n");
 		return form;
+	}
+	// A program file of examples/ (or of the working folder), run as ixmenu's start runs it
+	static ixmenu_l example(out ii_z_mt_l mt, string file, params string[] args)
+	{
+		string path = Path.Combine(TestDrive.root_s(), "examples", file);
+		return menu(out mt, new[] { File.Exists(path) ? path : file }.Concat(args).ToArray());
+	}
+	static string value(ii_z_mt_l mt, string name)
+	{
+		Assert.True(mt.program_n.find_name_b(name));
+		return mt.program_n.find_name_data_n.data_s;
 	}
 	static object field(object o, string name) =>
 		o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
@@ -51,39 +64,25 @@ public class CommsTests
 	// Mono binds every socket with SO_REUSEADDR, so a receive shows in ii_socket_l's listeners.
 	static bool receiving(ii_z_mt_l mt) => null != field(mt.socket_n, "receive4_n");
 
+	// RECEIVE_EN.TXT waits in RECEIVE{7}; SEND_EN.TXT's SEND{7}{}{hello}, from a second ixmenu, ends
+	// the wait like Enter (ii_sc_l's UDP timer, once the keyboard is idle), and MSG's section shows
+	// the text and the sender's job. A program's end cancels its receive.
 	[Fact]
-	public void message_from_one_program_is_received_by_another()
+	public void received_message_ends_the_wait_and_shows()
 	{
-		// A program's end cancels its receive.
-		ixmenu_l form = menu(out ii_z_mt_l b, "COMMS_EN.TXT");
-		Assert.Equal(0, b.socket_n.receive("9", b.z_n, b));
+		ixmenu_l form = example(out ii_z_mt_l b, "RECEIVE_EN.TXT");
 		Assert.True(receiving(b));
 		form.Dispose();
 		Assert.False(receiving(b));
-		menu(out b, "COMMS_EN.TXT");
-		ii_z_mt_l a = batch();
-		a.z_n.job_s = "ABCD010203";
-		Assert.Equal(0, b.socket_n.receive("9", b.z_n, b));
-		Assert.Equal(0, a.socket_n.send("9", "localhost", "hello", a.z_n));
-		wait(() => b.z_n.receive_sw_s == "1");
-		Assert.Equal("hello", b.z_n.receive_s.TrimEnd());
-		Assert.Equal("ABCD010203", b.z_n.receive_job_s);
-		Assert.Equal(Environment.MachineName.ToUpper(), b.z_n.receive_computer_name_s);
-		// The UDP timer ends the wait once the keyboard is idle, and cancels the receive.
-		b.sw_keyboard = 1;
-		wait(() => !receiving(b));
-		Assert.False(receiving(b));
-	}
-
-	// A section's SEND{no}{names}{message} (examples/SEND_EN.TXT) reaches a receiving program.
-	[Fact]
-	public void section_send_is_received_by_another_program()
-	{
-		ixmenu_l form = menu(out ii_z_mt_l b, "COMMS_EN.TXT");
-		Assert.Equal(0, b.socket_n.receive("7", b.z_n, b));
+		form = example(out b, "RECEIVE_EN.TXT");
+		form.Show();
+		Application.DoEvents();
 		new ixmenu_l(new[] { Path.Combine(TestDrive.root_s(), "examples", "SEND_EN.TXT"), "ZZZZZZ_ABORT=NO" }, new ii_z_l("MENU")).Dispose();
-		wait(() => b.z_n.receive_sw_s == "1");
-		Assert.Equal("hello", b.z_n.receive_s.TrimEnd());
+		wait(() => { Application.DoEvents(); return value(b, "MSG") != ""; });
+		Assert.Equal("hello", value(b, "MSG"));
+		Assert.Equal("ZZZZ000000", value(b, "JOB"));
+		Assert.Equal(Environment.MachineName.ToUpper(), b.z_n.receive_computer_name_s);
+		Assert.False(receiving(b));
 		form.Dispose();
 	}
 
@@ -104,89 +103,95 @@ public class CommsTests
 		Assert.Equal("", b.z_n.receive_sw_s);
 	}
 
-	// The file service's other end on SERVICE_PORT_NO (no server is in the code): it checks the
-	// request's signature as client() makes it, then runs ii_socket_l's read (download) or write
-	// (upload); read's file error goes back as a '9' frame.
-	static Thread service(string file, string t1)
+	// The file service's other end on SERVICE_PORT_NO (no server is in the code), for n requests:
+	// it checks each request's signature as client() makes it (this second or the one before), then
+	// runs ii_socket_l's read (download of dir/path/file) or write (upload to it); read's file error
+	// goes back as a '9' frame. Bound to all addresses: file mode's server is the machine's name.
+	static Thread service(string dir, int n)
 	{
-		TcpListener l = new TcpListener(IPAddress.Loopback, new ii_z_l("TIME").SERVICE_PORT_NO);
+		TcpListener l = new TcpListener(IPAddress.Any, new ii_z_l("TIME").SERVICE_PORT_NO);
 		l.Start();
 		Thread t = new Thread(() =>
 		{
-			Socket s = l.AcceptSocket();
-			l.Stop();
-			ii_z_l z = new ii_z_l("TIME") { server_name_s = "localhost" };
-			byte[] b = new byte[1026];
-			string req = Encoding.UTF8.GetString(b, 0, s.Receive(b)), sign = req.Substring(1, 15), body = req.Substring(16);
-			string t2 = z.substring_s(z.date_time_s(z.date_time_now_s(), 0), 8, 6);
-			ii_socket_l so = new ii_socket_l();
-			if (sign != ii_password_l.pwd15_server_name_s(z, body + t1) && sign != ii_password_l.pwd15_server_name_s(z, body + t2))
-				s.Send(Encoding.UTF8.GetBytes("9bad sign"));
-			else if (body.StartsWith("0SERVER_GET ") && -1 == so.read(s, file, z))
-				s.Send(Encoding.UTF8.GetBytes("9" + z.err_s));
-			else if (body.StartsWith("0SERVER_PUT "))
+			for (int i = 0; i < n; i++)
 			{
-				s.Send(new byte[] { (byte)'0' });
-				so.write(s, file, z);
-				s.Send(new byte[] { (byte)'0' });
+				Socket s = l.AcceptSocket();
+				ii_z_l z = new ii_z_l("TIME");
+				byte[] b = new byte[1026];
+				string req = Encoding.UTF8.GetString(b, 0, s.Receive(b)), sign = req.Substring(1, 15), body = req.Substring(16);
+				string[] w = body.Split(' ');
+				string file = Path.Combine(dir, w[1], w[w.Length - 1]);
+				Directory.CreateDirectory(Path.GetDirectoryName(file));
+				ii_socket_l so = new ii_socket_l();
+				if (sign != ii_password_l.pwd15_server_name_s(z, body + DateTime.Now.ToString("HHmmss")) && sign != ii_password_l.pwd15_server_name_s(z, body + DateTime.Now.AddSeconds(-1).ToString("HHmmss")))
+					s.Send(Encoding.UTF8.GetBytes("9bad sign"));
+				else if (body.StartsWith("0SERVER_GET ") && -1 == so.read(s, file, z))
+					s.Send(Encoding.UTF8.GetBytes("9" + z.err_s));
+				else if (body.StartsWith("0SERVER_PUT "))
+				{
+					s.Send(new byte[] { (byte)'0' });
+					so.write(s, file, z);
+					s.Send(new byte[] { (byte)'0' });
+				}
+				s.Close();
 			}
-			s.Close();
+			l.Stop();
 		});
 		t.Start();
 		return t;
 	}
 
-	[Theory]
-	[InlineData("SERVER_GET")]
-	[InlineData("SERVER_PUT")]
-	public void file_goes_over_the_socket_to_and_from_the_service(string cmd)
+	// SERVER_GET fetches a file of more than one frame into I/TMP, SERVER_PUT sends it back.
+	[Fact]
+	public void file_goes_to_and_from_the_service_by_section_commands()
 	{
-		string srv = Path.Combine(TestDrive.make_s(), "SRV.BIN");
-		ii_z_mt_l mt = batch();
+		string srv = Path.Combine(Path.GetTempPath(), "ii" + Guid.NewGuid().ToString("N").Substring(0, 8));
 		byte[] data = new byte[3000];
 		new Random(1).NextBytes(data);
-		File.WriteAllBytes(cmd == "SERVER_GET" ? srv : tmp("FILE.BIN"), data);
-		Thread t = service(srv, mt.z_n.substring_s(mt.sql_n.sql_time_s(), 8, 6));
-		Assert.Equal(0, mt.socket_n.client(cmd, "DIR", "FILE.BIN", mt.z_n, mt));
+		Directory.CreateDirectory(Path.Combine(srv, "DIR"));
+		File.WriteAllBytes(Path.Combine(srv, "DIR", "FILE.BIN"), data);
+		Thread t = service(srv, 2);
+		string prog = Path.Combine(srv, "ROUND_EN.TXT");
+		File.WriteAllLines(prog, new[] { "PROGRAM=NOT", "DATA=MSG{60}", "BEGIN", "=SERVER_GET{DIR}{FILE.BIN};SERVER_PUT{BACK}{FILE.BIN}" });
+		example(out ii_z_mt_l mt, prog).Dispose();
 		t.Join();
-		Assert.Equal(data, File.ReadAllBytes(cmd == "SERVER_GET" ? tmp("FILE.BIN") : srv));
+		Assert.Equal(data, File.ReadAllBytes(tmp("FILE.BIN")));
+		Assert.Equal(data, File.ReadAllBytes(Path.Combine(srv, "BACK", "FILE.BIN")));
 	}
 
+	// SERVER_EN.TXT: the service's error, and no service, show in MSG.
 	[Fact]
-	public void file_service_error_and_no_service_come_back_as_the_error()
+	public void file_service_error_and_no_service_show_as_the_error()
 	{
-		string srv = Path.Combine(TestDrive.make_s(), "NONE.BIN");
-		ii_z_mt_l mt = batch();
-		Thread t = service(srv, mt.z_n.substring_s(mt.sql_n.sql_time_s(), 8, 6));
-		Assert.Equal(1, mt.socket_n.client("SERVER_GET", "DIR", "FILE.BIN", mt.z_n, mt));
+		Thread t = service(Path.Combine(Path.GetTempPath(), "ii" + Guid.NewGuid().ToString("N").Substring(0, 8)), 1);
+		ixmenu_l form = example(out ii_z_mt_l mt, "SERVER_EN.TXT");
 		t.Join();
-		Assert.Contains("NONE.BIN", mt.z_n.err_s);
-		Assert.False(File.Exists(tmp("FILE.BIN")));
-		Assert.Equal(1, mt.socket_n.client("SERVER_GET", "DIR", "FILE.BIN", mt.z_n, mt));
-		Assert.Equal("Connect(localhost)", mt.z_n.err_s);
+		Assert.Contains("ITEMS.CSV", value(mt, "MSG"));
+		Assert.False(File.Exists(tmp("ITEMS.CSV")));
+		form.Dispose();
+		form = example(out mt, "SERVER_EN.TXT");
+		Assert.Equal("Connect(" + mt.z_n.server_name_s + ")", value(mt, "MSG"));
+		form.Dispose();
 	}
 
-	// Needs /usr/local/lib/ii_pty_modem.so preloaded (backend.runsettings, built by .ci/run).
+	// SERIAL_EN.TXT: slot 1 writes, slot 2 (the pty pair's other end) reads into LINE, a write on the
+	// closed slot 1 shows its error; the program's end closes slot 2. Needs
+	// /usr/local/lib/ii_pty_modem.so preloaded (backend.runsettings, built by .ci/run).
 	[Fact]
-	public void serial_port_writes_and_reads_through_a_pty_pair()
+	public void serial_port_commands_write_and_read_through_a_pty_pair()
 	{
-		TestDrive.make_s();
-		ii_z_mt_l mt = batch();
-		ii_program_l p = mt.program_n;
-		Process socat = run("socat", "pty,raw,echo=0,link=" + tmp("TTYA") + " pty,raw,echo=0,link=" + tmp("TTYB"));
+		string tty = Path.Combine(Path.GetTempPath(), "ii_tty_" + Guid.NewGuid().ToString("N"));
+		Process socat = run("socat", "pty,raw,echo=0,link=" + tty + "A pty,raw,echo=0,link=" + tty + "B");
 		try
 		{
-			wait(() => File.Exists(tmp("TTYA")) && File.Exists(tmp("TTYB")));
-			p.serialport_nx[0] = new ii_serialport_l(mt.z_n);
-			p.serialport_nx[1] = new ii_serialport_l(mt.z_n);
-			Assert.True(p.serialport_nx[0].open_b(tmp("TTYA") + ",19200,EVEN,7,TWO", ""), mt.z_n.err_s);
-			Assert.True(p.serialport_nx[1].open_b(tmp("TTYB") + ",19200,EVEN,7,TWO", "UTF-8"), mt.z_n.err_s);
-			Assert.True(p.serialport_nx[0].write_b("hello"));
-			Assert.Equal(0, p.serialport_nx[1].read(5));
-			Assert.Equal("hello", p.serialport_nx[1].data_s);
-			// The program's end closes its serial ports.
-			mt.program_list_n.del_last_v();
-			Assert.Null(p.serialport_nx[0]);
+			wait(() => File.Exists(tty + "A") && File.Exists(tty + "B"));
+			ixmenu_l form = example(out ii_z_mt_l mt, "SERIAL_EN.TXT", "TTYA=" + tty + "A", "TTYB=" + tty + "B");
+			ii_program_l p = mt.program_n;
+			Assert.Equal("hello", value(mt, "LINE"));
+			Assert.Equal("not open serialport", value(mt, "MSG"));
+			Assert.NotNull(p.serialport_nx[1]);
+			form.Dispose();
+			Assert.Null(p.serialport_nx[1]);
 		}
 		finally { socat.Kill(); }
 	}
@@ -226,8 +231,27 @@ public class CommsTests
 		return web;
 	}
 
+	// URL_EN.TXT: URL{?#URL?}{} saves the page in I/TMP and shows _URL; a missing page shows the error.
+	[Fact]
+	public void url_command_fetches_the_page_or_shows_the_error()
+	{
+		Process w = web(out int port);
+		try
+		{
+			ixmenu_l form = example(out ii_z_mt_l mt, "URL_EN.TXT", "URL=http://127.0.0.1:" + port + "/x/page.html");
+			Assert.Equal("page.html", value(mt, "NAME"));
+			Assert.Equal("x", File.ReadAllText(tmp("page.html")));
+			form.Dispose();
+			form = example(out mt, "URL_EN.TXT", "URL=http://127.0.0.1:" + port + "/x/none.html");
+			Assert.Contains("(404)", value(mt, "MSG"));
+			Assert.False(File.Exists(tmp("none.html")));
+			form.Dispose();
+		}
+		finally { w.Kill(); }
+	}
+
+	// The copy's name: INDEX.HTML for a folder or a query; through a proxy
 	[Theory]
-	[InlineData("http://127.0.0.1:{0}/x/page.html", "", "page.html")]
 	[InlineData("http://127.0.0.1:{0}/x/", "", "INDEX.HTML")]
 	[InlineData("http://127.0.0.1:{0}/x/page.html?a=1", "", "INDEX.HTML")]
 	[InlineData("http://example.invalid/x/page.html", "http://127.0.0.1:{0}", "page.html")]
@@ -240,20 +264,6 @@ public class CommsTests
 			Assert.Equal(0, mt.url_n.url(string.Format(url, port), string.Format(proxy, port)));
 			Assert.Equal(name, mt.program_n.url_s);
 			Assert.Equal("" == proxy ? "x" : "http:/example.invalid/x", File.ReadAllText(tmp(name)));
-		}
-		finally { w.Kill(); }
-	}
-
-	[Fact]
-	public void url_page_not_found_is_an_error()
-	{
-		Process w = web(out int port);
-		try
-		{
-			ii_z_mt_l mt = batch();
-			Assert.Equal(1, mt.url_n.url("http://127.0.0.1:" + port + "/x/none.html", ""));
-			Assert.Contains("(404)", mt.z_n.err_s);
-			Assert.False(File.Exists(tmp("none.html")));
 		}
 		finally { w.Kill(); }
 	}
