@@ -202,6 +202,7 @@ public class ii_sql2d_l
             z_n.sql_s = sql_si;
 
             Command_n.CommandText = sql_si;
+            z_mt_n.sql_n.param_v(Command_n);
             // Set on every call because close_v may have reopened Connection_n since the command
             // was created.
             Command_n.Connection = Connection_n;

@@ -150,6 +150,7 @@ data_ai, String command_si, String user_id_si,
             //¢Ã SQLÈ¯¹Ô
             z_n.sql_old_s = z_n.sql_s; z_n.sql_s = sql_si;
             Command_n.CommandText = sql_si;
+            z_mt_n.sql_n.param_v(Command_n);
             Command_n.Connection = Connection_n;
             exception_s = "ExecuteReader()";
             DataReader_n = Command_n.ExecuteReader();

@@ -179,6 +179,7 @@ public class ii_sql2x_l {
 			z_n.sql_s = sql_si;
 			//
 			Command_n.CommandText = sql_si;
+			z_mt_n.sql_n.param_v(Command_n);
 			Command_n.Connection = Connection_n;
 			//
 			exception_s = "ExecuteReader()";

@@ -153,6 +153,7 @@ public class ii_sql2l_l
             /*    SQL     */ this.z_n.sql_old_s = this.z_n.sql_s;
             this.z_n.sql_s = sql_si;
             this.Command_n.CommandText = sql_si;
+            this.z_mt_n.sql_n.param_v(this.Command_n);
             this.Command_n.Connection = this.Connection_n;
             this.exception_s = "ExecuteReader()";
             this.DataReader_n = this.Command_n.ExecuteReader();
@@ -504,6 +505,7 @@ public class ii_sql2m_l
             /*    SQL     */ this.z_n.sql_old_s = this.z_n.sql_s;
             this.z_n.sql_s = sql_si;
             this.Command_n.CommandText = sql_si;
+            this.z_mt_n.sql_n.param_v(this.Command_n);
             this.Command_n.Connection = this.Connection_n;
             this.exception_s = "ExecuteReader()";
             this.DataReader_n = this.Command_n.ExecuteReader();

@@ -85,6 +85,26 @@ public class ii_sql_l {
   }
 
 #region sql
+  // Values of the next SQL: param_s keeps one and gives its placeholder (@p0.. for Npgsql, MySql,
+  // Firebird, SqlClient and DB2; :p0.. for Oracle and Symfoware; ? for HiRDB and ODBC), the driver
+  // hands them to its command (param_v), and sql() clears them after the call
+  private ArrayList param_a = new ArrayList();
+
+  public string param_s(string s_si) {
+    param_a.Add(!z_n.equal_b(s_si,"") ? s_si : " ");
+    return z_n.index("OF",z_n.db_c) != -1 ? ":p"+(param_a.Count-1) : z_n.index("MIPLD",z_n.db_c) != -1 ? "@p"+(param_a.Count-1) : "?";
+  }
+
+  public void param_v(System.Data.IDbCommand command_ni) {
+    command_ni.Parameters.Clear();
+    for( int i = 0; i < param_a.Count; i++ ) {
+      System.Data.IDbDataParameter p_n = command_ni.CreateParameter();
+      p_n.ParameterName = "p"+i;
+      p_n.Value = param_a[i];
+      command_ni.Parameters.Add(p_n);
+    }
+  }
+
   public int sql_dbo_zzzz(string sql_si) {
     return sql(sql_a,"SQL","REAL","DBO","ZZZZ",sql_si,"","","");
   }
@@ -161,10 +181,12 @@ public class ii_sql_l {
       }
     } catch( Exception ee ) {
       z_n.err_s = "rdbms("+z_n.db_c+")"+z_n.message_s(ee);
+      param_a.Clear();
       return 5;
     }
     if( sw_sql == 0 ) {
       z_n.err_s = "not ready (rdbms)";
+      param_a.Clear();
       return 5;
     }
 
@@ -177,6 +199,7 @@ public class ii_sql_l {
       z_n.err_s = z_n.message_s(ee);
       sw_i = z_n.SW_ERROR;
     }
+    param_a.Clear();
     return sw_i;
   }
 

@@ -1793,12 +1793,12 @@ public class ii_z_mt_l{
 		if (!z_n.equal_b(status_si, "RUN") && z_n.equal_b(end_time_s, "")) {
 			end_time_s = z_n.date_time_s(z_n.date_time_now_s(), 0);
 		}
-		return sql_n.sql_dbo_zzzz("UPDATE " + sql_n.m_real_dbo_zzzzzz_s() + "_I_TIME_TABLE SET SYSTEM_STATUS=" + sql_char_s(status_si)
-				+ (z_n.equal_b(status_si, "RUN") ? ",SYSTEM_BEGIN_TIME=" + sql_char_s(begin_time_s) : ",SYSTEM_END_TIME=" + sql_char_s(end_time_s))
-				+ ",SYSTEM_ERROR=" + sql_nchar_s(error_si)
-				+ " WHERE SYSTEM_HH=" + sql_char_s(z_n.hh_s) + " AND SYSTEM_MIN=" + sql_char_s(z_n.mm_s)
-				+ " AND SYSTEM_MENU0=" + sql_char_s(z_n.substring_s(z_n.job_s, 0, 4)) + " AND SYSTEM_MENU1=" + sql_char_s(z_n.substring_s(z_n.job_s, 4, 2))
-				+ " AND SYSTEM_MENU2=" + sql_char_s(z_n.substring_s(z_n.job_s, 6, 2)) + " AND Z_CANCEL=' '");
+		return sql_n.sql_dbo_zzzz("UPDATE " + sql_n.m_real_dbo_zzzzzz_s() + "_I_TIME_TABLE SET SYSTEM_STATUS=" + sql_n.param_s(status_si)
+				+ (z_n.equal_b(status_si, "RUN") ? ",SYSTEM_BEGIN_TIME=" + sql_n.param_s(begin_time_s) : ",SYSTEM_END_TIME=" + sql_n.param_s(end_time_s))
+				+ ",SYSTEM_ERROR=" + sql_n.param_s(error_si)
+				+ " WHERE SYSTEM_HH=" + sql_n.param_s(z_n.hh_s) + " AND SYSTEM_MIN=" + sql_n.param_s(z_n.mm_s)
+				+ " AND SYSTEM_MENU0=" + sql_n.param_s(z_n.substring_s(z_n.job_s, 0, 4)) + " AND SYSTEM_MENU1=" + sql_n.param_s(z_n.substring_s(z_n.job_s, 4, 2))
+				+ " AND SYSTEM_MENU2=" + sql_n.param_s(z_n.substring_s(z_n.job_s, 6, 2)) + " AND Z_CANCEL=' '");
 	}
 
 	/// <summary>
@@ -1815,6 +1815,6 @@ public class ii_z_mt_l{
 	/// <returns>SQL return code</returns>
 	public int insert_time_log(string begin_si, string job_si, string status_si, string name_si) {
 		return sql_n.sql_dbo_zzzz("INSERT INTO " + sql_n.m_real_dbo_zzzzzz_s() + "_I_TIME_LOG_TABLE(" + z_insert_name_s() + ",SYSTEM_TIME,SYSTEM_BEGIN_TIME,SYSTEM_JOB,SYSTEM_TEST,SYSTEM_STATUS,SYSTEM_NAME) VALUES("
-				+ z_insert_value_s() + "," + db_n.now17_s + "," + sql_char_s(begin_si) + "," + sql_char_s(job_si) + "," + sql_char_s(z_n.test_s) + "," + sql_char_s(status_si) + "," + sql_nchar_s(name_si) + ")");
+				+ z_insert_value_s() + "," + db_n.now17_s + "," + sql_n.param_s(begin_si) + "," + sql_n.param_s(job_si) + "," + sql_n.param_s(z_n.test_s) + "," + sql_n.param_s(status_si) + "," + sql_n.param_s(name_si) + ")");
 	}
 }

@@ -51,12 +51,12 @@ public class JobTests
 			"INSERT INTO $_ETC_TABLE(SYSTEM_KEY1,SYSTEM_KEY2,SYSTEM_ETC) VALUES('ZZZZZZ_@','ZZZZZZ_VERSION2','" + version2_s + "')");
 	}
 
-	// A job's menu row (security, name "Step <MENU3>") and its program from examples/ (none for null)
-	static void job_v(ii_z_mt_l mt, string job_s, string security_s, string file_s)
+	// A job's menu row (security, name "Step <MENU3>" unless given) and its program from examples/ (none for null)
+	static void job_v(ii_z_mt_l mt, string job_s, string security_s, string file_s, string name_s = null)
 	{
 		sql_v(mt, "DELETE FROM $_I_MENU_TABLE WHERE SYSTEM_MENU0='" + job_s.Substring(0, 4) + "' AND SYSTEM_MENU1='" + job_s.Substring(4, 2) + "' AND SYSTEM_MENU2='" + job_s.Substring(6, 2) + "' AND SYSTEM_MENU3='" + job_s.Substring(8) + "'",
 			"INSERT INTO $_I_MENU_TABLE(SYSTEM_LANG,SYSTEM_MENU0,SYSTEM_MENU1,SYSTEM_MENU2,SYSTEM_MENU3,SYSTEM_SECURITY,SYSTEM_MENU) VALUES('EN','"
-			+ job_s.Substring(0, 4) + "','" + job_s.Substring(4, 2) + "','" + job_s.Substring(6, 2) + "','" + job_s.Substring(8) + "','" + security_s + "','Step " + job_s.Substring(8) + "')",
+			+ job_s.Substring(0, 4) + "','" + job_s.Substring(4, 2) + "','" + job_s.Substring(6, 2) + "','" + job_s.Substring(8) + "','" + security_s + "'," + mt.sql_char_s(name_s ?? "Step " + job_s.Substring(8)) + ")",
 			"DELETE FROM $_I_PROGRAM_TABLE WHERE SYSTEM_JOB='" + job_s + "'");
 		string[] line_sx = null == file_s ? new string[0] : File.ReadAllLines(Path.Combine(TestDrive.root_s(), "examples", file_s));
 		for (int i = 0; i < line_sx.Length; i++)
@@ -161,7 +161,7 @@ public class JobTests
 		ii_z_mt_l mt = time_n(false, db_soft_s);
 		fix_v(mt, version1_s);
 		job_v(mt, "ZZJB500101", " ", "STEP_EN.TXT");
-		job_v(mt, "ZZJB500102", " ", "STEP_EN.TXT");
+		job_v(mt, "ZZJB500102", " ", "STEP_EN.TXT", "O'Neil's run");
 		job_v(mt, "ZZJB500201", " ", null);
 		sql_v(mt, "DELETE FROM $_I_TIME_TABLE WHERE SYSTEM_MENU0='ZZJB'", "DELETE FROM $_I_TIME_LOG_TABLE WHERE SYSTEM_JOB LIKE 'ZZJB%'",
 			"INSERT INTO $_I_TIME_TABLE(SYSTEM_HH,SYSTEM_MIN,SYSTEM_MENU0,SYSTEM_MENU1,SYSTEM_MENU2) VALUES('07','30','ZZJB','50','01')",
@@ -282,7 +282,8 @@ public class JobTests
 	}
 
 	// Job 3: at 07:30 the time table names job ZZJB5001; its two steps run their BEGIN sections, in
-	// their order on each engine
+	// their order on each engine; the time table and log get their values as parameters (a step
+	// name with quotes comes back as it was)
 	[Theory]
 	[InlineData("POSTGRESQL")]
 	[InlineData("MYSQL")]
@@ -292,9 +293,10 @@ public class JobTests
 		ii_z_mt_l mt = time_run_n("30", "/", "22", db_soft_s);
 		Assert.Equal("", mt.z_n.err_s);
 		Assert.Equal("ZZJB500101\nZZJB500102\n", File.ReadAllText(mt.get_tmp_file_s("STEPS.CSV")));
-		Assert.Equal(new object[] { "BEGIN", "ZZJB5001", "END", "ZZJB5001", "START", "ZZJB500101", "START", "ZZJB500102", "STOP", "ZZJB500101", "STOP", "ZZJB500102" },
-			rows_x(mt, "SELECT SYSTEM_STATUS,SYSTEM_JOB FROM $_I_TIME_LOG_TABLE WHERE SYSTEM_JOB LIKE 'ZZJB%' ORDER BY 1,2"));
-		Assert.Equal(new object[] { "", mt.end_time_s }, rows_x(mt, "SELECT SYSTEM_STATUS,SYSTEM_END_TIME FROM $_I_TIME_TABLE WHERE SYSTEM_MIN='30'"));
+		Assert.Equal(new object[] { "BEGIN", "ZZJB5001", "ALL", "END", "ZZJB5001", "ALL", "START", "ZZJB500101", "Step 01", "START", "ZZJB500102", "O'Neil's run",
+			"STOP", "ZZJB500101", "Step 01", "STOP", "ZZJB500102", "O'Neil's run" },
+			rows_x(mt, "SELECT SYSTEM_STATUS,SYSTEM_JOB,SYSTEM_NAME FROM $_I_TIME_LOG_TABLE WHERE SYSTEM_JOB LIKE 'ZZJB%' ORDER BY 1,2"));
+		Assert.Equal(new object[] { "", mt.begin_time_s, mt.end_time_s, "" }, rows_x(mt, "SELECT SYSTEM_STATUS,SYSTEM_BEGIN_TIME,SYSTEM_END_TIME,SYSTEM_ERROR FROM $_I_TIME_TABLE WHERE SYSTEM_MIN='30'"));
 	}
 
 	// Job 4: the CGI page of job ZZJB800001 (security P: the person logs in with the request); with a
