@@ -43,12 +43,16 @@ public class JobTests
 		return a.ToArray();
 	}
 
-	// The fix data's versions (etc table, key @)
-	static void fix_v(ii_z_mt_l mt, string version1_s = "22", string version2_s = "1")
+	// A run with the fix data's versions (etc table, key @; schema/tables.sql ships 22 and 1)
+	// changed, and put back after it
+	static void fix_v(string version1_s, string version2_s, Action run_v)
 	{
-		sql_v(mt, "DELETE FROM $_ETC_TABLE WHERE SYSTEM_KEY1='ZZZZZZ_@'",
-			"INSERT INTO $_ETC_TABLE(SYSTEM_KEY1,SYSTEM_KEY2,SYSTEM_ETC) VALUES('ZZZZZZ_@','ZZZZZZ_VERSION1','" + version1_s + "')",
-			"INSERT INTO $_ETC_TABLE(SYSTEM_KEY1,SYSTEM_KEY2,SYSTEM_ETC) VALUES('ZZZZZZ_@','ZZZZZZ_VERSION2','" + version2_s + "')");
+		ii_z_mt_l mt = new ii_z_mt_l(new ii_z_l("MENU"));
+		option_v(mt);
+		string sql_s = "UPDATE $_ETC_TABLE SET SYSTEM_ETC=CASE SYSTEM_KEY2 WHEN 'ZZZZZZ_VERSION1' THEN '{0}' ELSE '{1}' END WHERE SYSTEM_KEY1='ZZZZZZ_@'";
+		sql_v(mt, string.Format(sql_s, version1_s, version2_s));
+		try { run_v(); }
+		finally { sql_v(mt, string.Format(sql_s, "22", "1")); }
 	}
 
 	// A job's menu row (security, name "Step <MENU3>" unless given) and its program from examples/ (none for null)
@@ -78,18 +82,16 @@ public class JobTests
 
 	// ixmenu_l.Main's start in job mode (LANG conn/sql OPTIONFILE JOB ...) as far as the option file,
 	// which refuses (there is none); then behind it: what option_b sets, the refusal undone, the
-	// rows, and ii_sc_l's start from the job code on (arg_v(3)); I/BIN holds examples/I_MENU.TXT
+	// rows, and ii_sc_l's start from the job code on (arg_v(3))
 	static ii_sc_l menu_n(string[] arg_sx, out ii_z_mt_l mt, params Action<ii_z_mt_l>[] rows_vx)
 	{
-		string drive_s = TestDrive.make_s();
-		File.Copy(Path.Combine(TestDrive.root_s(), "examples", "I_MENU.TXT"), Path.Combine(drive_s, "I", "BIN", "I_MENU.TXT"));
+		TestDrive.make_s();
 		ixmenu_l form_n = new ixmenu_l(arg_sx, new ii_z_l("MENU"));
 		ii_sc_l sc = (ii_sc_l)get(typeof(ixmenu_l), form_n, "sc_n");
 		mt = (ii_z_mt_l)get(typeof(ii_sc_l), sc, "z_mt_n");
 		Assert.Contains(arg_sx[2], abort_s(mt));
 		option_v(mt);
 		mt.sw_err = mt.z_n.SW_OFF; mt.z_n.sw_program = 0; form_n.sw_close = 0;
-		fix_v(mt);
 		foreach (Action<ii_z_mt_l> rows_v in rows_vx) rows_v(mt);
 		typeof(ii_sc_l).GetMethod("arg_v", ALL).Invoke(sc, new object[] { 3 });
 		form_n.Show();
@@ -151,15 +153,13 @@ public class JobTests
 			z.test_s = "REAL";
 		}
 		option_v(mt, db_soft_s);
-		fix_v(mt);
 		return mt;
 	}
 
 	// A batch run at 07:<mm> with the job argument, all steps
-	static ii_z_mt_l time_run_n(string mm_s, string job_s, string version1_s = "22", string db_soft_s = "POSTGRESQL")
+	static ii_z_mt_l time_run_n(string mm_s, string job_s, string db_soft_s = "POSTGRESQL")
 	{
 		ii_z_mt_l mt = time_n(false, db_soft_s);
-		fix_v(mt, version1_s);
 		job_v(mt, "ZZJB500101", " ", "STEP_EN.TXT");
 		job_v(mt, "ZZJB500102", " ", "STEP_EN.TXT", "O'Neil's run");
 		job_v(mt, "ZZJB500201", " ", null);
@@ -290,7 +290,7 @@ public class JobTests
 	[InlineData("D")]
 	public void time_job_runs_its_steps(string db_soft_s)
 	{
-		ii_z_mt_l mt = time_run_n("30", "/", "22", db_soft_s);
+		ii_z_mt_l mt = time_run_n("30", "/", db_soft_s);
 		Assert.Equal("", mt.z_n.err_s);
 		Assert.Equal("ZZJB500101\nZZJB500102\n", File.ReadAllText(mt.get_tmp_file_s("STEPS.CSV")));
 		Assert.Equal(new object[] { "BEGIN", "ZZJB5001", "ALL", "END", "ZZJB5001", "ALL", "START", "ZZJB500101", "Step 01", "START", "ZZJB500102", "O'Neil's run",
@@ -366,8 +366,8 @@ public class JobTests
 	[InlineData("22", "2", "ZZZZ010511", "not found menu (ZZZZ010511)")]
 	public void fix_data_versions_are_checked(string version1_s, string version2_s, string job_s, string err_s)
 	{
-		ii_z_mt_l mt;
-		menu_n(new[] { "EN", "30/600", "SERVER_SYS.I", job_s, "ZZZZZZ_ABORT=NO" }, out mt, m => fix_v(m, version1_s, version2_s));
+		ii_z_mt_l mt = null;
+		fix_v(version1_s, version2_s, () => menu_n(new[] { "EN", "30/600", "SERVER_SYS.I", job_s, "ZZZZZZ_ABORT=NO" }, out mt));
 		Assert.Equal(err_s, abort_s(mt));
 	}
 
@@ -471,7 +471,8 @@ public class JobTests
 	[InlineData("21", "", "ERROR_ZZJB5002  .TXT", "ERROR(ZZJB5002  )not equal (@ZZZZZZ_VERSION1(21) != 22)")]
 	public void time_job_failure_is_logged(string version1_s, string status_s, string file_s, string text_s)
 	{
-		ii_z_mt_l mt = time_run_n("32", "/", version1_s);
+		ii_z_mt_l mt = null;
+		fix_v(version1_s, "1", () => mt = time_run_n("32", "/"));
 		Assert.Contains(text_s, File.ReadAllText(mt.get_tmp_file_s(file_s)));
 		Assert.Equal(new object[] { status_s }, rows_x(mt, "SELECT SYSTEM_STATUS FROM $_I_TIME_TABLE WHERE SYSTEM_MIN='32'"));
 	}
