@@ -259,7 +259,7 @@ internal class ixtime_l {
       z_n.job_s = menu0_s + menu1_s + menu2_s + (string)z_n.get_n(menu_a, i);
       z_n.job_name_s = (string)z_n.get_n(menu_a, i + 1);
 
-      if (1 == z_n.sw_cgi) { z_n.menu_security_s = (string)z_n.get_n(menu_a, i + 2); z_mt_n.cgi_n.password_v(); }
+      if (1 == z_n.sw_cgi) { z_n.menu_security_s = (string)z_n.get_n(menu_a, i + 2); z_mt_n.cgi_n.password_v(); if (!z_n.cgi_password_b) break; }
 
       else {
 

@@ -299,24 +299,27 @@ public class JobTests
 		Assert.Equal(new object[] { "", mt.begin_time_s, mt.end_time_s, "" }, rows_x(mt, "SELECT SYSTEM_STATUS,SYSTEM_BEGIN_TIME,SYSTEM_END_TIME,SYSTEM_ERROR FROM $_I_TIME_TABLE WHERE SYSTEM_MIN='30'"));
 	}
 
-	// Job 4: the CGI page of job ZZJB800001 (security P: the person logs in with the request); with a
-	// wrong password the page says so (error_v) and the job stops at _PERSON, which it may not read
+	// Job 4: the CGI page of job ZZJB800001 (security P: the person logs in with the POST request); with
+	// a wrong password the page says so (error_v) and shows the login form again, and no step runs: no
+	// file, no use row
 	const string FORM = "<form action=\"real_en_ZZJB800001.x\" method=\"post\">\n<input type=\"hidden\" name=\"_job\" value=\"zzjb800001\">\n<br>\n"
 		+ "<br>PERSON <input type=\"text\" name=\"_person\" size=\"8\" maxlength=\"8\"\n value=\"tester\">\nPASSWORD <input type=\"password\" name=\"_password\" size=\"16\" maxlength=\"16\">\n"
 		+ "<input type=\"submit\" value=\"EXECUTION\"></form>\n";
 	[Theory]
-	[InlineData("secret", FORM, "World \u00e9,TESTER\n")]
-	[InlineData("wrong", "<div class=\"red\">*ERROR* PERSON OR PASSWORD</div>\n", "")]
-	public void cgi_page_runs_the_job(string password_s, string body_s, string csv_s)
+	[InlineData("secret", FORM, "World \u00e9,TESTER\n", "TESTER 1")]
+	[InlineData("wrong", "<div class=\"red\">*ERROR* PERSON OR PASSWORD</div>\n" + FORM, "", "")]
+	public void cgi_page_runs_the_job(string password_s, string body_s, string csv_s, string use_s)
 	{
 		ii_z_mt_l mt = time_n(true);
 		job_v(mt, "ZZJB800001", "P", "PAGE_EN.TXT");
 		person_v(mt, "PERSON", "ZZZZ");
+		sql_v(mt, "DELETE FROM $_I_USE_TABLE WHERE SYSTEM_JOB='ZZJB800001'");
 		bool begin_b;
-		string page_s = cgi_s(mt, "/I.SYS/ixtime.exe/real_en_ZZJB800001.x", "GET", "_person=tester&_password=" + password_s + "&name=World+%C3%A9", true, out begin_b);
+		string page_s = cgi_s(mt, "/I.SYS/ixtime.exe/real_en_ZZJB800001.x", "POST", "_person=tester&_password=" + password_s + "&name=World+%C3%A9", true, out begin_b);
 		Assert.StartsWith("Content-Type: text/html;\n\n<!DOCTYPE html><html lang=\"en\">", page_s);
 		Assert.EndsWith("</style>\n</head><body>\n" + body_s + "</body></html>\n", page_s);
 		Assert.Equal(csv_s, File.Exists(mt.get_tmp_file_s("PAGE.CSV")) ? File.ReadAllText(mt.get_tmp_file_s("PAGE.CSV")) : "");
+		Assert.Equal(use_s, string.Join(" ", rows_x(mt, "SELECT SYSTEM_PERSON,SYSTEM_USE FROM $_I_USE_TABLE WHERE SYSTEM_JOB='ZZJB800001'")));
 	}
 
 	//=== the rules the jobs rest on ===
