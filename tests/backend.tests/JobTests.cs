@@ -43,20 +43,24 @@ public class JobTests
 		return a.ToArray();
 	}
 
-	// The fix data's versions (etc table, key @)
-	static void fix_v(ii_z_mt_l mt, string version1_s = "22", string version2_s = "1")
+	// A run with the fix data's versions (etc table, key @; schema/tables.sql ships 22 and 1)
+	// changed, and put back after it
+	static void fix_v(string version1_s, string version2_s, Action run_v)
 	{
-		sql_v(mt, "DELETE FROM $_ETC_TABLE WHERE SYSTEM_KEY1='ZZZZZZ_@'",
-			"INSERT INTO $_ETC_TABLE(SYSTEM_KEY1,SYSTEM_KEY2,SYSTEM_ETC) VALUES('ZZZZZZ_@','ZZZZZZ_VERSION1','" + version1_s + "')",
-			"INSERT INTO $_ETC_TABLE(SYSTEM_KEY1,SYSTEM_KEY2,SYSTEM_ETC) VALUES('ZZZZZZ_@','ZZZZZZ_VERSION2','" + version2_s + "')");
+		ii_z_mt_l mt = new ii_z_mt_l(new ii_z_l("MENU"));
+		option_v(mt);
+		string sql_s = "UPDATE $_ETC_TABLE SET SYSTEM_ETC=CASE SYSTEM_KEY2 WHEN 'ZZZZZZ_VERSION1' THEN '{0}' ELSE '{1}' END WHERE SYSTEM_KEY1='ZZZZZZ_@'";
+		sql_v(mt, string.Format(sql_s, version1_s, version2_s));
+		try { run_v(); }
+		finally { sql_v(mt, string.Format(sql_s, "22", "1")); }
 	}
 
-	// A job's menu row (security, name "Step <MENU3>") and its program from examples/ (none for null)
-	static void job_v(ii_z_mt_l mt, string job_s, string security_s, string file_s)
+	// A job's menu row (security, name "Step <MENU3>" unless given) and its program from examples/ (none for null)
+	static void job_v(ii_z_mt_l mt, string job_s, string security_s, string file_s, string name_s = null)
 	{
 		sql_v(mt, "DELETE FROM $_I_MENU_TABLE WHERE SYSTEM_MENU0='" + job_s.Substring(0, 4) + "' AND SYSTEM_MENU1='" + job_s.Substring(4, 2) + "' AND SYSTEM_MENU2='" + job_s.Substring(6, 2) + "' AND SYSTEM_MENU3='" + job_s.Substring(8) + "'",
 			"INSERT INTO $_I_MENU_TABLE(SYSTEM_LANG,SYSTEM_MENU0,SYSTEM_MENU1,SYSTEM_MENU2,SYSTEM_MENU3,SYSTEM_SECURITY,SYSTEM_MENU) VALUES('EN','"
-			+ job_s.Substring(0, 4) + "','" + job_s.Substring(4, 2) + "','" + job_s.Substring(6, 2) + "','" + job_s.Substring(8) + "','" + security_s + "','Step " + job_s.Substring(8) + "')",
+			+ job_s.Substring(0, 4) + "','" + job_s.Substring(4, 2) + "','" + job_s.Substring(6, 2) + "','" + job_s.Substring(8) + "','" + security_s + "'," + mt.sql_char_s(name_s ?? "Step " + job_s.Substring(8)) + ")",
 			"DELETE FROM $_I_PROGRAM_TABLE WHERE SYSTEM_JOB='" + job_s + "'");
 		string[] line_sx = null == file_s ? new string[0] : File.ReadAllLines(Path.Combine(TestDrive.root_s(), "examples", file_s));
 		for (int i = 0; i < line_sx.Length; i++)
@@ -78,18 +82,16 @@ public class JobTests
 
 	// ixmenu_l.Main's start in job mode (LANG conn/sql OPTIONFILE JOB ...) as far as the option file,
 	// which refuses (there is none); then behind it: what option_b sets, the refusal undone, the
-	// rows, and ii_sc_l's start from the job code on (arg_v(3)); I/BIN holds examples/I_MENU.TXT
+	// rows, and ii_sc_l's start from the job code on (arg_v(3))
 	static ii_sc_l menu_n(string[] arg_sx, out ii_z_mt_l mt, params Action<ii_z_mt_l>[] rows_vx)
 	{
-		string drive_s = TestDrive.make_s();
-		File.Copy(Path.Combine(TestDrive.root_s(), "examples", "I_MENU.TXT"), Path.Combine(drive_s, "I", "BIN", "I_MENU.TXT"));
+		TestDrive.make_s();
 		ixmenu_l form_n = new ixmenu_l(arg_sx, new ii_z_l("MENU"));
 		ii_sc_l sc = (ii_sc_l)get(typeof(ixmenu_l), form_n, "sc_n");
 		mt = (ii_z_mt_l)get(typeof(ii_sc_l), sc, "z_mt_n");
 		Assert.Contains(arg_sx[2], abort_s(mt));
 		option_v(mt);
 		mt.sw_err = mt.z_n.SW_OFF; mt.z_n.sw_program = 0; form_n.sw_close = 0;
-		fix_v(mt);
 		foreach (Action<ii_z_mt_l> rows_v in rows_vx) rows_v(mt);
 		typeof(ii_sc_l).GetMethod("arg_v", ALL).Invoke(sc, new object[] { 3 });
 		form_n.Show();
@@ -151,17 +153,15 @@ public class JobTests
 			z.test_s = "REAL";
 		}
 		option_v(mt, db_soft_s);
-		fix_v(mt);
 		return mt;
 	}
 
 	// A batch run at 07:<mm> with the job argument, all steps
-	static ii_z_mt_l time_run_n(string mm_s, string job_s, string version1_s = "22", string db_soft_s = "POSTGRESQL")
+	static ii_z_mt_l time_run_n(string mm_s, string job_s, string db_soft_s = "POSTGRESQL")
 	{
 		ii_z_mt_l mt = time_n(false, db_soft_s);
-		fix_v(mt, version1_s);
 		job_v(mt, "ZZJB500101", " ", "STEP_EN.TXT");
-		job_v(mt, "ZZJB500102", " ", "STEP_EN.TXT");
+		job_v(mt, "ZZJB500102", " ", "STEP_EN.TXT", "O'Neil's run");
 		job_v(mt, "ZZJB500201", " ", null);
 		sql_v(mt, "DELETE FROM $_I_TIME_TABLE WHERE SYSTEM_MENU0='ZZJB'", "DELETE FROM $_I_TIME_LOG_TABLE WHERE SYSTEM_JOB LIKE 'ZZJB%'",
 			"INSERT INTO $_I_TIME_TABLE(SYSTEM_HH,SYSTEM_MIN,SYSTEM_MENU0,SYSTEM_MENU1,SYSTEM_MENU2) VALUES('07','30','ZZJB','50','01')",
@@ -282,39 +282,44 @@ public class JobTests
 	}
 
 	// Job 3: at 07:30 the time table names job ZZJB5001; its two steps run their BEGIN sections, in
-	// their order on each engine
+	// their order on each engine; the time table and log get their values as parameters (a step
+	// name with quotes comes back as it was)
 	[Theory]
 	[InlineData("POSTGRESQL")]
 	[InlineData("MYSQL")]
 	[InlineData("D")]
 	public void time_job_runs_its_steps(string db_soft_s)
 	{
-		ii_z_mt_l mt = time_run_n("30", "/", "22", db_soft_s);
+		ii_z_mt_l mt = time_run_n("30", "/", db_soft_s);
 		Assert.Equal("", mt.z_n.err_s);
 		Assert.Equal("ZZJB500101\nZZJB500102\n", File.ReadAllText(mt.get_tmp_file_s("STEPS.CSV")));
-		Assert.Equal(new object[] { "BEGIN", "ZZJB5001", "END", "ZZJB5001", "START", "ZZJB500101", "START", "ZZJB500102", "STOP", "ZZJB500101", "STOP", "ZZJB500102" },
-			rows_x(mt, "SELECT SYSTEM_STATUS,SYSTEM_JOB FROM $_I_TIME_LOG_TABLE WHERE SYSTEM_JOB LIKE 'ZZJB%' ORDER BY 1,2"));
-		Assert.Equal(new object[] { "", mt.end_time_s }, rows_x(mt, "SELECT SYSTEM_STATUS,SYSTEM_END_TIME FROM $_I_TIME_TABLE WHERE SYSTEM_MIN='30'"));
+		Assert.Equal(new object[] { "BEGIN", "ZZJB5001", "ALL", "END", "ZZJB5001", "ALL", "START", "ZZJB500101", "Step 01", "START", "ZZJB500102", "O'Neil's run",
+			"STOP", "ZZJB500101", "Step 01", "STOP", "ZZJB500102", "O'Neil's run" },
+			rows_x(mt, "SELECT SYSTEM_STATUS,SYSTEM_JOB,SYSTEM_NAME FROM $_I_TIME_LOG_TABLE WHERE SYSTEM_JOB LIKE 'ZZJB%' ORDER BY 1,2"));
+		Assert.Equal(new object[] { "", mt.begin_time_s, mt.end_time_s, "" }, rows_x(mt, "SELECT SYSTEM_STATUS,SYSTEM_BEGIN_TIME,SYSTEM_END_TIME,SYSTEM_ERROR FROM $_I_TIME_TABLE WHERE SYSTEM_MIN='30'"));
 	}
 
-	// Job 4: the CGI page of job ZZJB800001 (security P: the person logs in with the request); with a
-	// wrong password the page says so (error_v) and the job stops at _PERSON, which it may not read
+	// Job 4: the CGI page of job ZZJB800001 (security P: the person logs in with the POST request); with
+	// a wrong password the page says so (error_v) and shows the login form again, and no step runs: no
+	// file, no use row
 	const string FORM = "<form action=\"real_en_ZZJB800001.x\" method=\"post\">\n<input type=\"hidden\" name=\"_job\" value=\"zzjb800001\">\n<br>\n"
 		+ "<br>PERSON <input type=\"text\" name=\"_person\" size=\"8\" maxlength=\"8\"\n value=\"tester\">\nPASSWORD <input type=\"password\" name=\"_password\" size=\"16\" maxlength=\"16\">\n"
 		+ "<input type=\"submit\" value=\"EXECUTION\"></form>\n";
 	[Theory]
-	[InlineData("secret", FORM, "World \u00e9,TESTER\n")]
-	[InlineData("wrong", "<div class=\"red\">*ERROR* PERSON OR PASSWORD</div>\n", "")]
-	public void cgi_page_runs_the_job(string password_s, string body_s, string csv_s)
+	[InlineData("secret", FORM, "World \u00e9,TESTER\n", "TESTER 1")]
+	[InlineData("wrong", "<div class=\"red\">*ERROR* PERSON OR PASSWORD</div>\n" + FORM, "", "")]
+	public void cgi_page_runs_the_job(string password_s, string body_s, string csv_s, string use_s)
 	{
 		ii_z_mt_l mt = time_n(true);
 		job_v(mt, "ZZJB800001", "P", "PAGE_EN.TXT");
 		person_v(mt, "PERSON", "ZZZZ");
+		sql_v(mt, "DELETE FROM $_I_USE_TABLE WHERE SYSTEM_JOB='ZZJB800001'");
 		bool begin_b;
-		string page_s = cgi_s(mt, "/I.SYS/ixtime.exe/real_en_ZZJB800001.x", "GET", "_person=tester&_password=" + password_s + "&name=World+%C3%A9", true, out begin_b);
+		string page_s = cgi_s(mt, "/I.SYS/ixtime.exe/real_en_ZZJB800001.x", "POST", "_person=tester&_password=" + password_s + "&name=World+%C3%A9", true, out begin_b);
 		Assert.StartsWith("Content-Type: text/html;\n\n<!DOCTYPE html><html lang=\"en\">", page_s);
 		Assert.EndsWith("</style>\n</head><body>\n" + body_s + "</body></html>\n", page_s);
 		Assert.Equal(csv_s, File.Exists(mt.get_tmp_file_s("PAGE.CSV")) ? File.ReadAllText(mt.get_tmp_file_s("PAGE.CSV")) : "");
+		Assert.Equal(use_s, string.Join(" ", rows_x(mt, "SELECT SYSTEM_PERSON,SYSTEM_USE FROM $_I_USE_TABLE WHERE SYSTEM_JOB='ZZJB800001'")));
 	}
 
 	//=== the rules the jobs rest on ===
@@ -364,8 +369,8 @@ public class JobTests
 	[InlineData("22", "2", "ZZZZ010511", "not found menu (ZZZZ010511)")]
 	public void fix_data_versions_are_checked(string version1_s, string version2_s, string job_s, string err_s)
 	{
-		ii_z_mt_l mt;
-		menu_n(new[] { "EN", "30/600", "SERVER_SYS.I", job_s, "ZZZZZZ_ABORT=NO" }, out mt, m => fix_v(m, version1_s, version2_s));
+		ii_z_mt_l mt = null;
+		fix_v(version1_s, version2_s, () => menu_n(new[] { "EN", "30/600", "SERVER_SYS.I", job_s, "ZZZZZZ_ABORT=NO" }, out mt));
 		Assert.Equal(err_s, abort_s(mt));
 	}
 
@@ -469,7 +474,8 @@ public class JobTests
 	[InlineData("21", "", "ERROR_ZZJB5002  .TXT", "ERROR(ZZJB5002  )not equal (@ZZZZZZ_VERSION1(21) != 22)")]
 	public void time_job_failure_is_logged(string version1_s, string status_s, string file_s, string text_s)
 	{
-		ii_z_mt_l mt = time_run_n("32", "/", version1_s);
+		ii_z_mt_l mt = null;
+		fix_v(version1_s, "1", () => mt = time_run_n("32", "/"));
 		Assert.Contains(text_s, File.ReadAllText(mt.get_tmp_file_s(file_s)));
 		Assert.Equal(new object[] { status_s }, rows_x(mt, "SELECT SYSTEM_STATUS FROM $_I_TIME_TABLE WHERE SYSTEM_MIN='32'"));
 	}
