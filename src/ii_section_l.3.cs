@@ -218,7 +218,8 @@ public partial class ii_section_l
 					rc = !opt_b(1) ? 9 : port_n.write_b(opt1_s) ? 0 : 5;
 					break;
 				case "READ":
-					rc = !opt_b(2) ? 9 : 0 != (rc = port_n.read(z_n.to_int(opt1_s))) ? rc : read_set(port_n.data_s, port_n.file_s);
+					if (!opt_b(2)) rc = 9;
+					else if (0 == (rc = port_n.read(z_n.to_int(opt1_s)))) rc = read_set(port_n.data_s, port_n.file_s);
 					break;
 				default:
 					rc = opt_b(1) ? 0 : 9;

@@ -28,12 +28,9 @@ public class CommsTests
 		mt = (ii_z_mt_l)field(field(form, "sc_n"), "z_mt_n");
 		return form;
 	}
-	// A program file of examples/ (or of the working folder), run as ixmenu's start runs it
-	static ixmenu_l example(out ii_z_mt_l mt, string file, params string[] args)
-	{
-		string path = Path.Combine(TestDrive.root_s(), "examples", file);
-		return menu(out mt, new[] { File.Exists(path) ? path : file }.Concat(args).ToArray());
-	}
+	// A program file of examples/ (or one given by its full path), run as ixmenu's start runs it
+	static ixmenu_l example(out ii_z_mt_l mt, string file, params string[] args) =>
+		menu(out mt, new[] { Path.Combine(TestDrive.root_s(), "examples", file) }.Concat(args).ToArray());
 	static string value(ii_z_mt_l mt, string name)
 	{
 		Assert.True(mt.program_n.find_name_b(name));
