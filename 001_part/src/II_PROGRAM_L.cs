@@ -337,7 +337,7 @@ bool repeat_set_b(ii_zz_l i_ni, ii_zz_l j_ni)
 	if (!compute_b(i_ni, z_n.trim_s(sx[0]))) return false;
 	// The second value is read only when a comma is present. Items after the second are ignored.
 	if (1 < z_n.count(sx))
-		if (!compute_b(j_n, z_n.trim_s(sx[1]))) return false;
+		if (!compute_b(j_ni, z_n.trim_s(sx[1]))) return false;
 
 	return true;
 }
