@@ -1211,9 +1211,9 @@ private bool get_data_b( ii_zz_l s_ni , ii_zz_l type_c_ni , string s1_si , strin
     case "_W_INP":
     case "_W_O":
     case "_W_OUT":
-      // Unlike its neighbours, this call passes real_test_s first and the key second. The third
+      // Like its neighbours, this call passes the key first and real_test_s second. The third
       // argument is the 'I' or 'O' at index 3.
-      value_s = _pmx_s( z_n.real_test_s , key_s , z_n.substring_s( key_s , 3 , 1 ) , job_permission_s );
+      value_s = _pmx_s( key_s , z_n.real_test_s , z_n.substring_s( key_s , 3 , 1 ) , job_permission_s );
       step = step_text;
       break;
     case "_W_REAL":
@@ -1740,7 +1740,7 @@ private bool get_data_b( ii_zz_l s_ni , ii_zz_l type_c_ni , string s1_si , strin
           value_s = func_date_s( values_sx[0] , 0 );
         }
         else if ( 7 == arg_start )
-        value_s = values_sx[2] + " <input type=\"text\" name=\"" + z_n.lower_s( values_sx[0] ) + "\" value=\"" + get_data_s( "#" + values_sx[0] ) + "\" size=\"" + values_sx[1] + "\" maxlength=\"" + values_sx[1] + "\">";
+        value_s = values_sx[2] + " <input type=\"text\" name=\"" + z_n.lower_s( values_sx[0] ) + "\" value=\"" + System.Net.WebUtility.HtmlEncode( get_data_s( "#" + values_sx[0] ) ) + "\" size=\"" + values_sx[1] + "\" maxlength=\"" + values_sx[1] + "\">";
         else if ( 8 == arg_start )
         {
           // arg_start 8 covers _REPEAT(, _SUBSTR( (3 parameters), _CONCAT( and _O_INTO(, in that
@@ -2018,7 +2018,7 @@ private bool get_data_b( ii_zz_l s_ni , ii_zz_l type_c_ni , string s1_si , strin
     {
       value_s = "";
       i = z_n.to_int( z_n.substring_s( key_s , 14 ) , '-' , 0 , 1 );
-      if ( ! z_n.return_b )
+      if ( z_n.return_b )
       if ( 0 < i && null != z_n.parameter_sx && i - 1 < z_n.count( z_n.parameter_sx ) )
       value_s = z_n.parameter_sx[i - 1];
       step = step_text;
@@ -2128,8 +2128,8 @@ private bool get_data_b( ii_zz_l s_ni , ii_zz_l type_c_ni , string s1_si , strin
       value_s = ( string )z_n.get_n( sql0_a , --i );
       // The type comes from the matching column. With 3 columns, n=5 gives index 4 and data item
       // 1+4%3 = 2.
-      i = 1 + i % sql_column_cnt_ix[0];
-      if ( z_n.count( data_a ) > i )
+      if ( 0 != sql_column_cnt_ix[0] ) i = 1 + i % sql_column_cnt_ix[0];
+      if ( 0 != sql_column_cnt_ix[0] && z_n.count( data_a ) > i )
       type_c_ni.c = z_n.get_c( ( ( ii_data_l )z_n.get_n( data_a , i ) ).type1_s , 0 );
       step = step_text;
     break; }
@@ -2409,8 +2409,8 @@ private bool get_data_b( ii_zz_l s_ni , ii_zz_l type_c_ni , string s1_si , strin
           set_data_err_b( s2_si );
           if ( ! ( z_n.count( ( ( ii_program_l )z_n.get_n( z_mt_n.program_list_n.a , program_ix ) ).sql0_a ) < i ) )
           value_s = ( string )z_n.get_n( ( ( ii_program_l )z_n.get_n( z_mt_n.program_list_n.a , program_ix ) ).sql0_a , --i );
-          i = 1 + i % ( ( ii_program_l )z_n.get_n( z_mt_n.program_list_n.a , program_ix ) ).sql_column_cnt_ix[0];
-          if ( ( ( ii_program_l )z_n.get_n( z_mt_n.program_list_n.a , program_ix ) ).z_n.count( data_a ) > i )
+          if ( 0 != ( ( ii_program_l )z_n.get_n( z_mt_n.program_list_n.a , program_ix ) ).sql_column_cnt_ix[0] ) i = 1 + i % ( ( ii_program_l )z_n.get_n( z_mt_n.program_list_n.a , program_ix ) ).sql_column_cnt_ix[0];
+          if ( 0 != ( ( ii_program_l )z_n.get_n( z_mt_n.program_list_n.a , program_ix ) ).sql_column_cnt_ix[0] && z_n.count( ( ( ii_program_l )z_n.get_n( z_mt_n.program_list_n.a , program_ix ) ).data_a ) > i )
           type_c_ni.c = z_n.get_c( ( ( ii_data_l )z_n.get_n( ( ( ii_program_l )z_n.get_n( z_mt_n.program_list_n.a , program_ix ) ).data_a , i ) ).type1_s , 0 );
         break; }
         if ( z_n.equal_b( key_s , "$_SQL_COUNT" ) )
