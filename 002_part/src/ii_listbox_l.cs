@@ -594,7 +594,7 @@ public class ii_listbox_l : Form
                 // "(A)" with no comma stands for a lone lower bound.
                 if (check_c != ',')
                 {
-                    break;
+                    return true;
                 }
                 if (!check_word_b(a, ")"))
                 {
