@@ -385,7 +385,7 @@ public partial class ii_program_l
 		{
 			if (z_mt_n.sql_n.sql_dbo_zzzz("SELECT CASE WHEN SYSTEM_BEGIN_DATE>" + z_mt_n.db_n.now8_s + " THEN SYSTEM_BEGIN_DATE " + 
 				" WHEN SYSTEM_END_DATE!=' ' AND SYSTEM_END_DATE<" + z_mt_n.db_n.now8_s + " THEN SYSTEM_END_DATE" +
-				" ELSE ' ' END FROM " + z_mt_n.sql_n.m_real_dbo_zzzzzz_s() + "_I_SECURITY_J_TABLE WHERE PERSON=" 
+				" ELSE ' ' END FROM " + z_mt_n.sql_n.m_real_dbo_zzzzzz_s() + "_I_SECURITY_J_TABLE WHERE SYSTEM_PERSON=" 
 				+ z_mt_n.sql_char_s(person_s) + " AND SYSTEM_JOB="+ z_mt_n.sql_char_s(z_n.job_s) + " AND Z_CANCEL=' '") != 0)
 			{
 				return false;
@@ -396,7 +396,7 @@ public partial class ii_program_l
 			{
 				if (z_mt_n.sql_n.sql_dbo_zzzz("SELECT CASE WHEN SYSTEM_BEGIN_DATE>" + z_mt_n.db_n.now8_s + " THEN SYSTEM_BEGIN_DATE " + 
 					" WHEN SYSTEM_END_DATE!=' ' AND SYSTEM_END_DATE<" + z_mt_n.db_n.now8_s + " THEN SYSTEM_END_DATE" +
-					" ELSE ' ' SYSTEM_END,G2.SYSTEM_GROUP FROM " + 
+					" ELSE ' ' END SYSTEM_END,G2.SYSTEM_GROUP FROM " + 
 					z_mt_n.sql_n.m_real_dbo_zzzzzz_s() + "_I_SECURITY_G_TABLE G2," + 
 					z_mt_n.sql_n.m_real_dbo_zzzzzz_s() + "_I_SECURITY_G_J_TABLE G3 WHERE PERSON=" + 
 					z_mt_n.sql_char_s(person_s) + " AND SYSTEM_JOB=" + z_mt_n.sql_char_s(z_n.job_s) + " AND G2.SYSTEM_GROUP=G3.SYSTEM_GROUP AND G2.Z_CANCEL=' ' AND G3.Z_CANCEL=' ' ORDER BY 1") != 0)
@@ -441,7 +441,7 @@ public partial class ii_program_l
 		}
 		// Reached only on success: the failed-attempt count goes back to zero and the use stamp is
 		// written.
-		z_mt_n.sql_n.sql_dbo_zzzz("UPDATE " + z_mt_n.sql_n.m_real_dbo_zzzzzz_s() + "_I_SECURITY_TABLE SET " + use_s + ",ERROR_COUNT=0 WHERE PERSON=" + z_mt_n.sql_char_s(person_s));
+		z_mt_n.sql_n.sql_dbo_zzzz("UPDATE " + z_mt_n.sql_n.m_real_dbo_zzzzzz_s() + "_I_SECURITY_TABLE SET " + use_s + ",SYSTEM_ERROR_COUNT=0 WHERE SYSTEM_PERSON=" + z_mt_n.sql_char_s(person_s));
 		paint_list_n.remove_v(2,z_n);
 		sw_security_b = true;
 		return true;
@@ -716,6 +716,9 @@ public partial class ii_program_l
 		save_now_kind_s = now_kind_s;
 		save_now_a = now_a;
 		save_now_cnt = now_cnt;
+		var outer_kind_s = now_kind_s;
+		var outer_a = now_a;
+		var outer_cnt = now_cnt;
 		now_kind_s = kind_si;
 		now_a = etc_a;
 		now_cnt = cnt_ii;
@@ -734,9 +737,9 @@ public partial class ii_program_l
 			modori_prog = z_n.prog_n.i;
 			modori_now_kind_s = kind_si;
 		}
-		now_kind_s = save_now_kind_s;
-		now_a = save_now_a;
-		now_cnt = save_now_cnt;
+		now_kind_s = outer_kind_s;
+		now_a = outer_a;
+		now_cnt = outer_cnt;
 		return return_i;
 	}
 	public void set_line_column_v()
