@@ -1593,6 +1593,7 @@ public partial class ii_program_l
 							if(!z_mt_n.menu_check_b(
 								"CONTROL="+z_n.trim_s(sx[i])))
 							{
+								CONTROL_IX[i0] = 0;
 								cc = cK;
 								break;
 							}
@@ -1614,7 +1615,10 @@ public partial class ii_program_l
 							}
 						}
 					}
-					cc = cD;
+					if(cK > cc)
+					{
+						cc = cD;
+					}
 					break;
 				case "MESSAGE":
 					if('T' == z_mt_n.program_c)

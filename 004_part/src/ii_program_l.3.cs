@@ -2553,8 +2553,8 @@ public partial class ii_program_l {
                     else {
                         s_s = (string)z_n.get_n(sql0_a, --i);
                     }
-                    i = 1 + i % sql_column_cnt_ix[0];
-                    if (z_n.count(data_a) > i) {
+                    if (0 != sql_column_cnt_ix[0]) i = 1 + i % sql_column_cnt_ix[0];
+                    if (0 != sql_column_cnt_ix[0] && z_n.count(data_a) > i) {
                         type_c_ni.c = z_n.get_c(((ii_data_l)z_n.get_n(data_a, i)).type1_s, 0);
                     }
                     loop_i = string_step_i;
@@ -2858,8 +2858,8 @@ public partial class ii_program_l {
                             if (z_n.count(program_n.sql0_a) >= i) {
                                 s_s = (string)z_n.get_n(program_n.sql0_a, --i);
                             }
-                            i = 1 + i % program_n.sql_column_cnt_ix[0];
-                            if (z_n.count(program_n.data_a) > i) {
+                            if (0 != program_n.sql_column_cnt_ix[0]) i = 1 + i % program_n.sql_column_cnt_ix[0];
+                            if (0 != program_n.sql_column_cnt_ix[0] && z_n.count(program_n.data_a) > i) {
                                 type_c_ni.c = z_n.get_c(((ii_data_l)z_n.get_n(program_n.data_a, i)).type1_s, 0);
                             }
                             break;
