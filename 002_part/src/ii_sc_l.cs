@@ -102,7 +102,9 @@ ii_sc_l(string[] arg_sxi, ii_z_l z_ni, ixmenu_l form_ni)
 	z_mt_n.program_list_n = new ii_program_list_l(z_n, z_mt_n);
 
 	Timer_n.Elapsed += new System.Timers.ElapsedEventHandler(on_timer_v);
+	Timer_n.SynchronizingObject = this;
 	Timer_udp_n.Elapsed += new System.Timers.ElapsedEventHandler(on_timer_udp_v);
+	Timer_udp_n.SynchronizingObject = this;
 
 	x_scroll_n = new ii_scroll_l('X', z_mt_n, z_n);
 	y_scroll_n = new ii_scroll_l('Y', z_mt_n, z_n);
@@ -1855,11 +1857,11 @@ mouse_up_v(Object o_ni, MouseEventArgs e_ni)
 	}
 
 	// Converts the clicked row and column into a record number. For example, with line_offset 2
-	// and line_start 3, row 6 gives (4+2)/2 = 3. Column offsets of 0 count as 1.
+	// and line_start 3, row 6 gives (4+2-1)/2 = 2. Column offsets of 0 count as 1.
 	line_cnt = y_mouse_down - z_mt_n.program_n.line_start + 1;
 	if (1 < z_mt_n.program_n.line_offset)
 	{
-		line_cnt = (line_cnt + z_mt_n.program_n.line_offset) / (1 <= z_mt_n.program_n.line_offset ? z_mt_n.program_n.line_offset : 1);
+		line_cnt = (line_cnt + z_mt_n.program_n.line_offset - 1) / (1 <= z_mt_n.program_n.line_offset ? z_mt_n.program_n.line_offset : 1);
 	}
 	column_cnt = x_mouse_down / (1 <= z_mt_n.program_n.column_offset ? z_mt_n.program_n.column_offset : 1) + 1;
 	if (column_cnt > z_mt_n.program_n.column_occurs)
