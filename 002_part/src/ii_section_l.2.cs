@@ -45,10 +45,13 @@ public partial class ii_section_l
 			if (w_type_c =='F')
 			{
 				w_data_double_ln = z_n.to_double_o (w_data_ln.s, 1E0, 0);
-				return 5;
+				if (!z_n.return_b) return 5;
 			}
-			w_data_decimal_ln = z_n.to_decimal_d (w_data_ln.s, w_type_c, z_n.decimal_d (0), 1);
-			if (!z_n.return_b) return 5;
+			else
+			{
+				w_data_decimal_ln = z_n.to_decimal_d (w_data_ln.s, w_type_c, z_n.decimal_d (0), 1);
+				if (!z_n.return_b) return 5;
+			}
 			if (!edit_word_b (w_data_ln, ",}")) return 9;
 			if (!get_data_b(w_data_ln, w_data1_ln, w_data_ln.s)) return 9;
 			if (w_type_c == 'F')
