@@ -41,8 +41,8 @@ public class ii_serialport_l
 		{
 			char[] data_sa;
 			data_sa = new char[i_ii];
-			SerialPort_n.Read (data_sa ,0 ,i_ii);
-			data_s = new string (data_sa);
+			int n_i = SerialPort_n.Read (data_sa ,0 ,i_ii);
+			data_s = new string (data_sa, 0, n_i);
 		}
 		catch (Exception e)
 		{
