@@ -280,7 +280,7 @@ public class ii_socket_l
       rc = 1;
       break;
      }
-    if ((byte)'0' != RecvBuff_byte_n[0])
+    if (0 == respons_i || (byte)'0' != RecvBuff_byte_n[0])
      {
       if (1<respons_i)
        z_ni.err_s = z_ni.to_utf8_s(RecvBuff_byte_n, 1, respons_i-1);
