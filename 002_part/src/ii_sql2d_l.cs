@@ -14,8 +14,8 @@ public class ii_sql2d_l
     private ii_z_mt_l z_mt_n;
 
     /// <summary>
-    /// OFF means no open connection. It is set ON before Open() is tried, and only close_v sets it
-    /// back to OFF.
+    /// OFF means no open connection. It is set ON once Open() and CreateCommand() succeed, and only
+    /// close_v sets it back to OFF.
     /// </summary>
     private int sw_sql = 0;
     /// <summary>
@@ -130,8 +130,6 @@ public class ii_sql2d_l
 
             if( OFF == sw_sql )
             {
-                sw_sql = ON;
-
                 // Credentials are added only when a connection is opened. They are left out of the
                 // trace line above so the password is never written to the trace.
                 connection_s += "User ID=" + user_id_s + ";Password=" + passwd_si + ";";
@@ -145,6 +143,8 @@ public class ii_sql2d_l
                 exception_s = "CreateComand()";
                 Command_n = Connection_n.CreateCommand();
                 Command_n.CommandTimeout = z_n.timeout_sql;
+
+                sw_sql = ON;
             }
 
             if( z_n.starts_with_b(command_si,"FILE") )
@@ -417,7 +417,8 @@ public class ii_sql2d_l
 
     /// <summary>
     /// commit_ii is z_n.COMMIT, z_n.ROLLBACK or z_n.NOT_TRANSACTION. Any value other than COMMIT
-    /// rolls back. Errors from Commit or Rollback are swallowed, and 0 is returned.
+    /// rolls back. If Commit or Rollback throws, the message goes to z_n.err_s and z_n.SW_ERROR is
+    /// returned.
     /// </summary>
     public int transaction(int commit_ii,string s_i)
     {
@@ -438,7 +439,11 @@ public class ii_sql2d_l
                     Transaction_n.Rollback();
                 }
             }
-            catch(Exception ) {}
+            catch(Exception e)
+            {
+                z_n.err_s = z_n.message_s(e);
+                rc = z_n.SW_ERROR;
+            }
             sw_transaction = 0;
         }
         return rc;
