@@ -105,8 +105,6 @@ public class ii_sql2f_l
 
             if( OFF == sw_sql )
             {
-                sw_sql = ON;
-
                 // Credentials are added after the trace line, so the password is never traced.
                 connection_s += "User ID=" + user_id_s + ";Password=" + passwd_si + ";";
 
@@ -119,6 +117,7 @@ public class ii_sql2f_l
                 exception_s = "CreateComand()";
                 Command_n = Connection_n.CreateCommand();
                 Command_n.CommandTimeout = z_n.timeout_sql;
+                sw_sql = ON;
             }
 
             if( z_n.starts_with_b(command_si,"FILE") )
@@ -347,7 +346,7 @@ public class ii_sql2f_l
     }
 
     /// <summary>
-    /// Any commit_ii other than COMMIT rolls back. Errors are swallowed and the flag is cleared.
+    /// Any commit_ii other than COMMIT rolls back. Errors return z_n.SW_ERROR and the flag is cleared.
     /// </summary>
     public int transaction(int commit_ii,string s_i)
     {
@@ -368,7 +367,11 @@ public class ii_sql2f_l
                     Transaction_n.Rollback();
                 }
             }
-            catch(Exception ) {}
+            catch(Exception e)
+            {
+                z_n.err_s = z_n.message_s(e);
+                rc = z_n.SW_ERROR;
+            }
             sw_transaction = 0;
         }
         return rc;
