@@ -119,7 +119,6 @@ public class ii_sql2h_l
 						conn_s = connection1_s + restore_db_s + connection2_s;
 
 						if( OFF == sw_sql ){
-							sw_sql = ON;
 
 							// Both values are wrapped in double quotes with inner quotes doubled,
 							// so a semicolon or quote in a password cannot end the key early.
@@ -137,6 +136,8 @@ public class ii_sql2h_l
 
 								Command_n = Connection_n.CreateCommand();
 								Command_n.CommandTimeout = z_n.timeout_sql;
+
+								sw_sql = ON;
 						}
 
 						if( z_n.starts_with_b( command_si, "FILE" ) ){
@@ -408,8 +409,8 @@ public class ii_sql2h_l
 
 
 		/// <summary>
-		/// Returns 0 every time. A failed commit or rollback is swallowed, and the transaction flag
-		/// is still cleared, so a later BEGIN TRAN starts a new one.
+		/// Returns 0 on success. A failed commit or rollback sets err_s and returns SW_ERROR, and the
+		/// transaction flag is still cleared, so a later BEGIN TRAN starts a new one.
 		/// </summary>
 		public int transaction( int commit_ii, String s_i )
 		{
@@ -432,6 +433,8 @@ public class ii_sql2h_l
 						}
 						catch (Exception e)
 						{
+							z_n.err_s = "Transaction:" + z_n.message_s( e );
+							rc = z_n.SW_ERROR;
 						}
 
 						sw_transaction = 0;
