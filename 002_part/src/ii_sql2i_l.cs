@@ -120,8 +120,6 @@ public class ii_sql2i_l
 						conn_s = connection1_s + restore_db_s + connection2_s;
 
 						if( OFF == sw_sql ){
-							sw_sql = ON;
-
 							StringBuilder conn_sb = new StringBuilder( conn_s );
 							// AppendKeyValuePair quotes values that contain separators, so a user
 							// id or password with ';' stays a single value.
@@ -142,6 +140,8 @@ public class ii_sql2i_l
 
 								Command_n = Connection_n.CreateCommand();
 								Command_n.CommandTimeout = z_n.timeout_sql;
+
+								sw_sql = ON;
 						}
 
 						if( z_n.starts_with_b( command_si, "FILE" ) ){
@@ -394,7 +394,7 @@ public class ii_sql2i_l
 
 
 		/// <summary>
-		/// Returns 0 in every case. Commit and rollback exceptions are swallowed, and the open flag
+		/// Returns 0 on success, or SW_ERROR when the commit or rollback throws, and the open flag
 		/// is always cleared.
 		/// </summary>
 		public int transaction( int commit_ii, String s_i )
@@ -418,6 +418,8 @@ public class ii_sql2i_l
 						}
 						catch (Exception e)
 						{
+							z_n.err_s = ( z_n.COMMIT == commit_ii ? "Commit()" : "Rollback()" ) + ":" + z_n.message_s( e );
+							rc = z_n.SW_ERROR;
 						}
 
 						sw_transaction = 0;
