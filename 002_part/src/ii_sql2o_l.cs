@@ -95,7 +95,6 @@ public class ii_sql2o_l  //¸¡¶°•Ã•¤
             //¢Ã °Â–æô¼¼–½•Ã•×°ú–â
             if (OFF == sw_sql)
             {
-                sw_sql = ON;
                 // The credentials are appended only when the connection is actually opened.
                 // connection_s is not used otherwise.
                 connection_s = connection_s + "User ID=" + user_id_s + ";Password=" + passwd_si + ";";
@@ -103,6 +102,7 @@ public class ii_sql2o_l  //¸¡¶°•Ã•¤
                 Connection_n.ConnectionString = connection_s;
                 exception_s = "Open()";
                 Connection_n.Open();
+                sw_sql = ON;
                 exception_s = "CreateComand()";
                 Command_n = Connection_n.CreateCommand();
                 Command_n.CommandTimeout = z_n.timeout_sql;
@@ -324,7 +324,7 @@ public class ii_sql2o_l  //¸¡¶°•Ã•¤
                     Transaction_n.Rollback();
                 }
             }
-            catch (System.Exception) { }
+            catch (System.Exception ex_i) { z_n.err_s = z_n.message_s(ex_i); rc = z_n.SW_ERROR; }
             sw_transaction = 0;
         }
         return rc;
