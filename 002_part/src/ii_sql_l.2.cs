@@ -86,10 +86,10 @@ public class ii_sql2l_l
             this.z_mt_n.trace_v(0, ":sql(" + (!this.z_n.equal_b(this.restore_db_s, "") ? "[RESTORE_DB=" + this.restore_db_s + "]" : "") + this.user_id_s + ")" + sql_si);
             string connection_s = this.connection1_s + this.restore_db_s + this.connection2_s;
             if (this.OFF == this.sw_sql) {
-                // Set before Open(), so a failed open still leaves the switch ON and the next call
-                // with the same user reuses a connection that never opened.
-                this.sw_sql = this.ON;
-                connection_s += "User ID=" + this.user_id_s + ";Password=" + passwd_si + ";";
+                MySqlConnectionStringBuilder builder_n = new MySqlConnectionStringBuilder(connection_s);
+                builder_n.UserID = this.user_id_s;
+                builder_n.Password = passwd_si;
+                connection_s = builder_n.ConnectionString;
                 // exception_s names the step in progress so the general catch can report where the
                 // failure happened.
                 this.exception_s = "ConnectionString";
@@ -99,6 +99,9 @@ public class ii_sql2l_l
                 this.exception_s = "CreateComand()";
                 this.Command_n = this.Connection_n.CreateCommand();
                 this.Command_n.CommandTimeout = this.z_n.timeout_sql;
+                // Set only after Open() succeeds, so a failed open leaves the switch OFF and the
+                // next call opens the connection again.
+                this.sw_sql = this.ON;
             }
             // -- File --//
             if (this.z_n.starts_with_b(command_si, "FILE"))
@@ -332,7 +335,7 @@ public class ii_sql2l_l
                 this.z_mt_n.trace_v(0, ":#####(ROLLBACK TRANSACTION)" + s_i + "#####:");
                 this.Transaction_n.Rollback();
             }
-            } catch (Exception) { }
+            } catch (Exception e) { this.z_n.err_s = this.z_n.message_s(e); rc = this.z_n.SW_ERROR; }
             sw_transaction = 0;
         }
         return rc;
@@ -436,9 +439,6 @@ public class ii_sql2m_l
             this.z_mt_n.trace_v(0, ":sql(" + (!this.z_n.equal_b(this.restore_db_s, "") ? "[RESTORE_DB=" + this.restore_db_s + "]" : "") + this.user_id_s + ")" + sql_si);
             string connection_s = this.connection1_s + this.restore_db_s + this.connection2_s;
             if (this.OFF == this.sw_sql) {
-                // Set before Open(), so a failed open still leaves the switch ON and the next call
-                // with the same user reuses a connection that never opened.
-                this.sw_sql = this.ON;
                 // The password goes through sql_char_s before it is placed in the connection
                 // string.
                 connection_s += "User ID=" + this.user_id_s + ";Password=" + this.z_mt_n.sql_char_s(passwd_si) + ";";
@@ -451,6 +451,9 @@ public class ii_sql2m_l
                 this.exception_s = "CreateComand()";
                 this.Command_n = this.Connection_n.CreateCommand();
                 this.Command_n.CommandTimeout = this.z_n.timeout_sql;
+                // Set only after Open() succeeds, so a failed open leaves the switch OFF and the
+                // next call opens the connection again.
+                this.sw_sql = this.ON;
             }
             // -- File --//
             if (this.z_n.starts_with_b(command_si, "FILE"))
@@ -570,7 +573,7 @@ public class ii_sql2m_l
                 }
                 if (this.column >= this.z_n.db_column_cnt) { step = 1; continue; }
                 if (DataReader_n.IsDBNull(this.column)) { upper_s = ""; }
-                else if (this.z_n.index(this.dbtype_sx, DataReader_n.GetDataTypeName(this.column)) != -1)  // date
+                else if (this.z_n.index(this.dbtype_sx, DataReader_n.GetDataTypeName(this.column)) != -1 && !this.z_n.equal_b(DataReader_n.GetDataTypeName(this.column), "timestamp"))  // date; timestamp is a row version here
                 {
                     upper_s = this.z_n.date_time_s(DataReader_n.GetDateTime(this.column), 0);
                     // Only the exact type name "DATE" is cut to the first 8 characters of the
@@ -687,7 +690,7 @@ public class ii_sql2m_l
                 this.z_mt_n.trace_v(0, ":#####(ROLLBACK TRANSACTION)" + s_i + "#####:");
                 this.Transaction_n.Rollback();
             }
-            } catch (Exception) { }
+            } catch (Exception e) { this.z_n.err_s = this.z_n.message_s(e); rc = this.z_n.SW_ERROR; }
             sw_transaction = 0;
         }
         return rc;
