@@ -1154,7 +1154,7 @@ public class ii_sql_l {
 
     object_kind_s = kind_s(kind_si);
 
-    if( z_n.db_c == 'M' && i != use_on(usr_si) ) return i;
+    if( z_n.db_c == 'M' && ( i = use_on(usr_si) ) != 0 ) return i;
 
     string for_s = "";
     if( z_n.equal_b(object_kind_s,"TRIGGER") ) {
