@@ -98,10 +98,10 @@ public class ii_write_l {
 	//
 	public void close_v() {
 		//
-		try { if (StreamWriter_n != null) { StreamWriter_n.Close(); } } catch (Exception e_i) { }
+		try { if (StreamWriter_n != null) { StreamWriter_n.Close(); } } catch (Exception e_i) { z_n.err_s = z_n.message_s(e_i); }
 		// The writer and stream are set to null even when Close throws, so open_b can be called
 		// again.
-		try { if (FileStream_n != null) { FileStream_n.Close(); } } catch (Exception e_i) { }
+		try { if (FileStream_n != null) { FileStream_n.Close(); } } catch (Exception e_i) { z_n.err_s = z_n.message_s(e_i); }
 		//
 		StreamWriter_n = null;
 		FileStream_n = null;
