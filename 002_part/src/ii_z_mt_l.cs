@@ -1663,7 +1663,7 @@ public class ii_z_mt_l{
 		// ADD_CHANGE1 yields column names only, ADD_CHANGE2 yields value expressions only, and
 		// other ADD_CHANGE codes yield "column=value" pairs; the names and values lists line up
 		// one to one.
-		return (add_change_i != 0) ? ((add_change_i != 2 ? (out_alias_si + "Z_ADD") : "")
+		return ((add_change_i != 0) ? ((add_change_i != 2 ? (out_alias_si + "Z_ADD") : "")
 						+ field_s + (add_change_i != 1 ? "CASE WHEN " + head_si + "Z_CANCEL=' ' THEN " + head_si + "Z_ADD ELSE " + db_n.now17_s + " END" : "")
 					+ "," + (add_change_i != 2 ? (out_alias_si + "Z_ADD_PERSON") : "")
 						+ field_s + (add_change_i != 1 ? "CASE WHEN " + head_si + "Z_CANCEL=' ' THEN " + head_si + "Z_ADD_PERSON ELSE " + sql_char_s(z_n.person_s) + " END" : "")
@@ -1675,7 +1675,7 @@ public class ii_z_mt_l{
 						+ field_s + (add_change_i != 1 ? "CAST(' ' AS CHAR(17))" : ""))
 				: (out_alias_si + "Z_" + s_si + "=" + db_n.now17_s)
 					+ "," + (out_alias_si + "Z_" + s_si + "_PERSON=" + sql_char_s(z_n.person_s)
-					+ (!z_n.equal_b(s_si,"ADD") ? "" : "," + out_alias_si + "Z_CHANGE=CAST(' ' AS CHAR(17))" + "," + out_alias_si + "Z_CANCEL=CAST(' ' AS CHAR(17))"))
+					+ (!z_n.equal_b(s_si,"ADD") ? "" : "," + out_alias_si + "Z_CHANGE=CAST(' ' AS CHAR(17))" + "," + out_alias_si + "Z_CANCEL=CAST(' ' AS CHAR(17))")))
 			+ "," + (add_change_i != 2 ? (out_alias_si + "Z_LAST_COMPUTER") : "")
 						+ field_s + (add_change_i != 1 ? sql_char_s(z_n.computer_s) : "")
 					+ "," + (add_change_i != 2 ? (out_alias_si + "Z_LAST_JOB") : "")
