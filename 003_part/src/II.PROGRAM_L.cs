@@ -149,6 +149,11 @@ public partial class ii_program_l
             if ('+' == z_n.get_c(s_si, find_minus_i)) left_data_i = left_data_i + right_data_i;
             else if ('-' == z_n.get_c(s_si, find_minus_i)) left_data_i = left_data_i - right_data_i;
             else if ('*' == z_n.get_c(s_si, find_minus_i)) left_data_i = left_data_i * right_data_i;
+            else if (0 == right_data_i)
+            {
+                z_n.err_s = "zero divide (" + s_si + ")";
+                return(false);
+            }
             else if ('/' == z_n.get_c(s_si, find_minus_i)) left_data_i = left_data_i / right_data_i;
             else left_data_i = left_data_i % right_data_i;
         }
@@ -186,9 +191,9 @@ public partial class ii_program_l
     {
         int return_i = 0;
 
-        save_now_kind_s = now_kind_s;
-        save_now_a = now_a;
-        save_now_cnt = now_cnt;
+        var save_now_kind_s = now_kind_s;
+        var save_now_a = now_a;
+        var save_now_cnt = now_cnt;
         now_kind_s = kind_si;
         now_a = etc_a;
         now_cnt = cnt_ii;
