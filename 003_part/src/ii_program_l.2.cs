@@ -382,7 +382,7 @@ continue;
 }
 z_mt_n.sw_err = z_n.SW_ABORT;
 }
-if( z_n.SW_OFF != z_mt_n.sw_err || -1 != z_n.sw_program ){
+if( z_n.SW_OFF != z_mt_n.sw_err || -1 > z_n.sw_program ){
 z_mt_n.sw_exit = 0;
 return;
 }
@@ -744,7 +744,6 @@ break;
 z_mt_n.sql_n.sql_close_v(z_n.COMMIT,1);
 // The nested call takes the sw_ii == 0 branch, which clears this flag before going on.
 if( 2 == z_n.sw_return_sql ){
-z_n.sw_return_sql = 0;
 main_v(Keys.Return,false,0);
 }
 }
