@@ -349,12 +349,16 @@ public partial class ii_program_l
 
 		if( DB_OK >= state_i ) {
 			if( 1 == sw_tran ) {
-				z_mt_n.sql_n.sql_usr( "COMMIT TRANSACTION",z_n.inp_out_s );
-				sw_tran = 0;
+				if( 0 != z_mt_n.sql_n.sql_usr( "COMMIT TRANSACTION",z_n.inp_out_s ) ) {
+					sw_msg = z_mt_n.txt_ng_xxxx;
+					state_i = DB_TRANSACTION_SQL_ERROR;
+				} else sw_tran = 0;
 			}
 
-			data_to_sql0_v();
-			return(0);
+			if( DB_OK >= state_i ) {
+				data_to_sql0_v();
+				return(0);
+			}
 		}
 
 		if( DB_SQL_ERROR >= state_i )
