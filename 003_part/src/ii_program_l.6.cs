@@ -505,9 +505,9 @@ private bool get_data_b(ii_zz_l s_ni, ii_zz_l type_c_ni, string s1_si, string s2
               case "_VERSION1": value_s = "" + ii_version_l.VERSION1; state_i = after_l_if_h; break;
               case "_VERSION2": value_s = "" + ii_version_l.VERSION2; state_i = after_l_if_h; break;
               case "_W": case "_WW": case "_WX": value_s = _pmx_s(key_s, z_n.real_test_s, z_n.inp_out_s, job_permission_s); state_i = next_l_if_h; break;
-              // Here the argument order differs from the other _W cases: real_test_s comes first
-              // and key_s second.
-              case "_W_I": case "_W_INP": case "_W_O": case "_W_OUT": value_s = _pmx_s(z_n.real_test_s, key_s, z_n.substring_s(key_s, 3, 1), job_permission_s); state_i = next_l_if_h; break;
+              // Here the input/output letter is cut from the key at offset 3, and real_test_s is
+              // the mode.
+              case "_W_I": case "_W_INP": case "_W_O": case "_W_OUT": value_s = _pmx_s(key_s, z_n.real_test_s, z_n.substring_s(key_s, 3, 1), job_permission_s); state_i = next_l_if_h; break;
               case "_W_REAL": case "_W_TEST": value_s = _pmx_s(key_s, z_n.substring_s(key_s, 3, 4), z_n.inp_out_s, job_permission_s); state_i = next_l_if_h; break;
               case "_W_REAL_I": case "_W_REAL_INP": case "_W_REAL_O": case "_W_REAL_OUT": case "_W_TEST_I": case "_W_TEST_INP": case "_W_TEST_O": case "_W_TEST_OUT": value_s = _pmx_s(key_s, z_n.substring_s(key_s, 3, 4), z_n.substring_s(key_s, 8, 1), job_permission_s); state_i = next_l_if_h; break;
               case "_WW_I": case "_WW_INP": case "_WW_O": case "_WW_OUT": value_s = _pmx_s(key_s, z_n.real_test_s, z_n.substring_s(key_s, 4, 1), job_permission_s); state_i = next_l_if_h; break;
@@ -738,7 +738,7 @@ private bool get_data_b(ii_zz_l s_ni, ii_zz_l type_c_ni, string s1_si, string s2
                         } else value_s = z_mt_n.db_n.find1_s + (!z_n.equal_b(z_n.db_c, 'D', 'M', 'P') ? g_vy[0] : g_vy[1]) + z_mt_n.db_n.find2_s + (z_n.equal_b(z_n.db_c, 'D', 'M', 'P') ? g_vy[0] : g_vy[1]) + z_mt_n.db_n.find3_s;
                       } else value_s = func_date_s(g_vy[0], 0);
                     } else if (7 == g_st) { value_s = g_vy[2] + " <input type=\"text\" name=\""
-                              + z_n.lower_s(g_vy[0]) + "\" value=\"" + get_data_s("#" + g_vy[0]) + "\" size=\""
+                              + z_n.lower_s(g_vy[0]) + "\" value=\"" + System.Net.WebUtility.HtmlEncode(get_data_s("#" + g_vy[0])) + "\" size=\""
                               + g_vy[1] + "\" maxlength=\"" + g_vy[1] + "\">";
                     } else if (8 == g_st) {
                       // Product 'O' repeats by padding to LENGTH(s)*n. For example,
@@ -989,8 +989,8 @@ private bool get_data_b(ii_zz_l s_ni, ii_zz_l type_c_ni, string s1_si, string s2
               // result gives an empty string. The type comes from column 1 + (n-1) % columns. For
               // example, with 3 columns, n=5 takes column 2.
               if (z_n.count(sql0_a) < i) value_s = ""; else value_s = (string)z_n.get_n(sql0_a, --i);
-              i = 1 + i % sql_column_cnt_ix[0];
-              if (z_n.count(data_a) > i) type_c_ni.c = z_n.get_c(((ii_data_l)z_n.get_n(data_a, i)).type1_s, 0);
+              i = 0 < sql_column_cnt_ix[0] ? 1 + i % sql_column_cnt_ix[0] : 0;
+              if (0 < i && z_n.count(data_a) > i) type_c_ni.c = z_n.get_c(((ii_data_l)z_n.get_n(data_a, i)).type1_s, 0);
               state_i = next_l_if_h; break;
             }
 
@@ -1201,8 +1201,8 @@ private bool get_data_b(ii_zz_l s_ni, ii_zz_l type_c_ni, string s1_si, string s2
                   else return set_data_err_b(s2_si);
                   if (z_n.count(((ii_program_l)z_n.get_n(z_mt_n.program_list_n.a, g_cd)).sql0_a) >= i) value_s = (string)z_n.get_n(((
                         ii_program_l)z_n.get_n(z_mt_n.program_list_n.a, g_cd)).sql0_a, --i);
-                  i = 1 + i % ((ii_program_l)z_n.get_n(z_mt_n.program_list_n.a, g_cd)).sql_column_cnt_ix[0];
-                  if (z_n.count(((ii_program_l)z_n.get_n(z_mt_n.program_list_n.a, g_cd)).data_a) > i) type_c_ni.c
+                  i = 0 < ((ii_program_l)z_n.get_n(z_mt_n.program_list_n.a, g_cd)).sql_column_cnt_ix[0] ? 1 + i % ((ii_program_l)z_n.get_n(z_mt_n.program_list_n.a, g_cd)).sql_column_cnt_ix[0] : 0;
+                  if (0 < i && z_n.count(((ii_program_l)z_n.get_n(z_mt_n.program_list_n.a, g_cd)).data_a) > i) type_c_ni.c
                       = z_n.get_c(((ii_data_l)z_n.get_n(((ii_program_l)z_n.get_n(z_mt_n.program_list_n.a, g_cd))
                       .data_a, i)).type1_s, 0);
                   break;
