@@ -373,13 +373,13 @@ z_mt_n.space_cut_v(a);
 		sx=z_n.split_sx(a.s,',');
 		// Both work values are reset on every call, so nothing carries over from an earlier repeat
 		// line.
-		i_n.i=0;
-		j_n.i=1;
+		i_ni.i=0;
+		j_ni.i=1;
 		// The first field is required and goes to i_ni.
 		if(!compute_b(i_ni,z_n.trim_s(sx[0]))) return false;
-		// The second field is optional. When it is absent, j_n keeps the 1 set above. Fields after
+		// The second field is optional. When it is absent, j_ni keeps the 1 set above. Fields after
 		// the second are ignored.
-		if(1<z_n.count(sx)) if(!compute_b(j_n,z_n.trim_s(sx[1]))) return false;
+		if(1<z_n.count(sx)) if(!compute_b(j_ni,z_n.trim_s(sx[1]))) return false;
 		return true;
 	}
 
