@@ -67,11 +67,11 @@ public class ii_sql2d_l
 			// open time.
 			if (OFF != sw_sql &&
 					( ! z_n.equal_b(user_id_si, user_id_s) ||
-					( z_n.equal_b(z_n.db_c, 'I', 'D') && ! z_n.equal_b(z_mt_n.restore_db_s, restore_db_s)))) {
+					( z_n.equal_b(z_n.db_c, 'I', 'D') && ! z_n.equal_b(z_mt_n.restore_db_s, "") && ! z_n.equal_b(z_mt_n.restore_db_s, restore_db_s)))) {
 				close_v(z_n.COMMIT, "(CHANGE USER)");
 			}
 			user_id_s = user_id_si;
-			if (z_n.equal_b(z_n.db_c, 'I', 'D')) {
+			if (z_n.equal_b(z_n.db_c, 'I', 'D') && ! z_n.equal_b(z_mt_n.restore_db_s, "")) {
 				restore_db_s = z_mt_n.restore_db_s;
 				// restore_db_s is taken once from z_mt_n and cleared there, so a later call
 				// without a new value keeps using the database kept here.
@@ -82,7 +82,6 @@ public class ii_sql2d_l
 
 			connection_s = connection1_s + restore_db_s + connection2_s;
 			if (OFF == sw_sql) {
-				sw_sql = ON;
 				connection_s =  connection_s +
 						"User ID=" + user_id_s + ";Password=" + passwd_si + ";";
 
@@ -93,6 +92,7 @@ public class ii_sql2d_l
 				exception_s = "CreateComand()";
 				Command_n = Connection_n.CreateCommand();
 				Command_n.CommandTimeout = z_n.timeout_sql;
+				sw_sql = ON;
 			}
 			if (z_n.starts_with_b(command_si, "FILE")) {
 				sw_file = ON;
@@ -306,7 +306,10 @@ public class ii_sql2d_l
 					Transaction_n.Rollback();
 				}
 			}
-			catch (Exception) {}
+			catch (Exception e) {
+				z_n.err_s = z_n.message_s(e);
+				rc = z_n.SW_ERROR;
+			}
 			// The flag is cleared even when Commit or Rollback throws, so the next BEGIN TRAN can
 			// start fresh.
 			sw_transaction = 0;
