@@ -76,7 +76,6 @@ public class ii_sql2f_l
 
 			connection_s = connection1_s + restore_db_s + connection2_s;
 			if (OFF == sw_sql) {
-				sw_sql = ON;
 				connection_s =  connection_s +
 						"User ID=" + user_id_s + ";Password=" + passwd_si + ";";
 
@@ -87,6 +86,7 @@ public class ii_sql2f_l
 				exception_s = "CreateComand()";
 				Command_n = Connection_n.CreateCommand();
 				Command_n.CommandTimeout = z_n.timeout_sql;
+				sw_sql = ON;
 			}
 			if (z_n.starts_with_b(command_si, "FILE")) {
 				sw_file = ON;
@@ -282,7 +282,10 @@ public class ii_sql2f_l
 					Transaction_n.Rollback();
 				}
 			}
-			catch (Exception) {}
+			catch (Exception e) {
+				z_n.err_s = "Commit()/Rollback():" + z_n.message_s(e);
+				rc = z_n.SW_ERROR;
+			}
 			// Cleared even when Commit or Rollback throws, so a later BEGIN TRAN starts a new
 			// transaction.
 			sw_transaction = 0;
