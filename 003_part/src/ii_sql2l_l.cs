@@ -135,27 +135,27 @@ public class ii_sql2l_l {
                      "[RESTORE_DB=" + restore_db_s + "]") +
                      user_id_s + ")" + sql_si); 
 
-            // The restore database name is placed straight after the "Database=mysql;" part of
-            // connection1_s. connection2_s stays empty.
+            // A restore database name is added as its own Database setting after connection1_s.
+            // connection2_s stays empty.
             string connection_s = connection1_s +
-                                  restore_db_s +
+                                  (z_n.equal_b( restore_db_s, "" ) ? "" :
+                                   "Database=" + restore_db_s + ";") +
                                   connection2_s;
 
             // ログイン
             if( OFF == sw_sql ) {
-                // The flag is set before Open(). If Open() throws, sw_sql stays ON, the next call
-                // skips the login and uses a connection that never opened, until close_v() resets
-                // the flag.
-                sw_sql = ON;
+                // The flag is set once Open() succeeds, so a failed login is tried again on the
+                // next call.
                 connection_s =
                   connection_s + 
-                  "User ID=" + user_id_s + ";Password=" + passwd_si + ";"; 
+                  "User ID=" + quote_s( user_id_s ) + ";Password=" + quote_s( passwd_si ) + ";"; 
 
                 exception_s = "ConnectionString";
                 Connection_n.ConnectionString = connection_s;
                 // 接続
                 exception_s = "Open()";
                 Connection_n.Open( );
+                sw_sql = ON;
 
                 exception_s = "CreateComand()";
                 Command_n = Connection_n.CreateCommand();
@@ -198,15 +198,15 @@ public class ii_sql2l_l {
                 }
             }
             // コミット
-            if( z_n.starts_with_b( sql_upper_s, "COMMIT "    ) ) {
-                // transaction() always returns 0, so this error branch is never taken.
+            if( z_n.equal_b( sql_upper_s, "COMMIT" ) || z_n.starts_with_b( sql_upper_s, "COMMIT "    ) ) {
+                // transaction() returns non-zero when the commit fails.
                 if( 0 != transaction( z_n.COMMIT, "" ) ) {
                     return error( sql_si );
                 }
                 return fin();
             }
             // ロールバック
-            if( z_n.starts_with_b( sql_upper_s, "ROLLBACK " ) ) {
+            if( z_n.equal_b( sql_upper_s, "ROLLBACK" ) || z_n.starts_with_b( sql_upper_s, "ROLLBACK " ) ) {
                 if(0 != transaction( z_n.ROLLBACK, "" ) ) {
                     return error( sql_si );
                 }
@@ -385,6 +385,9 @@ public class ii_sql2l_l {
             return error( sql_si );
         }
     }
+    private static string quote_s( string s_i ) {
+        return "\"" + ( s_i ?? "" ).Replace( "\"", "\"\"" ) + "\"";
+    }
     /**********************************************/
     /* SQLソースの表示(エラー発生時の詳細情報付き */
     /**********************************************/
@@ -484,7 +487,10 @@ public class ii_sql2l_l {
                     Transaction_n.Rollback();
                 }
             }
-            catch( Exception ) {}
+            catch( Exception e_i ) {
+                z_n.err_s = z_n.message_s( e_i );
+                rc_ii = z_n.SW_ERROR;
+            }
 
             sw_transaction = 0;
         }
