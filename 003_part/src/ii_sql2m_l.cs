@@ -129,19 +129,21 @@ public class ii_sql2m_l {
                      user_id_s + ")" + sql_si); 
 
             // The restore database name is added right after connection1_s, which ends with
-            // "Connect Timeout=n;". No keyword is placed in front of it.
+            // "Connect Timeout=n;". It is given as the Initial Catalog setting.
             string connection_s = connection1_s +
-                                  restore_db_s +
+                                  (z_n.equal_b( restore_db_s, "" ) ? "" :
+                                   "Initial Catalog=" + restore_db_s + ";") +
                                   connection2_s;
 
             // ログイン
             if( OFF == sw_sql ) {
-                  // The flag is set before Open(). If Open() throws, sw_sql stays ON, the next
-                  // call skips the login and uses a connection that never opened, until close_v()
-                  // resets the flag.
-                  sw_sql = ON;
-                    connection_s = connection_s +
-                    "User ID=" + user_id_s + ";Password=" + z_mt_n.sql_char_s( passwd_si ) + ";";
+                  // The flag is set only after Open() and CreateCommand() succeed, so a failed
+                  // login is tried again on the next call.
+                  System.Data.SqlClient.SqlConnectionStringBuilder builder_n =
+                      new System.Data.SqlClient.SqlConnectionStringBuilder( connection_s );
+                  builder_n.UserID   = user_id_s;
+                  builder_n.Password = passwd_si;
+                  connection_s = builder_n.ConnectionString;
  
                 exception_s = "ConnectionString";
                 Connection_n.ConnectionString = connection_s;
@@ -154,6 +156,8 @@ public class ii_sql2m_l {
 
                 // ログイン無限期待の対策
                 Command_n.CommandTimeout = z_n.timeout_sql;
+
+                sw_sql = ON;
             }
             // ファイルが指定された
             if( z_n.starts_with_b( command_si, "FILE" ) ){
@@ -293,7 +297,9 @@ public class ii_sql2m_l {
                     if( DataReader_n.IsDBNull( column  )   ) { sql_s = ""; }
                     else {
                         if( -1 != z_n.index( dbtype_sx,
-                                DataReader_n.GetDataTypeName( column  ) ) ) {
+                                DataReader_n.GetDataTypeName( column  ) ) &&
+                            !string.Equals( DataReader_n.GetDataTypeName( column ), "timestamp",
+                                            StringComparison.OrdinalIgnoreCase ) ) {
                             sql_s = z_n.date_time_s(
                                       DataReader_n.GetDateTime( column  ), 0 );
                             if( z_n.equal_b(
@@ -455,7 +461,10 @@ public class ii_sql2m_l {
                     Transaction_n.Rollback();
                 }
             }
-            catch( Exception ) {}
+            catch( Exception e_i ) {
+                z_n.err_s = z_n.message_s( e_i );
+                rc_ii     = z_n.SW_ERROR;
+            }
 
             sw_transaction = 0;
         }
