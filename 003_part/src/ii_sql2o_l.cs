@@ -183,7 +183,6 @@ public class ii_sql2o_l
       // resets sw_sql.
       if ( OFF == sw_sql )
       {
-        sw_sql = ON;
         // Credentials are appended only when a new connection is opened, so a changed password has
         // no effect while the same user stays connected.
         c_s = c_s + "User ID=" + user_id_s + ";Password=" + passwd_si + ";";
@@ -196,6 +195,7 @@ public class ii_sql2o_l
           Command_n.CommandTimeout    =  z_n.timeout_sql;
         // Sets how much of each LONG column value is fetched with the row.
         Command_n.InitialLONGFetchSize=  4000;
+        sw_sql = ON;
       }
 
       // output files
@@ -499,8 +499,8 @@ public class ii_sql2o_l
     int   ret_i;
 
     ret_i               = 0;
-    // Does nothing when no transaction is open. Failures from Commit or Rollback are swallowed,
-    // and the flag is cleared either way, so this always returns 0.
+    // Does nothing when no transaction is open. Failures from Commit or Rollback set err_s and
+    // return nonzero, and the flag is cleared either way.
     if ( z_n.NOT_TRANSACTION != commit_ii )
     {
       if ( 1 == sw_transaction )
@@ -521,7 +521,11 @@ public class ii_sql2o_l
 
         // others exceptions
 
-        catch ( Exception) {}
+        catch ( Exception e_l )
+        {
+          z_n.err_s = "Commit/Rollback:" + z_n.message_s(e_l);
+          ret_i     = z_n.SW_ERROR;
+        }
 
         sw_transaction     = 0;
       }
