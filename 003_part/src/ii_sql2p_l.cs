@@ -173,12 +173,15 @@ public class ii_sql2p_l
       // password change is ignored while the same user stays connected.
       if ( OFF == sw_sql )
       {
-        sw_sql = ON;
-        c_s = c_s + "User ID=" + user_id_s + ";Password=" + passwd_si + ";";
         exception_s = "ConnectionString";
+        NpgsqlConnectionStringBuilder csb_l = new NpgsqlConnectionStringBuilder(c_s);
+        csb_l["User ID"] = user_id_s;
+        csb_l["Password"] = passwd_si;
+        c_s = csb_l.ConnectionString;
         Connection_n.ConnectionString = c_s;
         exception_s = "Open()";
         Connection_n.Open();
+        sw_sql = ON;
         exception_s = "CreateComand()";
         Command_n = Connection_n.CreateCommand();
         Command_n.CommandTimeout  =  z_n.timeout_sql;
@@ -476,8 +479,8 @@ public class ii_sql2p_l
     int   ret_i;
 
     ret_i               = 0;
-    // No-op when no transaction is open; commit and rollback errors are swallowed and the flag is
-    // still cleared.
+    // No-op when no transaction is open; a commit error is returned, rollback errors are swallowed,
+    // and the flag is still cleared.
     if ( z_n.NOT_TRANSACTION != commit_ii )
     {
       if ( 1 == sw_transaction )
@@ -498,7 +501,14 @@ public class ii_sql2p_l
 
         // others exceptions
 
-        catch ( Exception) {}
+        catch ( Exception e_l)
+        {
+          if ( z_n.COMMIT == commit_ii )
+          {
+            z_n.err_s = "Commit():" + z_n.message_s(e_l);
+            ret_i     = z_n.SW_ERROR;
+          }
+        }
 
         sw_transaction     = 0;
       }
