@@ -78,7 +78,6 @@ public int sql( ArrayList data_ai,string command_si,string user_id_si,string pas
       string connection_si = connection1_s+restore_db_s+connection2_s;
       if( OFF==sw_sql )
       {
-         sw_sql = ON;
          // Credentials are added only when the connection opens; later calls on the open
          // connection ignore passwd_si.
          connection_si = connection_si+"User ID="+user_id_s+";Password="+z_mt_n.sql_char_s( passwd_si)+";";
@@ -89,6 +88,7 @@ public int sql( ArrayList data_ai,string command_si,string user_id_si,string pas
          exception_s = "CreateComand()";
          Command_n = Connection_n.CreateCommand();
          Command_n.CommandTimeout = z_n.timeout_sql;
+         sw_sql = ON;
       }
       if( z_n.starts_with_b( command_si,"FILE") )
       {
@@ -342,7 +342,7 @@ private void sql_error( OdbcException e_ni)
  *                 commit_ii ｺﾐｯﾄ、ﾛｰﾙﾊﾞｯｸ
  ********************************************************************************/
 public int transaction( int commit_ii,string s_i ){
-   // Always returns 0; a failed Commit or Rollback is ignored and the transaction is still marked
+   // Returns 0, or z_n.SW_ERROR when Commit or Rollback fails; the transaction is still marked
    // as ended.
    int rc=0;
    if( z_n.NOT_TRANSACTION==commit_ii )
@@ -361,7 +361,8 @@ public int transaction( int commit_ii,string s_i ){
             Transaction_n.Rollback(); // rollback
          }
       } catch ( Exception e){
-         ;
+         z_n.err_s = z_n.message_s(e);
+         rc = z_n.SW_ERROR;
       }
       sw_transaction = 0;
    }
