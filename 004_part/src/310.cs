@@ -197,12 +197,12 @@ public partial class ii_program_l {
 		// When the person and menu rights are not enough, a job row for this person is needed, and
 		// failing that a group row.
 		if (!security_check_b()) {
-			if (0 != z_mt_n.sql_n.sql_dbo_zzzz("SELECT CASE WHEN SYSTEM_BEGIN_DATE>" + z_mt_n.db_n.now8_s + " THEN SYSTEM_BEGIN_DATE " + " WHEN SYSTEM_END_DATE!=' ' AND SYSTEM_END_DATE<" + z_mt_n.db_n.now8_s + " THEN SYSTEM_END_DATE ELSE ' ' END" + " FROM " + z_mt_n.sql_n.m_real_dbo_zzzzzz_s() + "_I_SECURITY_J_TABLE" + " WHERE PERSON=" + z_mt_n.sql_char_s(password_person_s) + " AND SYSTEM_JOB=" + z_mt_n.sql_char_s(z_n.job_s) + " AND Z_CANCEL=' '")) {
+			if (0 != z_mt_n.sql_n.sql_dbo_zzzz("SELECT CASE WHEN SYSTEM_BEGIN_DATE>" + z_mt_n.db_n.now8_s + " THEN SYSTEM_BEGIN_DATE " + " WHEN SYSTEM_END_DATE!=' ' AND SYSTEM_END_DATE<" + z_mt_n.db_n.now8_s + " THEN SYSTEM_END_DATE ELSE ' ' END" + " FROM " + z_mt_n.sql_n.m_real_dbo_zzzzzz_s() + "_I_SECURITY_J_TABLE" + " WHERE SYSTEM_PERSON=" + z_mt_n.sql_char_s(password_person_s) + " AND SYSTEM_JOB=" + z_mt_n.sql_char_s(z_n.job_s) + " AND Z_CANCEL=' '")) {
 				return(false);
 			}
 			if (1 > z_n.db_record_cnt) {
 				// Only the first row in ORDER BY 1 order (the date-check column) is checked.
-				if (0 != z_mt_n.sql_n.sql_dbo_zzzz("SELECT CASE WHEN SYSTEM_BEGIN_DATE>" + z_mt_n.db_n.now8_s + " THEN SYSTEM_BEGIN_DATE " + " WHEN SYSTEM_END_DATE!=' ' AND SYSTEM_END_DATE<" + z_mt_n.db_n.now8_s + " THEN SYSTEM_END_DATE ELSE ' ' SYSTEM_END" + ",G2.SYSTEM_GROUP" + " FROM " + z_mt_n.sql_n.m_real_dbo_zzzzzz_s() + "_I_SECURITY_G_TABLE G2," + z_mt_n.sql_n.m_real_dbo_zzzzzz_s() + "_I_SECURITY_G_J_TABLE G3" + " WHERE PERSON=" + z_mt_n.sql_char_s(password_person_s) + " AND SYSTEM_JOB=" + z_mt_n.sql_char_s(z_n.job_s) + " AND G2.SYSTEM_GROUP=G3.SYSTEM_GROUP AND G2.Z_CANCEL=' ' AND G3.Z_CANCEL=' ' ORDER BY 1")) {
+				if (0 != z_mt_n.sql_n.sql_dbo_zzzz("SELECT CASE WHEN SYSTEM_BEGIN_DATE>" + z_mt_n.db_n.now8_s + " THEN SYSTEM_BEGIN_DATE " + " WHEN SYSTEM_END_DATE!=' ' AND SYSTEM_END_DATE<" + z_mt_n.db_n.now8_s + " THEN SYSTEM_END_DATE ELSE ' ' END SYSTEM_END" + ",G2.SYSTEM_GROUP" + " FROM " + z_mt_n.sql_n.m_real_dbo_zzzzzz_s() + "_I_SECURITY_G_TABLE G2," + z_mt_n.sql_n.m_real_dbo_zzzzzz_s() + "_I_SECURITY_G_J_TABLE G3" + " WHERE PERSON=" + z_mt_n.sql_char_s(password_person_s) + " AND SYSTEM_JOB=" + z_mt_n.sql_char_s(z_n.job_s) + " AND G2.SYSTEM_GROUP=G3.SYSTEM_GROUP AND G2.Z_CANCEL=' ' AND G3.Z_CANCEL=' ' ORDER BY 1")) {
 					return(false);
 				}
 				if (1 > z_n.db_record_cnt) {
@@ -222,7 +222,7 @@ public partial class ii_program_l {
 		}
 		// A successful login stamps use date and computer and resets the error count; the results
 		// of these UPDATEs are not checked.
-		z_mt_n.sql_n.sql_dbo_zzzz("UPDATE " + z_mt_n.sql_n.m_real_dbo_zzzzzz_s() + "_I_SECURITY_TABLE" + " SET " + password_update_s + ",ERROR_COUNT=0" + " WHERE PERSON=" + z_mt_n.sql_char_s(password_person_s));
+		z_mt_n.sql_n.sql_dbo_zzzz("UPDATE " + z_mt_n.sql_n.m_real_dbo_zzzzzz_s() + "_I_SECURITY_TABLE" + " SET " + password_update_s + ",SYSTEM_ERROR_COUNT=0" + " WHERE SYSTEM_PERSON=" + z_mt_n.sql_char_s(password_person_s));
 		sw_security_b = true;
 		return(true);
 	}
@@ -278,6 +278,10 @@ public partial class ii_program_l {
 			DO_NOT_USE_old_v2_i = z_n.to_int(z_n.trim_s(s_n.s), '-', 0, 0);
 			if (!z_n.return_b) {
 				z_n.err_s = "not numeric (" + z_n.trim_s(s_n.s) + ")";
+				return(false);
+			}
+			if (DO_NOT_USE_old_v2_i == 0 && (z_n.get_c(s_si, sw_i) == '/' || z_n.get_c(s_si, sw_i) == '%')) {
+				z_n.err_s = "zero divide (" + s_si + ")";
 				return(false);
 			}
 			if (z_n.get_c(s_si, sw_i) == '+') {
