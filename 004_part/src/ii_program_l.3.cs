@@ -2131,7 +2131,7 @@ public partial class ii_program_l {
                                             // "_INPUT(NAME;SIZE;LABEL)" builds an HTML text field.
                                             // Its value is read from the "#NAME" data, and SIZE
                                             // serves as both the size and the maximum length.
-                                            s_s = function_sx[2] + " <input type=\"text\" name=\"" + z_n.lower_s(function_sx[0]) + "\" value=\"" + get_data_s("#" + function_sx[0]) + "\" size=\"" + function_sx[1] + "\" maxlength=\"" + function_sx[1] + "\">";
+                                            s_s = function_sx[2] + " <input type=\"text\" name=\"" + z_n.lower_s(function_sx[0]) + "\" value=\"" + System.Net.WebUtility.HtmlEncode(get_data_s("#" + function_sx[0])) + "\" size=\"" + function_sx[1] + "\" maxlength=\"" + function_sx[1] + "\">";
                                         }
                                         else if (start_t_i == 8) {
                                             if (z_n.starts_with_b(name_s, "_REPEAT(")) {
@@ -2442,7 +2442,7 @@ public partial class ii_program_l {
                 if (z_n.starts_with_b(name_s, "_EXE_PARAMETER")) {
                     s_s = "";
                     i = z_n.to_int(z_n.substring_s(name_s, 14), '-', 0, 1);
-                    if (!z_n.return_b && 0 < i && z_n.parameter_sx != null && i - 1 < z_n.count(z_n.parameter_sx)) {
+                    if (z_n.return_b && 0 < i && z_n.parameter_sx != null && i - 1 < z_n.count(z_n.parameter_sx)) {
                         s_s = z_n.parameter_sx[i - 1];
                     }
                     loop_i = string_step_i;
