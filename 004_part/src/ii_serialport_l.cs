@@ -58,8 +58,8 @@ public class ii_serialport_l
 		try
 		{
 			char[] readChars = new char[i_ii];
-			SerialPort_n.Read(readChars, 0, i_ii);
-			data_s = new string(readChars);
+			int n_i = SerialPort_n.Read(readChars, 0, i_ii);
+			data_s = new string(readChars, 0, n_i);
 		}
 		catch (Exception e)
 		{
