@@ -85,10 +85,10 @@ data_ai, String command_si, String user_id_si,
             //¢Ã °Â–æô¼¼–½•Ã•×°ú–â
             if (OFF == sw_sql)
             {
-                sw_sql = ON;
-                // connection2_s ends with ";", so the user id and password attach cleanly to the
-                // rest of the string.
-                connection_s = connection_s + "User ID=" + user_id_s + ";Password=" + passwd_si + ";";
+                NpgsqlConnectionStringBuilder builder_n = new NpgsqlConnectionStringBuilder(connection_s);
+                builder_n.Username = user_id_s;
+                builder_n.Password = passwd_si;
+                connection_s = builder_n.ConnectionString;
                 exception_s = "ConnectionString";
                 Connection_n.ConnectionString = connection_s;
                 exception_s = "Open()";
@@ -96,6 +96,7 @@ data_ai, String command_si, String user_id_si,
                 exception_s = "CreateComand()";
                 Command_n = Connection_n.CreateCommand();
                 Command_n.CommandTimeout = z_n.timeout_sql;
+                sw_sql = ON;
             }
             //¢Ã ½ĞÎÏ¥á¥Ç¥£¥¢¤Î¥»¥Ã¥È
             if (z_n.starts_with_b(command_si, "FILE"))
@@ -297,7 +298,7 @@ String s_i//¡¦¥Ç¥Ğ¥°ÍÑ¤ÎÉÕ²ÃÎó
                     Transaction_n.Rollback();
                 }
             }
-            catch (System.Exception) { }
+            catch (System.Exception e_i) { z_n.err_s = z_n.message_s(e_i); rc = z_n.SW_ERROR; }
             sw_transaction = 0;
         }
         return rc;
