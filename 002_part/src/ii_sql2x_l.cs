@@ -104,8 +104,6 @@ public class ii_sql2x_l {
 			if (OFF == sw_sql)
 			{
 				//
-				sw_sql = ON;
-				//
 				s = s + "UID=" + user_id_s + ";" +
 					"PWD={" + passwd_si + "};";
 				//
@@ -119,6 +117,7 @@ public class ii_sql2x_l {
 				exception_s = "CreateComand()";
 				Command_n = Connection_n.CreateCommand();
 				Command_n.CommandTimeout = z_n.timeout_sql;
+				sw_sql = ON;
 			}
 			//
 			if (z_n.starts_with_b(command_si, "FILE"))
@@ -391,9 +390,8 @@ public class ii_sql2x_l {
 					Transaction_n.Rollback();
 				}
 			}
-			catch (Exception e_i) { }
-			// The transaction counts as finished even if Commit or Rollback throws, because those
-			// exceptions are swallowed.
+			catch (Exception e_i) { z_n.err_s = z_n.message_s(e_i); rc = z_n.SW_ERROR; }
+			// The transaction counts as finished even if Commit or Rollback throws.
 			sw_transaction = 0;
 		}
 		return rc;
