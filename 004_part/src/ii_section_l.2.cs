@@ -67,6 +67,7 @@ public partial class ii_section_l
 			{
 				q = z_n.to_decimal_d(i.s, '-', z_n.decimal_d(0), 1);
 				if (!z_n.return_b) { z_n.err_s = "not numeric (" + i.s + ")"; return 5; }
+				if (0 == q && (o == '/' || o == '%')) { z_n.err_s = "zero divide (" + i.s + ")"; return 5; }
 				if (o == '+') p += q;
 				else if (o == '-') p -= q;
 				else if (o == '*') p *= q;
