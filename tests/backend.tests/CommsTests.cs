@@ -122,6 +122,11 @@ public class CommsTests
 				ii_socket_l so = new ii_socket_l();
 				if (sign != ii_password_l.pwd15_server_name_s(z, body + DateTime.Now.ToString("HHmmss")) && sign != ii_password_l.pwd15_server_name_s(z, body + DateTime.Now.AddSeconds(-1).ToString("HHmmss")))
 					s.Send(Encoding.UTF8.GetBytes("9bad sign"));
+				else if (body.StartsWith("0SERVER_GET ") && file.EndsWith("CUT.BIN"))
+				{
+					s.Send(Encoding.UTF8.GetBytes("0part"));
+					s.Receive(b);
+				}
 				else if (body.StartsWith("0SERVER_GET ") && -1 == so.read(s, file, z))
 					s.Send(Encoding.UTF8.GetBytes("9" + z.err_s));
 				else if (body.StartsWith("0SERVER_PUT "))
@@ -168,6 +173,18 @@ public class CommsTests
 		form.Dispose();
 		form = example(out mt, "SERVER_EN.TXT");
 		Assert.Equal("Connect(" + mt.z_n.server_name_s + ")", value(mt, "MSG"));
+		form.Dispose();
+		// a download that the service breaks off (CUT.BIN: one frame, then it closes) is an error,
+		// and its part is not kept
+		string srv = Path.Combine(Path.GetTempPath(), "ii" + Guid.NewGuid().ToString("N").Substring(0, 8));
+		Directory.CreateDirectory(srv);
+		t = service(srv, 1);
+		string prog = Path.Combine(srv, "CUT_EN.TXT");
+		File.WriteAllLines(prog, new[] { "PROGRAM=NOT", "DATA=MSG{60}", "BEGIN", "=IF_ERROR_SERVER_GET{DIR}{CUT.BIN}SET{MSG='cut'};" });
+		form = example(out mt, prog);
+		t.Join();
+		Assert.Equal("cut", value(mt, "MSG"));
+		Assert.False(File.Exists(tmp("CUT.BIN")));
 		form.Dispose();
 	}
 

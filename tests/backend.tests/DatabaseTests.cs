@@ -145,6 +145,13 @@ public class DatabaseTests
 		Assert.Equal(duplicate_si, z.db_error_s + "/" + z.db_i_error_s);
 		Assert.Equal(z.SW_ERROR, q.sql_usr("SELECT K FROM " + table_s + "_NONE", "DBO"));
 		Assert.Equal(missing_si, z.db_error_s + "/" + z.db_i_error_s);
+		// a login that fails is tried again on the next call
+		ii_z_mt_l w = open_n(db_soft_si);
+		string pass_s = w.z_n.password_real_s;
+		w.z_n.password_real_s = ii_password_l.pwddb_s("wrong", "_PASSWORD_REAL", w.z_n, "IN");
+		Assert.Equal(z.SW_ERROR, w.sql_n.sql_usr("SELECT K FROM " + table_s, "DBO"));
+		w.z_n.password_real_s = pass_s;
+		Assert.True(0 == w.sql_n.sql_usr("SELECT K FROM " + table_s, "DBO"), w.z_n.err_s);
 		open_n(db_soft_si).sql_n.sql_usr(kill_si, "DBO");
 		Assert.Equal(z.SW_ERROR, q.sql_usr("SELECT K FROM " + table_s, "DBO"));
 		Assert.Equal(lost_si, z.db_error_s + "/" + z.db_i_error_s);

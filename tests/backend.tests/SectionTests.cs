@@ -175,9 +175,13 @@ public class SectionTests
 	public void time_job_runs_its_begin_section()
 	{
 		int rc;
-		ii_z_mt_l mt = time_run("=SET{W2A=10};COMPUTE{W2C=W2A/3}\n=SET{WTXT='?W2C? each'}", out rc);
+		ii_z_mt_l mt = time_run("=SET{W2A=10};COMPUTE{W2C=W2A/3}\n=SET{WTXT='?W2C? each'}\n=SET{WQ='[?_SQL_VALUE_1?]'};SET{WA='?_W_I?'};SET{WB='?_W_REAL_I?'}", out rc);
 		Assert.Equal(0, rc);
 		Assert.Equal("3.33 each", v(mt, "WTXT"));
+		// a query's value before any query is empty; _W_I names the input login's tables as
+		// _W_REAL_I does in a real run
+		Assert.Equal("[]", v(mt, "WQ"));
+		Assert.Equal(v(mt, "WB"), v(mt, "WA"));
 	}
 
 	[Theory]
@@ -205,6 +209,7 @@ public class SectionTests
 	[InlineData("SET{#NOPE=1}", "not use (data name time-job #..) \"#NOPE\"")]
 	[InlineData("SET{!NOPE=1}", "not use (data name time-job !..)  \"!NOPE\"")]
 	[InlineData("NOPE{1}", "not found (command) \"NOPE\"")]
+	[InlineData("COMPUTE{W2X=1/0}", "zero divide (0)")]
 	public void a_bad_name_or_value_ends_the_section(string cmd_s, string err_s)
 	{
 		int rc;
