@@ -124,8 +124,6 @@ connection1_s = "PDHOST=" + z_n.server_name_s + ";";
 
 			if (OFF == sw_sql) {
 
-				sw_sql = ON;
-
 				// CONNECTION STRING
 				string c = sConnectionString;
 				c += "userid=\"" + user_id_s + "\";";
@@ -145,6 +143,7 @@ connection1_s = "PDHOST=" + z_n.server_name_s + ";";
 
 				// timeout
 				Command_n.CommandTimeout = z_n.timeout_sql;
+				sw_sql = ON;
 
 			}
 
@@ -488,7 +487,9 @@ connection1_s = "PDHOST=" + z_n.server_name_s + ";";
 					//####################################
 					Transaction_n.Rollback();
 				}
-			} catch (System.Exception ) { // ERROR ACCEPT
+			} catch (System.Exception e_i) {
+				z_n.err_s = z_n.message_s(e_i);
+				rc_i = z_n.SW_ERROR;
 			}
 			sw_transaction = 0;
 		}

@@ -136,8 +136,6 @@ public class ii_sql2i_l {
 
 			if (OFF == sw_sql) {
 
-				sw_sql = ON;
-
 				// CONNECTION STRING
 				string c = sConnectionString;
 				c += "User ID=" + user_id_s + ";";
@@ -157,6 +155,7 @@ public class ii_sql2i_l {
 
 				// timeout
 				Command_n.CommandTimeout = z_n.timeout_sql;
+				sw_sql = ON;
 
 			}
 
@@ -504,7 +503,9 @@ public class ii_sql2i_l {
 					//####################################
 					Transaction_n.Rollback();
 				}
-			} catch (System.Exception ) { // ERROR ACCEPT
+			} catch (System.Exception e_i) {
+				z_n.err_s = z_n.message_s(e_i);
+				rc_i = z_n.SW_ERROR;
 			}
 			sw_transaction = 0;
 		}
