@@ -324,11 +324,17 @@ public partial class ii_program_l {
 		}
 		if(GOTO_5 >= goto_ix){
 			if(sw_tran == 1){
-				z_mt_n.sql_n.sql_usr("COMMIT TRANSACTION",z_n.inp_out_s);
-				sw_tran	= 0;
+				if(z_mt_n.sql_n.sql_usr("COMMIT TRANSACTION",z_n.inp_out_s) != 0){
+					sw_msg	= z_mt_n.txt_ng_xxxx;
+					goto_ix	= GOTO_7;
+				}else{
+					sw_tran	= 0;
+				}
 			}
-			data_to_sql0_v();
-			return 0;
+			if(GOTO_5 >= goto_ix){
+				data_to_sql0_v();
+				return 0;
+			}
 		}
 		if(GOTO_6 >= goto_ix && z_n.equal_b(z_n.err_s,"")){
 			z_n.err_s = z_n.substring_s((string)z_n.get_n(z_n.lang_a,sw_msg),1);
