@@ -273,10 +273,11 @@ public partial class ii_z_l
 	public char input_c = ' ';			//char being typed, for the field's INPUT section (_INPUT)
 	public string registry_s = "";			//registry text shown by _REGISTRY (filled when the registry is read)
 
-	//	beep_v : the system beep
+	//	beep_v : the system beep; off Windows the terminal bell, as Mono's player keeps a pool
+	//	thread busy for good when no sound card answers
 	public void beep_v()
 	{
-		try { System.Media.SystemSounds.Beep.Play(); }
+		try { if ('W' == os_c) System.Media.SystemSounds.Beep.Play(); else Console.Write('\a'); }
 		catch (Exception) { }
 	}
 
