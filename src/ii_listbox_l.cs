@@ -101,26 +101,26 @@ public class ii_listbox_l : Form
         {
             return check_b();
         }
-        int a;
+        int entry_i;
         if (Keys_ni == Keys.Next)
         {
             // Page Down steps one row; past the end it wraps to row 0. With offset 2 and 10
-            // entries, row 4 gives a=8, row 5 gives a=10 and wraps.
-            a = (now_cnt = now_cnt + 1) * offset;
-            if (z_n.count(data_a) <= a)
+            // entries, row 4 gives entry_i=8, row 5 gives entry_i=10 and wraps.
+            entry_i = (now_cnt = now_cnt + 1) * offset;
+            if (z_n.count(data_a) <= entry_i)
             {
-                a = now_cnt = 0;
+                entry_i = now_cnt = 0;
             }
         }
         else if (Keys_ni == Keys.Prior)
         {
-            a = (now_cnt = now_cnt - 1) * offset;
-            if (0 > a)
+            entry_i = (now_cnt = now_cnt - 1) * offset;
+            if (0 > entry_i)
             {
-                // Page Up before row 0 wraps to the last row: 10 entries, offset 2 gives a=8,
+                // Page Up before row 0 wraps to the last row: 10 entries, offset 2 gives entry_i=8,
                 // now_cnt=4.
-                a = z_n.count(data_a) - offset;
-                now_cnt = a / offset;
+                entry_i = z_n.count(data_a) - offset;
+                now_cnt = entry_i / offset;
             }
         }
         else
@@ -151,27 +151,27 @@ public class ii_listbox_l : Form
     /// </summary>
     public bool position_b()
     {
-        int a;
-        string c = z_mt_n.program_n.keyboard_n.key_s();
+        int entry_i;
+        string typed_s = z_mt_n.program_n.keyboard_n.key_s();
         comment_s = "";
         if (sw == 1)
         {
             return check_b();
         }
-        a = 0;
-        while (z_n.count(data_a) > a)
+        entry_i = 0;
+        while (z_n.count(data_a) > entry_i)
         {
-            if (z_n.equal_b((string)z_n.get_n(data_a, a), c))
+            if (z_n.equal_b((string)z_n.get_n(data_a, entry_i), typed_s))
             {
-                // Only values are compared; a is stepped by offset so comment entries are skipped.
-                set_index_v(now_cnt = a / offset);
-                if (offset == 2 && z_n.count(data_a) > a + 1)
+                // Only values are compared; entry_i is stepped by offset so comment entries are skipped.
+                set_index_v(now_cnt = entry_i / offset);
+                if (offset == 2 && z_n.count(data_a) > entry_i + 1)
                 {
-                    comment_s = (string)z_n.get_n(data_a, a + 1);
+                    comment_s = (string)z_n.get_n(data_a, entry_i + 1);
                 }
                 return true;
             }
-            a += offset;
+            entry_i += offset;
         }
         try
         {
@@ -189,54 +189,54 @@ public class ii_listbox_l : Form
     /// </summary>
     public bool set_b(Keys Keys_ni)
     {
-        int a = get_index() * offset;
-        if (0 > a)
+        int entry_i = get_index() * offset;
+        if (0 > entry_i)
         {
             // get_index gives -1 with no selection; -1 * offset stays negative only while offset
             // is positive.
-            string c = z_mt_n.program_n.keyboard_n.key_s();
-            a = 0;
-            while (z_n.count(data_a) > a)
+            string typed_s = z_mt_n.program_n.keyboard_n.key_s();
+            entry_i = 0;
+            while (z_n.count(data_a) > entry_i)
             {
-                if (z_n.equal_b(c, (string)z_n.get_n(data_a, a)))
+                if (z_n.equal_b(typed_s, (string)z_n.get_n(data_a, entry_i)))
                 {
                     break;
                 }
-                a += offset;
+                entry_i += offset;
             }
         }
-        if (0 > a || z_n.count(data_a) <= a)
+        if (0 > entry_i || z_n.count(data_a) <= entry_i)
         {
             return false;
         }
-        if (offset == 2 && z_n.count(data_a) > a + 1)
+        if (offset == 2 && z_n.count(data_a) > entry_i + 1)
         {
-            comment_s = (string)z_n.get_n(data_a, a + 1);
+            comment_s = (string)z_n.get_n(data_a, entry_i + 1);
         }
         else
         {
             comment_s = "";
         }
         // A value longer than the field's length0 is refused.
-        if (z_mt_n.program_n.now_n.length0 < z_n.length((string)z_n.get_n(data_a, a)))
+        if (z_mt_n.program_n.now_n.length0 < z_n.length((string)z_n.get_n(data_a, entry_i)))
         {
             return false;
         }
         // A value shorter than length2 is refused unless the field type is "+", "-" or "F".
         if (z_mt_n.program_n.now_n.length2 > 0 &&
-            z_n.length((string)z_n.get_n(data_a, a)) < z_mt_n.program_n.now_n.length2 &&
+            z_n.length((string)z_n.get_n(data_a, entry_i)) < z_mt_n.program_n.now_n.length2 &&
             !z_n.equal_b(z_mt_n.program_n.now_n.type1_s, "+", "-", "F"))
         {
             return false;
         }
-        z_mt_n.program_n.keyboard_n.auto_v(1, (string)z_n.get_n(data_a, a));
+        z_mt_n.program_n.keyboard_n.auto_v(1, (string)z_n.get_n(data_a, entry_i));
         // Any key but Return marks the value as coming from the keyboard path.
         if (Keys_ni != Keys.Return)
         {
             z_mt_n.sw_on_keyboard = 1;
         }
         // If the field did not take the value unchanged, stop without moving on.
-        if (!z_n.equal_b((string)z_n.get_n(data_a, a), z_mt_n.program_n.keyboard_n.key_s()))
+        if (!z_n.equal_b((string)z_n.get_n(data_a, entry_i), z_mt_n.program_n.keyboard_n.key_s()))
         {
             return false;
         }
@@ -268,8 +268,8 @@ public class ii_listbox_l : Form
     /// </summary>
     public int listbox(int line, int column, Keys Keys_ni)
     {
-        int a, c;
-        ii_zz_l d = new ii_zz_l();
+        int a, column_i;
+        ii_zz_l list_n = new ii_zz_l();
         bool select_b = false;
         // Hides any earlier window and resets state before the list is rebuilt.
         clear_v();
@@ -282,7 +282,7 @@ public class ii_listbox_l : Form
         z_n.err21_s = "CHECK2=" + z_mt_n.program_n.now_n.check2_s;
         try
         {
-            if (!z_mt_n.edit_b(d, z_mt_n.program_n.now_n.check2_s))
+            if (!z_mt_n.edit_b(list_n, z_mt_n.program_n.now_n.check2_s))
             {
                 return 9;
             }
@@ -293,12 +293,12 @@ public class ii_listbox_l : Form
         }
         // CHECK2 text, or any START screen, gives a two-column list; SELECT text is run as a
         // query.
-        if (!z_n.equal_b(d.s, "") || z_n.equal_b(z_mt_n.program_n.now_kind_s, "START"))
+        if (!z_n.equal_b(list_n.s, "") || z_n.equal_b(z_mt_n.program_n.now_kind_s, "START"))
         {
             offset = 2;
-            if (z_n.equal_left_b("SELECT ", d.s))
+            if (z_n.equal_left_b("SELECT ", list_n.s))
             {
-                if (z_mt_n.sql_n.sql_usr(data_a, d.s, z_n.inp_out_s) != 0)
+                if (z_mt_n.sql_n.sql_usr(data_a, list_n.s, z_n.inp_out_s) != 0)
                 {
                     return 9;
                 }
@@ -326,19 +326,19 @@ public class ii_listbox_l : Form
         else
         {
             z_n.err21_s = "CHECK=" + z_mt_n.program_n.now_n.check_s;
-            if (!z_mt_n.edit_b(d, z_mt_n.program_n.now_n.check_s))
+            if (!z_mt_n.edit_b(list_n, z_mt_n.program_n.now_n.check_s))
             {
                 return 9;
             }
-            if (z_n.equal_b(d.s, ""))
+            if (z_n.equal_b(list_n.s, ""))
             {
                 return 1;
             }
             // Text with '(' is range rules, held in check_s with a closing '}' for check_b; no
             // window is shown.
-            if (z_n.index(d.s, '(') != -1)
+            if (z_n.index(list_n.s, '(') != -1)
             {
-                check_s = d.s + "}";
+                check_s = list_n.s + "}";
                 sw = 1;
                 offset = 0;
                 return 1;
@@ -348,31 +348,31 @@ public class ii_listbox_l : Form
         if (!select_b)
         {
             // Fixed lists are comma separated, e.g. "A, B,C" gives three trimmed entries.
-            string[] j = z_n.split_sx(d.s, ',');
-            for (a = 0; z_n.count(j) > a; a++)
+            string[] entries_sx = z_n.split_sx(list_n.s, ',');
+            for (a = 0; z_n.count(entries_sx) > a; a++)
             {
-                z_n.add_v(data_a, z_n.trim_s(j[a]));
+                z_n.add_v(data_a, z_n.trim_s(entries_sx[a]));
             }
         }
-        c = 0;
+        column_i = 0;
         for (a = 0; z_n.count(data_a) > a; a++)
         {
-            string e = (string)z_n.get_n(data_a, a);
-            length_max = z_n.form_length(e);
-            // c == 0 marks a value column; the row holding the field's current data becomes the
+            string value_s = (string)z_n.get_n(data_a, a);
+            length_max = z_n.form_length(value_s);
+            // column_i == 0 marks a value column; the row holding the field's current data becomes the
             // initial selection.
-            if (c == 0 && e == z_mt_n.program_n.now_n.data_s)
+            if (column_i == 0 && value_s == z_mt_n.program_n.now_n.data_s)
             {
                 now_cnt = a / offset;
             }
-            if (length_max_ix[c] < length_max)
+            if (length_max_ix[column_i] < length_max)
             {
-                length_max_ix[c] = length_max;
+                length_max_ix[column_i] = length_max;
             }
-            c++;
-            if (c >= offset)
+            column_i++;
+            if (column_i >= offset)
             {
-                c = 0;
+                column_i = 0;
             }
         }
         // Width is the widest value plus the widest comment plus one for '=', between 12 and X_MAX
@@ -424,17 +424,17 @@ public class ii_listbox_l : Form
         a = 0;
         while (z_n.count(data_a) > a)
         {
-            string e = (string)z_n.get_n(data_a, a);
-            if (!z_n.equal_b(e, "\0"))
+            string value_s = (string)z_n.get_n(data_a, a);
+            if (!z_n.equal_b(value_s, "\0"))
             {
-                string g = "";
+                string note_s = "";
                 // Comments are padded to line up after the widest value, e.g. "A  =first".
                 if (offset != 1 && z_n.count(data_a) > a + 1)
                 {
-                    string h = (string)z_n.get_n(data_a, a + 1);
-                    g = (z_n.equal_b(h, "") ? "" : "=") + h;
+                    string comment2_s = (string)z_n.get_n(data_a, a + 1);
+                    note_s = (z_n.equal_b(comment2_s, "") ? "" : "=") + comment2_s;
                 }
-                listbox2_n.Items.Add(e + z_n.pad_end_s("", length_max_ix[0] - z_n.form_length(e)) + g);
+                listbox2_n.Items.Add(value_s + z_n.pad_end_s("", length_max_ix[0] - z_n.form_length(value_s)) + note_s);
             }
             a += offset;
         }
@@ -512,14 +512,14 @@ public class ii_listbox_l : Form
     /// </summary>
     private bool check_word_b(ii_zz_l s_ni, string s_si)
     {
-        int a = check_cnt;
-        check_cnt = z_n.index_any(check_s, z_n.to_char_array(s_si), a);
+        int start_i = check_cnt;
+        check_cnt = z_n.index_any(check_s, z_n.to_char_array(s_si), start_i);
         if (check_cnt == -1)
         {
             return false;
         }
         check_c = z_n.get_c(check_s, check_cnt);
-        s_ni.s = z_n.substring_s(check_s, a, check_cnt - a);
+        s_ni.s = z_n.substring_s(check_s, start_i, check_cnt - start_i);
         check_cnt++;
         return true;
     }
@@ -530,10 +530,10 @@ public class ii_listbox_l : Form
     /// </summary>
     private bool check_b()
     {
-        ii_zz_l a = new ii_zz_l();
-        ii_zz_l d = new ii_zz_l();
-        int c;
-        int f = 2;
+        ii_zz_l word_n = new ii_zz_l();
+        ii_zz_l compare_n = new ii_zz_l();
+        int compare_i;
+        int range_i = 2;
         check_c = ' ';
         check_cnt = 0;
         if (z_n.equal_b(check_s, ""))
@@ -544,7 +544,7 @@ public class ii_listbox_l : Form
         {
             while (true)
             {
-                if (!check_word_b(a, "(,}"))
+                if (!check_word_b(word_n, "(,}"))
                 {
                     return false;
                 }
@@ -552,41 +552,41 @@ public class ii_listbox_l : Form
                 {
                     // Single value: equal passes; a bad compare (9) or the last rule fails;
                     // otherwise try the next rule.
-                    c = z_n.compare(d, z_mt_n.program_n.keyboard_n.key_s(), z_n.get_c(z_mt_n.program_n.now_n.type1_s, 0), 0, 1, 0, a.s);
-                    if (c == 0)
+                    compare_i = z_n.compare(compare_n, z_mt_n.program_n.keyboard_n.key_s(), z_n.get_c(z_mt_n.program_n.now_n.type1_s, 0), 0, 1, 0, word_n.s);
+                    if (compare_i == 0)
                     {
                         return true;
                     }
-                    if (c == 9 || check_c != ',')
+                    if (compare_i == 9 || check_c != ',')
                     {
                         return false;
                     }
-                    f = 0;
+                    range_i = 0;
                     break;
                 }
                 // Nothing may stand between a separator and '('.
-                if (!z_n.equal_b(a.s, ""))
+                if (!z_n.equal_b(word_n.s, ""))
                 {
-                    z_n.err_s = "not space (" + a.s + ")";
+                    z_n.err_s = "not space (" + word_n.s + ")";
                     return false;
                 }
-                if (!check_word_b(a, ",)"))
+                if (!check_word_b(word_n, ",)"))
                 {
                     return false;
                 }
-                if (!z_n.equal_b(a.s, ""))
+                if (!z_n.equal_b(word_n.s, ""))
                 {
                     // Lower bound: if it is not met, skip to the next rule.
-                    c = z_n.compare(d, z_mt_n.program_n.keyboard_n.key_s(), z_n.get_c(z_mt_n.program_n.now_n.type1_s, 0), 0, 0, 1, a.s);
-                    if (c == 0)
+                    compare_i = z_n.compare(compare_n, z_mt_n.program_n.keyboard_n.key_s(), z_n.get_c(z_mt_n.program_n.now_n.type1_s, 0), 0, 0, 1, word_n.s);
+                    if (compare_i == 0)
                     {
-                        if (!check_word_b(a, ")"))
+                        if (!check_word_b(word_n, ")"))
                         {
                             return false;
                         }
                         break;
                     }
-                    if (c == 9)
+                    if (compare_i == 9)
                     {
                         return false;
                     }
@@ -596,19 +596,19 @@ public class ii_listbox_l : Form
                 {
                     return true;
                 }
-                if (!check_word_b(a, ")"))
+                if (!check_word_b(word_n, ")"))
                 {
                     return false;
                 }
-                if (!z_n.equal_b(a.s, ""))
+                if (!z_n.equal_b(word_n.s, ""))
                 {
                     // Upper bound: when it is exceeded, go on to the next rule.
-                    c = z_n.compare(d, z_mt_n.program_n.keyboard_n.key_s(), z_n.get_c(z_mt_n.program_n.now_n.type1_s, 0), 1, 0, 0, a.s);
-                    if (c == 0)
+                    compare_i = z_n.compare(compare_n, z_mt_n.program_n.keyboard_n.key_s(), z_n.get_c(z_mt_n.program_n.now_n.type1_s, 0), 1, 0, 0, word_n.s);
+                    if (compare_i == 0)
                     {
                         break;
                     }
-                    if (c == 9)
+                    if (compare_i == 9)
                     {
                         return false;
                     }
@@ -617,15 +617,15 @@ public class ii_listbox_l : Form
                 return true;
             }
             // After a range, only ',' or '}' may follow the ')'.
-            if (f == 2)
+            if (range_i == 2)
             {
-                if (!check_word_b(a, ",}"))
+                if (!check_word_b(word_n, ",}"))
                 {
                     return false;
                 }
-                if (!z_n.equal_b(a.s, ""))
+                if (!z_n.equal_b(word_n.s, ""))
                 {
-                    z_n.err_s = "not space(" + a.s + ")";
+                    z_n.err_s = "not space(" + word_n.s + ")";
                     return false;
                 }
             }
