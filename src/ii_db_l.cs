@@ -756,11 +756,17 @@
 
                 //ADD START 2025/09/01 CLシステム三代目PMツール対応
                 log_s = "LN";
-                lenb1_s= "CHAR_LENGTH(RTRIM(";
+                len1_s = "CHAR_LENGTH";
+                lenb1_s= "OCTET_LENGTH(TRIM(TRAILING FROM ";
                 lenb2_s = "))";
-                stdevp_s= "STDEVP";
-                vars_s = "VAR";
-                varp_s = "VARP";
+                radians1_s = "(";
+                radians2_s = ")*PI()/180";
+                degrees1_s = "(";
+                degrees2_s = ")*180/PI()";
+                stdevs_s = "STDDEV_SAMP";
+                stdevp_s= "STDDEV_POP";
+                vars_s = "VAR_SAMP";
+                varp_s = "VAR_POP";
                 //ADD END
             }
             else if (db_ci == 'F')
