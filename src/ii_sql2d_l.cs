@@ -297,15 +297,15 @@ public class ii_sql2d_l
                 {
                     sqlx = z_n.trim_end_s(DataReader_n.GetValue(column).ToString());
                     // For a byte[] value, ToString returns the type name, which is how binary
-                    // columns are detected. Each byte's to_string_s form is then joined with no
-                    // separator.
+                    // columns are detected. Each byte's to_string_s form is then joined as three
+                    // digits.
                     if( z_n.equal_b(sqlx,"System.Byte[]") )
                     {
                         sqlx = "";
                         byte[] binary = (byte[])DataReader_n.GetValue(column);
                         for( int i= 0;i<z_n.length(binary);i++ )
                         {
-                            sqlx += z_n.to_string_s(binary[i]);
+                            sqlx += z_n.to_string_s(binary[i], 3);
                         }
                     }
                 }

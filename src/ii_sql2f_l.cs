@@ -254,15 +254,15 @@ public class ii_sql2f_l
                 else
                 {
                     sqlx = z_n.trim_end_s(DataReader_n.GetValue(column).ToString());
-                    // The type name from ToString marks a byte[] value. Its bytes are joined with
-                    // no separator.
+                    // The type name from ToString marks a byte[] value. Its bytes are joined as
+                    // three digits each.
                     if( z_n.equal_b(sqlx,"System.Byte[]") )
                     {
                         sqlx = "";
                         byte[] binary = (byte[])DataReader_n.GetValue(column);
                         for( int i= 0;i<z_n.length(binary);i++ )
                         {
-                            sqlx += z_n.to_string_s(binary[i]);
+                            sqlx += z_n.to_string_s(binary[i], 3);
                         }
                     }
                 }

@@ -291,13 +291,13 @@ public class ii_sql2h_l
 
 						s1 = z_n.trim_end_s( (DataReader_n.GetValue(column)) + "" );
 						// A byte array only turns into this type name when converted to a string,
-						// so the bytes are written out one by one as decimal numbers, with no
-						// separator. For example, bytes 1, 2 and 255 give "12255".
+						// so the bytes are written out one by one as decimal numbers, three
+						// digits each. For example, bytes 1, 2 and 255 give "001002255".
 						if( z_n.equal_b( s1, "System.Byte[]" ) ){
 							s1 = "";
 							byte [] b = (Byte[])DataReader_n.GetValue(column);
 							for( int l = 0; z_n.length(b) > l; l++ ){
-								s1 = s1 + z_n.to_string_s( (int)b[l] );
+								s1 = s1 + z_n.to_string_s( (int)b[l], 3 );
 							}
 						}
 						}

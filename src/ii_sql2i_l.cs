@@ -286,13 +286,13 @@ public class ii_sql2i_l
 							//byte 処理（バイナリデータ）
 
 						s1 = z_n.trim_end_s( (DataReader_n.GetValue(column)) + "" );
-						// A binary column is written as the decimal numbers of its bytes, joined
-						// with no separator.
+						// A binary column is written as the decimal numbers of its bytes, three
+						// digits each.
 						if( z_n.equal_b( s1, "System.Byte[]" ) ){
 							s1 = "";
 							byte [] b = (Byte[])DataReader_n.GetValue(column);
 							for( int l = 0; z_n.length(b) > l; l++ ){
-								s1 = s1 + z_n.to_string_s( (int)b[l] );
+								s1 = s1 + z_n.to_string_s( (int)b[l], 3 );
 							}
 						}
 						}

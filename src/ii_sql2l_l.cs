@@ -231,12 +231,12 @@ public class ii_sql2l_l
                 {
                     upper_s = this.z_n.trim_end_s(DataReader_n.GetValue(this.column).ToString());
                     // A binary value's ToString() gives the type name, so that text is used to
-                    // detect byte[] and the bytes are joined one by one through to_string_s.
+                    // detect byte[] and the bytes are joined one by one, three digits each.
                     if (this.z_n.equal_b(upper_s, "System.Byte[]"))  // byte[]
                     {
                         upper_s = "";
                         byte[] Value = (byte[])DataReader_n.GetValue(this.column);
-                        for (int i = 0; i < this.z_n.length(Value); i++) { upper_s += this.z_n.to_string_s(Value[i]); }
+                        for (int i = 0; i < this.z_n.length(Value); i++) { upper_s += this.z_n.to_string_s(Value[i], 3); }
                     }
                 }
                 this.column++;

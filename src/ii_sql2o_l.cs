@@ -226,13 +226,13 @@ public class ii_sql2o_l  //¸¡¶°•Ã•¤
                         command2_s = z_n.trim_end_s(DataReader_n.GetValue((int)column).ToString());
 
                         // Binary columns are detected by their ToString() text. Each byte is
-                        // converted separately and the results are concatenated with no separator.
+                        // converted separately and the results are concatenated, three digits each.
                         if (z_n.equal_b(command2_s, "System.Byte[]"))
                         {
                             command2_s = "";
                             byte[] abcd = (byte[])DataReader_n.GetValue((int)column);
                             for (int i3 = 0; i3 < z_n.length(abcd) ; i3++)
-                            { command2_s += z_n.to_string_s(abcd[i3]); }
+                            { command2_s += z_n.to_string_s(abcd[i3], 3); }
                         
                         }
                     }

@@ -211,13 +211,13 @@ data_ai, String command_si, String user_id_si,
                     {
                         command2_s = z_n.trim_end_s(DataReader_n.GetValue((int)column).ToString());
                         // Byte array values are detected by their ToString() text and rebuilt by
-                        // converting each byte and concatenating the results.
+                        // converting each byte to three digits and concatenating the results.
                         if (z_n.equal_b(command2_s, "System.Byte[]"))
                         {
                             command2_s = "";
                             byte[] abcd = (byte[])DataReader_n.GetValue((int)column);
                             for (int i3 = 0; i3 < z_n.length(abcd); i3++)
-                            { command2_s += z_n.to_string_s(abcd[i3]); }
+                            { command2_s += z_n.to_string_s(abcd[i3], 3); }
 
                         }
                     }

@@ -264,12 +264,12 @@ public class ii_sql2x_l {
 				{
 					ss = z_n.trim_end_s(DataReader_n.GetValue(column).ToString());
 					// Binary columns stringify as "System.Byte[]". Their bytes are written as
-					// decimal numbers run together, so {1,23} gives "123".
+					// three-digit decimal numbers run together, so {1,23} gives "001023".
 					if (z_n.equal_b(ss, "System.Byte[]"))
 					{
 						ss = "";
 						byte[] ax = (byte[])DataReader_n.GetValue(column);
-						for (int j = 0; j < z_n.length(ax); j++) { ss = ss + z_n.to_string_s((int)ax[j]); }
+						for (int j = 0; j < z_n.length(ax); j++) { ss = ss + z_n.to_string_s((int)ax[j], 3); }
 					}
 				}
 				++column;

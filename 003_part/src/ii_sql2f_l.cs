@@ -191,13 +191,13 @@ public class ii_sql2f_l
 				}
 				else {
 					v_s = z_n.trim_end_s(DataReader_n.GetValue(column).ToString());
-					// Byte arrays become the decimal values of each byte joined without
-					// separators, e.g. {1, 23} gives "123".
+					// Byte arrays become the decimal values of each byte in three digits,
+					// e.g. {1, 23} gives "001023".
 					if (z_n.equal_b(v_s, "System.Byte[]")) {
 						v_s = "";
 						byte[] w_bytes_a = (byte[]) DataReader_n.GetValue(column);
 						for (int k = 0;  k < z_n.length(w_bytes_a); k++) {
-							v_s += z_n.to_string_s((int) w_bytes_a[k]);
+							v_s += z_n.to_string_s((int) w_bytes_a[k], 3);
 						}
 					}
 				}

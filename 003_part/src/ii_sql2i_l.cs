@@ -356,13 +356,13 @@ public class ii_sql2i_l {
 					if (z_n.equal_b(s_d, "System.Byte[]")) {
 
 						// ToString of a byte array yields its type name, so the value is rebuilt
-						// byte by byte with to_string_s.
+						// byte by byte, three digits each.
 						s_d = "";
 						byte[] byte_bx = (byte[])DataReader_n.GetValue(column);
 						int j;
 
 						for (j = 0; j < z_n.length(byte_bx); j ++) {
-							s_d += z_n.to_string_s(byte_bx[j]);
+							s_d += z_n.to_string_s(byte_bx[j], 3);
 						}
 					}
 

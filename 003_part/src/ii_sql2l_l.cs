@@ -337,9 +337,9 @@ public class ii_sql2l_l {
                                 b4s = (byte[])DataReader_n.GetValue( column );
 
                                 for( i = 0; i < z_n.length( b4s ); i++ ) {
-                                    // Each byte becomes its decimal number with no separator
-                                    // between bytes. Example: bytes {1,23} become "123".
-                                    sql_s += z_n.to_string_s( (int)b4s[ i ] );
+                                    // Each byte becomes its decimal number in three digits.
+                                    // Example: bytes {1,23} become "001023".
+                                    sql_s += z_n.to_string_s( (int)b4s[ i ], 3 );
                                 }
                             }
                         }

@@ -318,9 +318,9 @@ public class ii_sql2m_l {
                                 b4s = (byte[])DataReader_n.GetValue( column  );
 
                                 for( i = 0; i < z_n.length( b4s ); i++ ) {
-                                    // Each byte becomes its decimal number with no separator
-                                    // between bytes. Example: bytes {255,0} become "2550".
-                                    sql_s += z_n.to_string_s( (int)b4s[ i ] );
+                                    // Each byte becomes its decimal number in three digits.
+                                    // Example: bytes {255,0} become "255000".
+                                    sql_s += z_n.to_string_s( (int)b4s[ i ], 3 );
                                 }
                             }
                         }

@@ -360,14 +360,14 @@ public class ii_sql2o_l
             s_s = z_n.trim_end_s(DataReader_n.GetValue(column).ToString());
 
             // A byte array shows only its type name through ToString(), so each byte is written as
-            // its decimal value with no separator; bytes {1, 23} give "123".
+            // its decimal value in three digits; bytes {1, 23} give "001023".
             if ( z_n.equal_b(s_s, "System.Byte[]") )
             {
               s_s = "";
               byte_ptr_t = (byte[])DataReader_n.GetValue(column);
               for ( byte_ptr_i_c = 0 ; byte_ptr_i_c < z_n.length(byte_ptr_t) ; byte_ptr_i_c++ )
               {
-                s_s += z_n.to_string_s((int)byte_ptr_t[byte_ptr_i_c]);
+                s_s += z_n.to_string_s((int)byte_ptr_t[byte_ptr_i_c], 3);
               }
             }
           }

@@ -349,15 +349,15 @@ public class ii_sql2p_l
 					{
 					  s_s = z_n.trim_end_s(DataReader_n.GetValue(column).ToString());
 					
-					  // A byte array becomes the decimal value of each byte joined with no
-					  // separator, so {1, 23} gives "123".
+					  // A byte array becomes the decimal value of each byte in three
+					  // digits, so {1, 23} gives "001023".
 					  if ( z_n.equal_b(s_s, "System.Byte[]") )
 					  {
 					    s_s = "";
 					    byte_ptr_t = (byte[])DataReader_n.GetValue(column);
 					    for ( byte_ptr_i_c = 0 ; byte_ptr_i_c < z_n.length(byte_ptr_t) ; byte_ptr_i_c++ )
 					    {
-					      s_s += z_n.to_string_s((int)byte_ptr_t[byte_ptr_i_c]);
+					      s_s += z_n.to_string_s((int)byte_ptr_t[byte_ptr_i_c], 3);
 					
 					    }
 					  }

@@ -246,10 +246,10 @@ public int sql( ArrayList data_ai,string command_si,string user_id_si,string pas
                {
                   data_s = "";
                   byte[] tmp_sx = (byte[])DataReader_n.GetValue( column);
-                  // Each byte is written as its decimal value with no separator, e.g. {1,23} gives
-                  // "123".
+                  // Each byte is written as its decimal value in three digits, e.g. {1,23} gives
+                  // "001023".
                   for( int j=0; z_n.length( tmp_sx) > j; j++) {
-                     data_s = data_s+z_n.to_string_s( (int)tmp_sx[j]);
+                     data_s = data_s+z_n.to_string_s( (int)tmp_sx[j], 3);
                   }
                }
             }

@@ -73,6 +73,11 @@ public class DatabaseTests
 		Assert.Equal("", q.sql_a[0]);
 		Assert.Equal(0, q.sql_usr("DELETE FROM " + table_s + key_s, "INP"));
 		Assert.Equal(1, z.db_affected_cnt);
+		// the script's LENB counts bytes, and a binary value keeps its bytes apart
+		string lenb_s = mt.edit_s("SELECT ?_LENB('\u00e9')?,") + ('P' == z.db_c ? "DECODE('0117','hex') " : "X'0117' ") + mt.db_n.from_dual_s;
+		Assert.True(0 == q.sql_usr(lenb_s, "OUT"), z.err_s + " " + lenb_s);
+		Assert.Equal(new object[] { "2", "001023" }, q.sql_a.ToArray());
+		Assert.True(0 == q.sql_usr(mt.edit_s("SELECT ?_STDEVP(1)?,?_VARS(1)? ") + mt.db_n.from_dual_s, "OUT"), z.err_s);
 	}
 
 	// Job 2: a table from the dictionary's types, a second index, the grants, a revoke, drop. The
